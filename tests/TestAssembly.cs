@@ -1,0 +1,4 @@
+using Xunit;
+
+// The tests share the stand-ins' fixed loopback ports, so they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
