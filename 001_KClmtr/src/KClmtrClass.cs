@@ -271,8 +271,9 @@ namespace KClmtr
             // The first N5 reply is discarded and the second is parsed, so the reading is taken
             // after the command was issued.
             SendMessageToKColorimeter("N5", 15, 1, eDoAfterKMsgReceived.eNothing);
+            g_xyl.readyflag = false;
             SendMessageToKColorimeter("N5", 15, 1, eDoAfterKMsgReceived.eParseAndPrintXYZ);
-            g_xyl.readyflag = true;
+            if (g_errorcode != 0) { g_xyl.errorcode = g_errorcode; g_xyl.errorstring = g_errorstring; g_errorcode = 0; g_errorstring = ""; }
             return g_xyl;
         }
 
@@ -295,7 +296,7 @@ namespace KClmtr
             s = ReadString.Substring(8, 3);
             bigz = ParseK_float(s);
             s = ReadString.Substring(11, 1);
-            int srange = (Convert.ToInt32(Convert.ToChar(s)));
+            int srange = GetBytes(s)[0];
             g_range = ParsingRange(srange);
                         //************** Update the Gmeasurement*****************//
             g_xyl.redrange = g_range[0];
@@ -3086,7 +3087,7 @@ namespace KClmtr
                             }
                             else
                             {
-                                Timer1.Tick += OnTimedEvent;
+                                Timer1.Tick -= OnTimedEvent; Timer1.Tick += OnTimedEvent;
                             }
                         }
                         else
@@ -3106,7 +3107,7 @@ namespace KClmtr
                             }
                             else
                             {
-                                Timer1.Tick += OnTimedEvent;
+                                Timer1.Tick -= OnTimedEvent; Timer1.Tick += OnTimedEvent;
                             }
                         }
                         else
