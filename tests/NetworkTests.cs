@@ -74,8 +74,10 @@ public class NetworkTests : IDisposable
     [Fact]
     public void SdapDatagramIsReadWithUnitIdAndSender()
     {
+        monitor.Stop();
         SdapUdp sdapUdp = new SdapUdp();
         Assert.True(sdapUdp.open("127.0.0.1"));
+        monitor.Start();
         try
         {
             SdapPacket pack = null;
@@ -99,17 +101,17 @@ public class NetworkTests : IDisposable
     }
 
     [Fact]
-    public void VmcGetWithoutReplyReturnsMinusOne()
+    public async Task VmcGetWithoutReplyReturnsMinusOne()
     {
         VmcCommand vmc = new VmcCommand();
         Assert.True(sdcpTcp.openTarget("127.0.0.1"));
         monitor.Stop();
 
         Task<int> get = Task.Run(() => vmc.getSTATgetData("RGAIN", ref sdcpTcp, ref sdcpPacket));
-        bool done = get.Wait(15000);
+        Task first = await Task.WhenAny(get, Task.Delay(15000));
         vmc.IsCommuniceteContinue = false;
 
-        Assert.True(done);
-        Assert.Equal(-1, get.Result);
+        Assert.Same(get, first);
+        Assert.Equal(-1, await get);
     }
 }
