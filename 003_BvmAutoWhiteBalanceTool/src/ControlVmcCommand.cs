@@ -2,7 +2,6 @@ using MonitorNetwork;
 using System;
 using System.Linq;
 using System.Threading;
-using Lib_Probe;
 
 namespace BvmAutoWhiteBalanceTool
 {

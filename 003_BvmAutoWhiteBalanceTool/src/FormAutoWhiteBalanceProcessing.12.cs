@@ -5,43 +5,6 @@ namespace BvmAutoWhiteBalanceTool
 {
     public partial class FormAutoWhiteBalanceProcessing : Form
     {
-        /// <summary>
-        /// The cancel methods read this to choose between calibration and adjustment cancel. Some
-        /// of them set it to a CANCEL_ state so a repeated cancel returns early.
-        /// </summary>
-        private int processing_state;
-        /// <summary>
-        /// Handed from the status helpers to changeAutoWbStateMessage on the UI thread.
-        /// </summary>
-        private string write_prosece_state;
-        private GlobalStatus global_status;
-        private ControlVmsCommand control_vms_command;
-        /// <summary>
-        /// One packet object shared by every command sent from this form.
-        /// </summary>
-        private MonitorNetwork.SdcpPacket sdcpPacket = new MonitorNetwork.SdcpPacket();
-        /// <summary>
-        /// Worker running the adjustment; abortAutoWbThread stops it with Thread.Abort.
-        /// </summary>
-        private System.Threading.Thread thread_auto_white_balance_processing;
-        /// <summary>
-        /// Read by the no-message cancels when the connected value does not match their model.
-        /// ERROR and DONE skip the monitor reset.
-        /// </summary>
-        private LMD_PVM_AUTO_White_BALANCE_STATE white_balance_state;   // LMD/PVM 状態
-
-        #region 定数定義
-        /// <summary>
-        /// Network-lock wait for the cancels that show a message and the debug cancel: 3000 ms.
-        /// </summary>
-        private const int SIGNAL_CHANGE_WAIT_TIME = 3000;   //!< スレッド停止待ち時間
-        /// <summary>
-        /// Poll interval while waiting for the probe lock flag to clear: 1000 ms, for up to 26
-        /// polls.
-        /// </summary>
-        private const int EX_LOCK_TIMEOUT = 1000;           //!< 相手スレッドの占有ロック解除待ち時間
-        #endregion // #region 定数定義
-
         #region Cancelボタンの操作
         /// <summary>
         /// PVMxxx00側で自動色温度調整Cancelをする

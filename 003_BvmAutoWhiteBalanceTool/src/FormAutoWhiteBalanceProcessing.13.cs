@@ -1,4 +1,3 @@
-using Lib_Probe;
 using System;
 using System.ComponentModel;
 using System.Drawing;

@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.Windows.Forms;
-using LibraryProbe;
 using System.Threading;
 using SysaRia;
 

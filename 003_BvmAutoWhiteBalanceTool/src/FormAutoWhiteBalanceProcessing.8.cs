@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using System.Threading;
-using Lib_Probe;
 namespace BvmAutoWhiteBalanceTool
 {
     public partial class FormAutoWhiteBalanceProcessing : Form

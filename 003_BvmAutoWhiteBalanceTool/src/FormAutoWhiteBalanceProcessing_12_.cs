@@ -1,7 +1,5 @@
 using System.Threading;
 using System.Windows.Forms;
-using Monitor_AutoWhiteAdjustment;
-using SOLRERIA;
 
 namespace BvmAutoWhiteBalanceTool
 {

@@ -2,27 +2,8 @@ using System;
 using System.Collections;
 using System.Threading;
 using System.Windows.Forms;
-using MonitorControlCommon;
-using MonitorControlCommon.MenuItemData;
 using System.IO.Ports;
 using MonitorNetwork;
-using StatusOperationNumber;
-using MonitorNetwork.SystemCommand;
-using MonitorNetwork.SystemCommand.BTM;
-using MonitorNetwork.SystemCommand.BTMx;
-using MonitorNetwork.SystemCommand.BVM;
-using MonitorNetwork.SystemCommand.BVMD;
-using MonitorNetwork.SystemCommand.BVMDx;
-using MonitorNetwork.SystemCommand.BVMR;
-using MonitorNetwork.SystemCommand.BVMRx;
-using MonitorNetwork.SystemCommand.BVMx;
-using MonitorNetwork.SystemCommand.LMD;
-using MonitorNetwork.SystemCommand.LMDx;
-using MonitorNetwork.SystemCommand.PVM;
-using MonitorNetwork.SystemCommand.PVMx;
-using MonitorNetwork.SystemCommand.BVMHx;
-using MonitorNetwork.SystemCommand.PVMxxx00;
-using HueRectConstants;
 
 namespace BvmAutoWhiteBalanceTool
 {

@@ -1,6 +1,3 @@
-using Monitor_AutoWhiteAdjustment.Behavior_Base;
-using Monitor_AutoWhiteAdjustment.Form;
-using MonitoringAdjuster.MonitorNetwork;
 using System;
 using System.IO;
 using System.Linq;

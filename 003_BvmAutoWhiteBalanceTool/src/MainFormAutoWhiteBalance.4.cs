@@ -5,7 +5,6 @@ using System.IO;
 using System.Management;
 
 using System.Windows.Forms;
-using Lib_Probe;
 using MonitorNetwork;
 
 namespace BvmAutoWhiteBalanceTool

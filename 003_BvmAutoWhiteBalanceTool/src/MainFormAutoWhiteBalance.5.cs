@@ -9,7 +9,6 @@ namespace BvmAutoWhiteBalanceTool
     using System.IO.Ports;
     using System.Threading;
     using System.Windows.Forms;
-    using Lib_MonitorNetwork;
     using System.Management;
 
     public partial class MainFormAutoWhiteBalance : System.Windows.Forms.Form

@@ -4,12 +4,8 @@ using System.Management; // for Detect Monitor connection.
 using System.Net.NetworkInformation;
 using System.Threading;
 using System.Windows.Forms;
-using SELRINIALatticeCalPT; //PTコマンドに必要
-using VMS_SDCP;
+using MonitorNetwork;
 
-#if !(Lib_Probe)
-using OpticalProbe;
-#endif
 
 namespace BvmAutoWhiteBalanceTool
 {

@@ -5,10 +5,7 @@ using System.Management;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
-using Monitor_AutoWhiteAdjustment;
 using MonitorNetwork;
-using MonitorNetwork.control_common;
-using MonitorNetwork.control_pm;
 using SysaRia;
 
 namespace BvmAutoWhiteBalanceTool

@@ -1,7 +1,3 @@
-using Log;
-using Measurement;
-using Network;
-using Network.Communications;
 using System;
 using System.Diagnostics;
 using System.IO.Ports;
@@ -13,8 +9,6 @@ using System.Resources;
 using System.Runtime;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using Message;
-using Log.Run;
 namespace BvmAutoWhiteBalanceTool
 {
     public partial class MainFormAutoWhiteBalance : System.Windows.Forms.Form

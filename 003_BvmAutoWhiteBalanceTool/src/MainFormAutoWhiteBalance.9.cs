@@ -1,4 +1,3 @@
-using DataFormat_Management;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

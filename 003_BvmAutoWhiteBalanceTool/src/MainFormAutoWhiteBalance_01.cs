@@ -5,12 +5,8 @@ using System.Xml.XPath;
 using System.IO.Ports;
 using System.Management;
 using MonitorNetwork;
-using FortiusSDPlib;
-using Deltacode.OceanOptics.HelperUSB;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement.Window;
 
-using manage_log;
-using Lib_Probe;
 using System.Diagnostics;
 using BvmAutoWhiteBalanceTool.Properties;
 

@@ -2,7 +2,6 @@ using System;
 using SysaRia;
 using MonitorNetwork;
 using System.Windows.Forms;
-using Lib_Probe;
 
 namespace BvmAutoWhiteBalanceTool
 {
