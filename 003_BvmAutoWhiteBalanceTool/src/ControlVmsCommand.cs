@@ -13,7 +13,7 @@ namespace BvmAutoWhiteBalanceTool
     /// packet object that was handed to recvVmsPacket, so after a call that object holds that
     /// call's reply.
     /// </summary>
-    public class ControlVmsCommand
+    public partial class ControlVmsCommand
     {
         /// <summary>
         /// All commands go through this one instance. It also provides conv_endian and

@@ -1,0 +1,268 @@
+using System;
+using System.Threading;
+using System.Windows.Forms;
+using MonitorNetwork;
+
+namespace BvmAutoWhiteBalanceTool
+{
+    public partial class MainFormAutoWhiteBalance : Form
+    {
+        #region 接続モニタのコード(McLineupType の別名)
+        private static class MonitorData
+        {
+            public const int NOT_CONNECTED = McLineupType.None;
+            public const int NBM220_ID = McLineupType.BVM;
+            public const int BM240_ID = McLineupType.LMD_V2;
+            public const int BM170_ID = McLineupType.PVM_V2;
+            public const int RISH_PVM_A170_ID = McLineupType.PVM_A;
+            public const int RISH_LMD_A240_ID = McLineupType.LMDa;
+            public const int RISH_BVM_X171_ID = McLineupType.BVMx;
+            public const int RISH_PVM_X180_ID = McLineupType.PVMx;
+            public const int RISH_BVM_HX310_ID = McLineupType.BVM_HX;
+            public const int RISH_PVM_X180_D2000 = McLineupType.PVM_HX_xxx00;
+            public const int RISH_BVM_HX310_D3100 = McLineupType.BVM_HX_xxx10;
+        }
+
+        private enum TYPE_BVM
+        {
+            BVM = McLineupType.BVM,
+            LMD = McLineupType.LMD_V2,
+            PVM = McLineupType.PVM_V2,
+            TVM = McLineupType.PVM_A,
+            HLM = McLineupType.LMDa,
+            BVMX = McLineupType.BVMx,
+            PVMX = McLineupType.PVMx,
+            BVMHX = McLineupType.BVM_HX,
+            PVMXXX00 = McLineupType.PVM_HX_xxx00,
+            BVMGMK = McLineupType.BVM_HX_xxx10,
+        }
+
+        // オフセット自動設定を行うモニタ(comboBox_DefaultTarget_DropDownClosed)
+        private static class DeviceManage
+        {
+            public enum MonitorType
+            {
+                BVM_300 = McLineupType.BVM,
+                BVM_310 = McLineupType.BVM_HX_xxx10,
+                PVM_300 = McLineupType.PVM_V2,
+                PVM_310 = McLineupType.PVM_A,
+                BVMX_300 = McLineupType.BVMx,
+                BVMX_multi = McLineupType.BVMx,
+                PVMX_300 = McLineupType.PVMx,
+                BVMHX_300 = McLineupType.BVM_HX,
+                PVMXXX00_300 = McLineupType.PVM_HX_xxx00,
+            }
+        }
+
+        // 自動色温度調整の目標輝度モード(モニタが返す値)
+        private enum VALUE_COLOR_TEMPERATURE_TARGET_LUMINANCE_MODE
+        {
+            MATRIX_709 = (int)VmsCommand.BVMxSetting.PICTURE_PRE_1_SIGNAL_FORMAT_709,
+            MATRIX_DCI = (int)VmsCommand.BVMxSetting.PICTURE_PRE_2_SIGNAL_FORMAT_709,
+            XYZ = (int)VmsCommand.BVMxSetting.PICTURE_PRE_2_SIGNAL_FORMAT_XYZ,
+            XYZ_DCI = (int)VmsCommand.BVMxSetting.PICTURE_PRE_1_SIGNAL_FORMAT_XYZ,
+        }
+        #endregion
+
+        #region オフセット表の添字
+        // 参照デバイスリスト内の位置
+        private enum BVM_DEVICE { INDEX_CAL_XYZ = 2, INDEX_CAL_DCINE = 3 }
+        private enum BVM_XYZ_DEVICE { INDEX_CAL_XYZ = 2, INDEX_CAL_WHITE = 3 }
+        private enum LMD_DEVICE { INDEX_CAL_LMD = 1 }
+        private enum PVM_DEVICE { INDEX_CAL_LMD = 1 }
+        private enum PVM_XXX00_DEVICE { INDEX_CAL_XYZ = 2 }
+        // オフセットデータの列
+        private enum OFFSET_DATA_TYPE { INDEX_OFFSET_X = OFFSET_DATA_x, INDEX_OFFSET_Y = OFFSET_DATA_y }
+        #endregion
+
+        // 小数点以下の桁数の上限(目標値・オフセットは 1/1000 単位)
+        private const int DECIMAL_PLACES_MAX = 3;
+
+        #region 目標値の表示
+        /// <summary>
+        /// Shows the stored target chromaticity (thousandths) in the target boxes.
+        /// </summary>
+        private void changeTextboxTargetColorTmpValue()
+        {
+            textBox_Targetx.Text = "0" + global_status.target_value_setting.arithmeticPoint + global_status.target_value_setting.target_x.ToString("000");
+            textBox_Targety.Text = "0" + global_status.target_value_setting.arithmeticPoint + global_status.target_value_setting.target_y.ToString("000");
+        }
+
+        /// <summary>
+        /// Shows the stored target luminances in the luminance boxes.
+        /// </summary>
+        private void changeTextboxTargetLuminanceValue()
+        {
+            textBox_TargetLumiHighlight.Text = global_status.target_value_setting.target_Lumi_Highlight.ToString();
+            textBox_TargetLumiLowlight.Text = global_status.target_value_setting.target_Lumi_Lowlight.ToString();
+        }
+
+        /// <summary>
+        /// True when the text uses only the culture's decimal separator and has at most three
+        /// decimal places.
+        /// </summary>
+        private bool check_demical_point(string input_data)
+        {
+            if (!check_non_number_data(input_data))
+            {
+                return false;
+            }
+            int point = input_data.IndexOf(global_status.target_value_setting.arithmeticPoint, StringComparison.Ordinal);
+            if (point < 0)
+            {
+                return true;
+            }
+            return (input_data.Length - point - global_status.target_value_setting.arithmeticPoint.Length) <= DECIMAL_PLACES_MAX;
+        }
+
+        private void message_demical_point_information()
+        {
+            message_box_error_message(Properties.Resources.ERROR_MESSAGE_DECIMAL_POINT);
+        }
+
+        /// <summary>
+        /// Takes the last valid probe reading as the target chromaticity.
+        /// </summary>
+        private void setTargetMeasuredData()
+        {
+            SysaRia.CIExyY data = writeMonitorProbeMeasureData;
+            if (data == null || !data.IsValid())
+            {
+                return;
+            }
+            global_status.target_value_setting.target_x = (int)(data.x * 1000 + 0.5);
+            global_status.target_value_setting.target_y = (int)(data.y * 1000 + 0.5);
+        }
+        #endregion
+
+        #region モニタ
+        /// <summary>
+        /// OEM models report their name with the leading "PVM" removed; put it back.
+        /// </summary>
+        private void renamePvmLmdModelName(ref string model_name)
+        {
+            if (model_name != null && model_name.StartsWith("-"))
+            {
+                model_name = Properties.Resources.MONITOR_MODEL_PVM + model_name;
+            }
+        }
+
+        /// <summary>
+        /// While manual_reset_remove_monitor is set, drops from sdapList every monitor not heard
+        /// for longer than the longest SDAP broadcast period.
+        /// </summary>
+        private void threadRemoveMonitorList()
+        {
+            while (true)
+            {
+                manual_reset_remove_monitor.WaitOne();
+                lock (sync_object_sdap_list)
+                {
+                    global_status.sdapList.RemoveAll(m => (DateTime.Now - m.receive_time).TotalSeconds > SdapPacket.SDAP_MAX_BROADCAST_PERIOD);
+                }
+                Thread.Sleep(1000);
+            }
+        }
+
+        private void radioButton_PeerToPeer_CheckedChanged(object sender, EventArgs e)
+        {
+            global_status.is_monitor_p2p_select = radioButton_PeerToPeer.Checked;
+        }
+
+        // 以下はモニタ検索・接続の処理(issue 6)で実装する
+        private void button_NetworkSetup_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void button_ShowList_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void textBox_MonitorId_TextChanged(object sender, EventArgs e)
+        {
+        }
+
+        private void textBox_MonitorId_KeyDown(object sender, KeyEventArgs e)
+        {
+        }
+
+        private void button_ConnectMonitor_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void connectPeerToPeerMonitor()
+        {
+        }
+        #endregion
+
+        #region プローブ
+        private void comboBox_SelectProbe_SelectionChangeCommitted(object sender, EventArgs e)
+        {
+            makeProbeInstance();
+            is_probe_change = true;
+        }
+
+        private void comboBox_SelectProbe_KeyDown(object sender, KeyEventArgs e)
+        {
+            // Suppress keyboard input
+            if (e.KeyCode == Keys.Space)
+            {
+                e.Handled = true;
+            }
+            // Show Dropdown
+            else if (!comboBox_SelectProbe.DroppedDown)
+            {
+                if (e.Alt && e.KeyCode == Keys.Down)
+                {
+                    return;
+                }
+                if (e.KeyCode == Keys.Enter || e.KeyCode == Keys.Down || e.KeyCode == Keys.Up || e.KeyCode == Keys.Left || e.KeyCode == Keys.Right)
+                {
+                    e.Handled = true;
+                    SendKeys.Send("{F4}");
+                }
+            }
+            // Dropdown close
+            else
+            {
+                if ((e.KeyCode == Keys.Escape || e.KeyCode == Keys.F4) || (e.Alt && e.KeyCode == Keys.Down))
+                {
+                    e.Handled = true;
+                    comboBox_SelectProbe.DroppedDown = false;
+                }
+            }
+        }
+
+        private void comboBox_SelectProbe_MouseClick(object sender, MouseEventArgs e)
+        {
+        }
+
+        // プローブ校正の処理(issue 6)で実装する
+        private void button_ProbeCalibrate_Click(object sender, EventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// Starts or stops continuous measuring; the measuring thread shows the readings.
+        /// </summary>
+        private void button_StartMeasuring_Click(object sender, EventArgs e)
+        {
+            is_measure_start = !is_measure_start;
+            if (is_measure_start)
+            {
+                manual_reset_event_measure_probe_data.Set();
+            }
+            else
+            {
+                manual_reset_event_measure_probe_data.Reset();
+            }
+            changeProbeMeasureButtonState();
+        }
+        #endregion
+
+        // 自動調整の開始(issue 7)で実装する
+        private void button_AutoAdjustStart_Click(object sender, EventArgs e)
+        {
+        }
+    }
+}
