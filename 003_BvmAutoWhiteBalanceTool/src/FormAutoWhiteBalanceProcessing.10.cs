@@ -131,7 +131,7 @@ namespace BvmAutoWhiteBalanceTool
             global_status.is_sync_object_probe_locked = true;
             try
             {
-                probeStatus = global_status.probe.read(ref xyY_data);
+                probeStatus = (probe_status)global_status.probe.read(ref xyY_data);
             }
             finally
             {

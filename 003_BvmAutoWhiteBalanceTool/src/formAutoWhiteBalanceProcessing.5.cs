@@ -287,7 +287,7 @@ namespace BvmAutoWhiteBalanceTool
                 if (32 != ret) errorInvoke(ret);
                 int high, low;
                 int x_data, y_data;
-                high = global_status.target_value_setting.target_Lumi_Highlight;
+                high = (int)global_status.target_value_setting.target_Lumi_Highlight;
                 // The int cast truncates toward zero. For example, a Lowlight of 100 and
                 // lumi_high_min of 0.275 give 27.5, which becomes 27.
                 low = (int)((float)global_status.target_value_setting.target_Lumi_Lowlight * lumi_high_min);
