@@ -9,7 +9,7 @@ namespace BvmAutoWhiteBalanceTool
     /// State shared by the main window, the adjustment window and the debug-data window: the
     /// connected monitor, the probe, the targets, the per-family tuning values and the matrices.
     /// Members passed by ref or out are fields. The values set here are the ones in force when
-    /// default_setting_v2.csv is absent.
+    /// default_setting_v2.csv is absent; they are the values of the shipped file.
     /// </summary>
     public class GlobalStatus
     {
@@ -80,7 +80,7 @@ namespace BvmAutoWhiteBalanceTool
             public int resolution_scale = 1000;
             public int user_wb_gain_value_min = 50, user_wb_gain_value_max = 3500;
             public int user_wb_bias_value_min = -1500, user_wb_bias_value_max = 1500;
-            public int calc_matrix_value_bias_from_setting_csv = 50;
+            public int calc_matrix_value_bias_from_setting_csv = -55;
         }
 
         public TargetValueSetting target_value_setting = new TargetValueSetting();
@@ -157,34 +157,34 @@ namespace BvmAutoWhiteBalanceTool
         public float pvmxxx00_init_matrix_value_gain = 1.0F, pvmxxx00_calc_matrix_value_gain = 0.9F;
         public float bvmhxxx10_init_matrix_value_gain = 1.0F, bvmhxxx10_calc_matrix_value_gain = 0.9F;
         // PVM/LMD: gain register values (512 = factory)
-        public int pvm_init_matrix_val_gain = 512, pvm_calc_matrix_val_gain = 448;
-        public int lmd_init_matrix_val_gain = 512, lmd_calc_matrix_val_gain = 448;
-        public int bvm_calc_matrix_value_bias = 50, pvm_calc_matrix_value_bias = 50, lmd_calc_matrix_value_bias = 50;
-        public int pvma_calc_matrix_value_bias = 50, lmda_calc_matrix_value_bias = 50, bvmx_calc_matrix_value_bias = 50;
-        public int pvmx_calc_matrix_value_bias = 50, bvmhx_calc_matrix_value_bias = 50, pvmxxx00_calc_matrix_value_bias = 50;
-        public int bvmhxxx10_calc_matrix_value_bias = 50;
+        public int pvm_init_matrix_val_gain = 512, pvm_calc_matrix_val_gain = 460;
+        public int lmd_init_matrix_val_gain = 512, lmd_calc_matrix_val_gain = 460;
+        public int bvm_calc_matrix_value_bias = -55, pvm_calc_matrix_value_bias = -55, lmd_calc_matrix_value_bias = -55;
+        public int pvma_calc_matrix_value_bias = -55, lmda_calc_matrix_value_bias = -55, bvmx_calc_matrix_value_bias = -55;
+        public int pvmx_calc_matrix_value_bias = -55, bvmhx_calc_matrix_value_bias = -55, pvmxxx00_calc_matrix_value_bias = -55;
+        public int bvmhxxx10_calc_matrix_value_bias = -55;
 
         // 終了判定閾値とコントラスト係数
-        public double bvm_finish_threshold_gain = 1.0, bvm_finish_threshold_bias = 1.0, bvm_contrast_factor_high = 1.0, bvm_contrast_factor_low = 1.0;
-        public double pvm_finish_threshold_gain = 1.0, pvm_finish_threshold_bias = 1.0, pvm_contrast_factor_high = 1.0, pvm_contrast_factor_low = 1.0;
-        public double lmd_finish_threshold_gain = 1.0, lmd_finish_threshold_bias = 1.0, lmd_contrast_factor_high = 1.0, lmd_contrast_factor_low = 1.0;
-        public double pvma_finish_threshold_gain = 1.0, pvma_finish_threshold_bias = 1.0, pvma_contrast_factor_high = 1.0, pvma_contrast_factor_low = 1.0;
-        public double lmda_finish_threshold_gain = 1.0, lmda_finish_threshold_bias = 1.0, lmda_contrast_factor_high = 1.0, lmda_contrast_factor_low = 1.0;
-        public double bvmx_finish_threshold_gain = 1.0, bvmx_finish_threshold_bias = 1.0, bvmx_contrast_factor_high = 1.0, bvmx_contrast_factor_low = 1.0;
-        public double pvmx_finish_threshold_gain = 1.0, pvmx_finish_threshold_bias = 1.0, pvmx_contrast_factor_high = 1.0, pvmx_contrast_factor_low = 1.0;
-        public double bvmhx_finish_threshold_gain = 1.0, bvmhx_finish_threshold_bias = 1.0, bvmhx_contrast_factor_high = 1.0, bvmhx_contrast_factor_low = 1.0;
-        public double pvmxxx00_finish_threshold_gain = 1.0, pvmxxx00_finish_threshold_bias = 1.0, pvmxxx00_contrast_factor_high = 1.0, pvmxxx00_contrast_factor_low = 1.0;
-        public double bvmhxxx10_finish_threshold_gain = 1.0, bvmhxxx10_finish_threshold_bias = 1.0, bvmhxxx10_contrast_factor_high = 1.0, bvmhxxx10_contrast_factor_low = 1.0;
-        public int pvm_threshold_tight = 1, pvm_threshold_loose = 2, pvm_gain_bias_error_counter = 3;
-        public int lmd_threshold_tight = 1, lmd_threshold_loose = 2, lmd_gain_bias_error_counter = 3;
-        public int lmda_threshold_tight = 1, lmda_threshold_loose = 2, lmda_gain_bias_error_counter = 3;
+        public double bvm_finish_threshold_gain = 0.002, bvm_finish_threshold_bias = 0.002, bvm_contrast_factor_high = 0.001, bvm_contrast_factor_low = 0.001;
+        public double pvm_finish_threshold_gain = 0.002, pvm_finish_threshold_bias = 0.002, pvm_contrast_factor_high = 0.001, pvm_contrast_factor_low = 0.001;
+        public double lmd_finish_threshold_gain = 0.002, lmd_finish_threshold_bias = 0.002, lmd_contrast_factor_high = 0.001, lmd_contrast_factor_low = 0.001;
+        public double pvma_finish_threshold_gain = 0.002, pvma_finish_threshold_bias = 0.002, pvma_contrast_factor_high = 0.001, pvma_contrast_factor_low = 0.001;
+        public double lmda_finish_threshold_gain = 0.002, lmda_finish_threshold_bias = 0.002, lmda_contrast_factor_high = 0.001, lmda_contrast_factor_low = 0.001;
+        public double bvmx_finish_threshold_gain = 0.002, bvmx_finish_threshold_bias = 0.002, bvmx_contrast_factor_high = 0.001, bvmx_contrast_factor_low = 0.001;
+        public double pvmx_finish_threshold_gain = 0.002, pvmx_finish_threshold_bias = 0.002, pvmx_contrast_factor_high = 0.001, pvmx_contrast_factor_low = 0.001;
+        public double bvmhx_finish_threshold_gain = 0.002, bvmhx_finish_threshold_bias = 0.002, bvmhx_contrast_factor_high = 0.001, bvmhx_contrast_factor_low = 0.001;
+        public double pvmxxx00_finish_threshold_gain = 0.002, pvmxxx00_finish_threshold_bias = 0.002, pvmxxx00_contrast_factor_high = 0.001, pvmxxx00_contrast_factor_low = 0.001;
+        public double bvmhxxx10_finish_threshold_gain = 0.002, bvmhxxx10_finish_threshold_bias = 0.002, bvmhxxx10_contrast_factor_high = 0.001, bvmhxxx10_contrast_factor_low = 0.001;
+        public int pvm_threshold_tight = 1, pvm_threshold_loose = 3, pvm_gain_bias_error_counter = 3;
+        public int lmd_threshold_tight = 1, lmd_threshold_loose = 3, lmd_gain_bias_error_counter = 3;
+        public int lmda_threshold_tight = 1, lmda_threshold_loose = 3, lmda_gain_bias_error_counter = 3;
 
         // 待ち時間(ms)
         public int pvm_lmd_signal_change_wait_msec = 3000;
-        public int pvm_lmd_measure_wait_msec = 1000;
-        public int bvm_measure_wait_msec = 1000, pvma_measure_wait_msec = 1000, lmda_measure_wait_msec = 1000;
-        public int bvmx_measure_wait_msec = 1000, pvmx_measure_wait_msec = 1000, bvmhx_measure_wait_msec = 1000;
-        public int pvmxxx00_measure_wait_msec = 1000, bvmhxxx10_measure_wait_msec = 1000;
+        public int pvm_lmd_measure_wait_msec = 500;
+        public int bvm_measure_wait_msec = 500, pvma_measure_wait_msec = 500, lmda_measure_wait_msec = 500;
+        public int bvmx_measure_wait_msec = 500, pvmx_measure_wait_msec = 500, bvmhx_measure_wait_msec = 500;
+        public int pvmxxx00_measure_wait_msec = 500, bvmhxxx10_measure_wait_msec = 500;
         #endregion
 
         #region マトリクス

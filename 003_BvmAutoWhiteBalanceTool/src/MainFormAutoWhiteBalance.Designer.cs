@@ -330,7 +330,9 @@ namespace BvmAutoWhiteBalanceTool
             resources.GetString("comboBox_SelectProbe.Items4"),
             resources.GetString("comboBox_SelectProbe.Items5"),
             resources.GetString("comboBox_SelectProbe.Items6"),
-            resources.GetString("comboBox_SelectProbe.Items7")});
+            resources.GetString("comboBox_SelectProbe.Items7"),
+            resources.GetString("comboBox_SelectProbe.Items8"),
+            resources.GetString("comboBox_SelectProbe.Items9")});
             this.comboBox_SelectProbe.Name = "comboBox_SelectProbe";
             this.comboBox_SelectProbe.SelectionChangeCommitted += new System.EventHandler(this.comboBox_SelectProbe_SelectionChangeCommitted);
             this.comboBox_SelectProbe.KeyDown += new System.Windows.Forms.KeyEventHandler(this.comboBox_SelectProbe_KeyDown);
