@@ -132,16 +132,16 @@ namespace BvmAutoWhiteBalanceTool
         public Resolutions bvmhxxx10_resolutions = new Resolutions();
 
         // 調整ループ回数
-        public int bvm_adjust_roop_num_gain = 10, bvm_adjust_roop_num_bias = 10, bvm_error_roop_num = 3;
-        public int pvm_adjust_roop_num_gain = 10, pvm_adjust_roop_num_bias = 10, pvm_error_roop_num = 3;
-        public int lmd_adjust_roop_num_gain = 10, lmd_adjust_roop_num_bias = 10, lmd_error_roop_num = 3;
-        public int pvma_adjust_roop_num_gain = 10, pvma_adjust_roop_num_bias = 10, pvma_error_roop_num = 3;
-        public int lmda_adjust_roop_num_gain = 10, lmda_adjust_roop_num_bias = 10, lmda_error_roop_num = 3;
-        public int bvmx_adjust_loop_num_gain = 10, bvmx_adjust_loop_num_bias = 10, bvmx_error_loop_num = 3;
-        public int pvmx_adjust_loop_num_gain = 10, pvmx_adjust_loop_num_bias = 10, pvmx_error_loop_num = 3;
-        public int bvmhx_adjust_loop_num_gain = 10, bvmhx_adjust_loop_num_bias = 10, bvmhx_error_loop_num = 3;
-        public int pvmxxx00_adjust_loop_num_gain = 10, pvmxxx00_adjust_loop_num_bias = 10, pvmxxx00_error_loop_num = 3;
-        public int bvmhxxx10_adjust_loop_num_gain = 10, bvmhxxx10_adjust_loop_num_bias = 10, bvmhxxx10_error_loop_num = 3;
+        public int bvm_adjust_roop_num_gain = 0, bvm_adjust_roop_num_bias = 0, bvm_error_roop_num = 10;
+        public int pvm_adjust_roop_num_gain = 0, pvm_adjust_roop_num_bias = 0, pvm_error_roop_num = 10;
+        public int lmd_adjust_roop_num_gain = 0, lmd_adjust_roop_num_bias = 0, lmd_error_roop_num = 10;
+        public int pvma_adjust_roop_num_gain = 0, pvma_adjust_roop_num_bias = 0, pvma_error_roop_num = 10;
+        public int lmda_adjust_roop_num_gain = 0, lmda_adjust_roop_num_bias = 0, lmda_error_roop_num = 10;
+        public int bvmx_adjust_loop_num_gain = 0, bvmx_adjust_loop_num_bias = 0, bvmx_error_loop_num = 10;
+        public int pvmx_adjust_loop_num_gain = 0, pvmx_adjust_loop_num_bias = 0, pvmx_error_loop_num = 10;
+        public int bvmhx_adjust_loop_num_gain = 0, bvmhx_adjust_loop_num_bias = 0, bvmhx_error_loop_num = 10;
+        public int pvmxxx00_adjust_loop_num_gain = 0, pvmxxx00_adjust_loop_num_bias = 0, pvmxxx00_error_loop_num = 10;
+        public int bvmhxxx10_adjust_loop_num_gain = 0, bvmhxxx10_adjust_loop_num_bias = 0, bvmhxxx10_error_loop_num = 10;
 
         // ガンマ
         public float bvm_gamma = 2.2F, pvm_gamma = 2.2F, lmd_gamma = 2.2F, pvma_gamma = 2.2F, lmda_gamma = 2.2F;

@@ -260,9 +260,73 @@ namespace BvmAutoWhiteBalanceTool
         }
         #endregion
 
-        // 自動調整の開始(issue 7)で実装する
+        /// <summary>
+        /// Checks the targets (and, for BVM, that the monitor's channel still matches the tool),
+        /// asks the family's confirmation, then runs the adjustment window modally with the debug
+        /// logs open.
+        /// </summary>
         private void button_AutoAdjustStart_Click(object sender, EventArgs e)
         {
+            if (is_check_target_value_NG())
+            {
+                return;
+            }
+            if (global_status.connected_monitor == McLineupType.BVM)
+            {
+                bool is_same_setting;
+                lock (global_status.sync_object_network)
+                {
+                    is_same_setting = checkMonitorChannelSetting();
+                }
+                if (!is_same_setting)
+                {
+                    message_box_error_message(Properties.Resources.ERROR_MESSAGE_CHANGE_MONITOR_SETTING);
+                    return;
+                }
+            }
+
+            string message;
+            switch (global_status.connected_monitor)
+            {
+                case McLineupType.BVM:
+                    message = Properties.Resources.MAIN_FORM_AUTO_ADJUST_MESSAGE_BVM;
+                    break;
+                case McLineupType.LMD_V2:
+                case McLineupType.PVM_V2:
+                    message = Properties.Resources.MAIN_FORM_AUTO_ADJUST_MESSAGE_LMD_PVM;
+                    break;
+                case McLineupType.PVM_A:
+                case McLineupType.LMDa:
+                    message = Properties.Resources.MAIN_FORM_AUTO_ADJUST_MESSAGE_LMDA_PVMA;
+                    break;
+                default:
+                    message = Properties.Resources.MAIN_FORM_AUTO_ADJUST_MESSAGE_BVMX;
+                    break;
+            }
+            using (FormSelectOkorCancel dialog = new FormSelectOkorCancel(message, Properties.Resources.MAIN_FORM_FORM_TITLE))
+            {
+                dialog.StartPosition = FormStartPosition.CenterParent;
+                if (dialog.ShowDialog(this) != DialogResult.OK)
+                {
+                    return;
+                }
+            }
+
+            global_status.input_signal = comboBox_LmdPvmInputSignal.SelectedIndex;
+            // ログの書き出し先(ADJUST_LOG_FILE, MAKE_MATRIX_LOG_FILE のフォルダ)
+            System.IO.Directory.CreateDirectory(program_data_file_save_path + "\\debug_file_v2");
+            make_matrix_debug_file();
+            try
+            {
+                start_auto_wb = new FormAutoWhiteBalanceProcessing(global_status);
+                start_auto_wb.ShowDialog(this);
+                start_auto_wb.Dispose();
+            }
+            finally
+            {
+                close_matrix_debug_file();
+                start_auto_wb = null;
+            }
         }
     }
 }

@@ -30,7 +30,7 @@ namespace MonitorStandIn
         //---identity
         public string ModelName;
         public byte UnitId;
-        public string SoftwareVersion = "1.00";
+        public string SoftwareVersion = "2.10";
         public string SerialNumber = "1000001";
 
         //---VMC text state (factory values of the tool)
@@ -48,7 +48,12 @@ namespace MonitorStandIn
         public bool MenuShown = false;
 
         //---VMS state; user white balance per family (VmsCommand.FAMILY_*), R G B
-        public int[][] UserWbGain = NewPerFamily(1024);
+        public int[][] UserWbGain;
+        /// <summary>
+        /// User white balance gain that leaves a channel as it is: the PVM-A counts in 128ths, the
+        /// LMD-A in 512ths (its factory gain, the top of its range), the others in 1024ths.
+        /// </summary>
+        public readonly int UserWbGainUnity;
         public int[][] UserWbBias = NewPerFamily(0);
         /// <summary>
         /// Family whose user white balance is shown: the one the last user white balance command
@@ -79,7 +84,10 @@ namespace MonitorStandIn
         public bool ControlLocked = false;
         public byte NetworkSwitch = 0x02;
         public byte RegionConfig = 0x01;
-        public short Backlight = 100;
+        /// <summary>
+        /// Backlight 0..100; the light scales with it, BACKLIGHT_UNITY giving the white level.
+        /// </summary>
+        public short Backlight = BACKLIGHT_UNITY;
         /// <summary>
         /// White level factor set by the contrast/brightness Y adjustment.
         /// </summary>
@@ -108,7 +116,8 @@ namespace MonitorStandIn
         static readonly double[] CHANNEL_SHARE = { 0.2200, 0.7152, 0.0680 };
         const double WHITE_LEVEL = 100.0;           // cd/m2 of full white at unity settings
         const double VMC_GAIN_UNITY = 512, VMC_BIAS_SCALE = 2000;
-        const double USER_WB_GAIN_UNITY = 1024, USER_WB_BIAS_SCALE = 10000;
+        const double USER_WB_BIAS_SCALE = 10000;
+        const short BACKLIGHT_UNITY = 50;
         const double PANEL_BIAS_SCALE = 20000;
         const double VIDEO_BLACK = 64, VIDEO_WHITE = 940;
 
@@ -124,6 +133,8 @@ namespace MonitorStandIn
         {
             ModelName = modelName;
             UnitId = unitId;
+            UserWbGainUnity = modelName.StartsWith("PVM-A") ? 128 : modelName.StartsWith("LMD-A") ? 512 : 1024;
+            UserWbGain = NewPerFamily(UserWbGainUnity);
         }
 
         public void Start()
@@ -166,8 +177,8 @@ namespace MonitorStandIn
             {
                 for (int c = 0; c < 3; c++)
                 {
-                    double gain = Gain[c] / VMC_GAIN_UNITY * UserWbGain[ActiveFamily][c] / USER_WB_GAIN_UNITY
-                        * PanelGain[c] * Contrast / 80.0 * Backlight / 100.0 * LuminanceScale;
+                    double gain = Gain[c] / VMC_GAIN_UNITY * UserWbGain[ActiveFamily][c] / (double)UserWbGainUnity
+                        * PanelGain[c] * Contrast / 80.0 * Backlight / BACKLIGHT_UNITY * LuminanceScale;
                     double bias = Bias[c] / VMC_BIAS_SCALE + UserWbBias[ActiveFamily][c] / USER_WB_BIAS_SCALE
                         + PanelBias[c] / PANEL_BIAS_SCALE + (Brightness - 50) / 500.0;
                     double drive = Math.Max(0.0, SignalLevel(c) * gain + bias);
