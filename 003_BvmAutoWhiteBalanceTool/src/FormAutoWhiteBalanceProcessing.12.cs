@@ -197,9 +197,9 @@ namespace BvmAutoWhiteBalanceTool
             global_status.is_sync_object_network_locked = true;
             try
             {
-                // Only CONNECTED_BVML gets commands here. Any other value, including those
+                // Only CONNECTED_BVM gets commands here. Any other value, including those
                 // errorInvoke routes here, takes the else branch.
-                if (global_status.connected_monitor == CONNECTED_BVML)
+                if (global_status.connected_monitor == CONNECTED_BVM)
                 {
                     // 輝度センサキャリブレーションをキャンセル中
                     if (processing_state == CANCEL_FACTORY_CALIBRATION_PROCESSING_STATE
@@ -687,7 +687,7 @@ namespace BvmAutoWhiteBalanceTool
                                 break;
                             // Models without their own no-message cancel, and the no-connection
                             // state, share cancelAutoWhiteBalanceNoMessage. Its else branch
-                            // handles every value other than CONNECTED_BVML.
+                            // handles every value other than CONNECTED_BVM.
                             case CONNECTED_LMD:         // 不正な値
                             case CONNECTED_PVM:         // 不正な値
                             case CONNECTED_BVM:         // 不正な値

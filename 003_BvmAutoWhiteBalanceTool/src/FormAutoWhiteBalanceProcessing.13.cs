@@ -81,6 +81,7 @@ namespace BvmAutoWhiteBalanceTool
         /// </summary>
         private void changeAutoWbStateMessage()
         {
+            label_Status.Text = write_prosece_state;
             // The dialog state is recovered by comparing the chosen message text, so the resource
             // strings must stay distinct from one another. Cancel is disabled only for the text
             // set by ADJ_CONTRAST, and the ADJUST_USER_WB branch leaves the button as it was.

@@ -16,8 +16,6 @@ namespace BvmAutoWhiteBalanceTool
         private const int CONNECTED_BVMHX = McLineupType.BVM_HX;
         private const int CONNECTED_PVMXXX00 = McLineupType.PVM_HX_xxx00;
         private const int CONNECTED_BVMHXXX10 = McLineupType.BVM_HX_xxx10;
-        // BVM の別名(FormAutoWhiteBalanceProcessing.12.cs の一箇所だけがこの名前を使う)
-        private const int CONNECTED_BVML = CONNECTED_BVM;
 
         private enum MONITOR_SELECT_STATUS
         {
@@ -52,12 +50,6 @@ namespace BvmAutoWhiteBalanceTool
         private const int WB_ADJUST_SEQUENCE_COMPLETE = STATE_AUTO_WB_ENDING;
         private const int CANCEL_WB_ADJUST_PROCESSING_STATE = STATE_CALNCEL_AUTO_WB_PROCESSING;
         private const int CANCEL_FACTORY_CALIBRATION_PROCESSING_STATE = STATE_CALNCEL_CALIBRATION_PROCESSING;
-
-        // ユーザWB開始の状態(formAutoWhiteBalanceProcessing.5.cs がこの名前で読む)
-        private enum CONSTRUCTOR_COMMENT_VALUES
-        {
-            BVM_CONFIRM_BACKLIGHT_VALUE = STATE_USER_WB_SETTING,
-        }
         #endregion
 
         #region 処理結果

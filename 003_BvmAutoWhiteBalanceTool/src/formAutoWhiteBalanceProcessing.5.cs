@@ -273,7 +273,7 @@ namespace BvmAutoWhiteBalanceTool
         {
             // Bias is marked in spec before the first pass.
             calc_setting_value.progressUserWb.inSpecBias = true;
-            processing_state = (int)CONSTRUCTOR_COMMENT_VALUES.BVM_CONFIRM_BACKLIGHT_VALUE;
+            processing_state = START_USER_WB_PROCESSING_STATE;
             methodInvokeBvmStatusMessage(processing_state);
 
             //ユーザＷＢ開始（IQDC設定 → フラットB設定 → EVF設定）
@@ -350,7 +350,7 @@ namespace BvmAutoWhiteBalanceTool
         private void autoWhiteBalanceUserWbPvma()
         {
             calc_setting_value.progressUserWb.inSpecBias = true;
-            processing_state = (int)CONSTRUCTOR_COMMENT_VALUES.BVM_CONFIRM_BACKLIGHT_VALUE;
+            processing_state = START_USER_WB_PROCESSING_STATE;
             methodInvokePvmaStatusMessage(processing_state);
             
 
@@ -477,7 +477,7 @@ namespace BvmAutoWhiteBalanceTool
         private void autoWhiteBalanceUserWbBvmx()
         {
             calc_setting_value.progressUserWb.inSpecBias = true;
-            processing_state = (int)CONSTRUCTOR_COMMENT_VALUES.BVM_CONFIRM_BACKLIGHT_VALUE;
+            processing_state = START_USER_WB_PROCESSING_STATE;
             methodInvokeBvmxStatusMessage(processing_state);
 
             //ユーザＷＢ開始（IQDC設定 → フラットB設定 → EVF設定）
@@ -608,7 +608,7 @@ namespace BvmAutoWhiteBalanceTool
         private void autoWhiteBalanceUserWbLmda()
         {
             //// 調整開始
-            processing_state = (int)CONSTRUCTOR_COMMENT_VALUES.BVM_CONFIRM_BACKLIGHT_VALUE;
+            processing_state = START_USER_WB_PROCESSING_STATE;
             methodInvokeLmdaStatusMessage(processing_state);
 
             // target_low starts at 27 and neither branch changes it. Lowlight is never used for
@@ -758,7 +758,7 @@ namespace BvmAutoWhiteBalanceTool
         private void autoWhiteBalanceUserWbPvmx()
         {
             calc_setting_value.progressUserWb.inSpecBias = true;
-            processing_state = (int)CONSTRUCTOR_COMMENT_VALUES.BVM_CONFIRM_BACKLIGHT_VALUE;
+            processing_state = START_USER_WB_PROCESSING_STATE;
             methodInvokePvmxStatusMessage(processing_state);
 
             //ユーザＷＢ開始（IQDC設定 → フラットB設定 → EVF設定）
@@ -879,7 +879,7 @@ namespace BvmAutoWhiteBalanceTool
             // The BVM-HX sequence. Unlike the others, its loop runs only gain passes, with no bias
             // pass in between.
             calc_setting_value.progressUserWb.inSpecBias = true;
-            processing_state = (int)CONSTRUCTOR_COMMENT_VALUES.BVM_CONFIRM_BACKLIGHT_VALUE;
+            processing_state = START_USER_WB_PROCESSING_STATE;
             methodInvokeBvmhxStatusMessage(processing_state);
             
             //ユーザＷＢ開始（IQDC設定 → フラットB設定 → EVF設定）
