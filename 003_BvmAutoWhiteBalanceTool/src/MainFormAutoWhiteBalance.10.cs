@@ -142,14 +142,14 @@ namespace BvmAutoWhiteBalanceTool
             // C:\A\bin\tool.exe gives C:\A\, and the manual is then read from C:\A\doc\.
             var path = Application.ExecutablePath;
             string folderPath = "";
-            var splitdata = path.Split('\\');
+            var splitdata = path.Split(Path.DirectorySeparatorChar);
 
             for (int i = 0; i < splitdata.Length - 2; i++)
             {
                 folderPath += splitdata[i];
-                folderPath += "\\";
+                folderPath += Path.DirectorySeparatorChar;
             }
-            folderPath += "doc\\" + file_name;
+            folderPath += "doc" + Path.DirectorySeparatorChar + file_name;
 
             open_pdf_file(folderPath);
         }

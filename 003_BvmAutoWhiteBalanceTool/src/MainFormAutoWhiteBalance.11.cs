@@ -169,29 +169,207 @@ namespace BvmAutoWhiteBalanceTool
             global_status.is_monitor_p2p_select = radioButton_PeerToPeer.Checked;
         }
 
-        // 以下はモニタ検索・接続の処理(issue 6)で実装する
+        /// <summary>
+        /// Lets the user pick this machine's network adapter, listens for SDAP on its address and
+        /// enables the monitor list and the connect controls.
+        /// </summary>
         private void button_NetworkSetup_Click(object sender, EventArgs e)
         {
+            formNetworkAdaptor = new FormSelectNetworkAdapter(ref global_status);
+            formNetworkAdaptor.StartPosition = FormStartPosition.CenterParent;
+            DialogResult rt = formNetworkAdaptor.ShowDialog(this);
+            // アドレス変更イベントで閉じられた場合は既に破棄されている
+            if (formNetworkAdaptor != null)
+            {
+                formNetworkAdaptor.Dispose();
+                formNetworkAdaptor = null;
+            }
+            if (DialogResult.OK != rt)
+            {
+                return;
+            }
+
+            // 以前のアダプタ設定を破棄
+            if (global_status.doneNetwrokAdapterSetting)
+            {
+                resetNetworkSetting();
+            }
+            if (!global_status.sdapUdp.open(global_status.selectNetworkAdapterIpAddr))
+            {
+                global_status.sdapUdp.close();
+                return;
+            }
+            // SDAPの受信とモニタリストの整理を開始
+            timer = new System.Threading.Timer(timerReceiveSdap, null, 0, SDAP_RECEIVE_PERIOD);
+            manual_reset_remove_monitor.Set();
+
+            global_status.doneNetwrokAdapterSetting = true;
+            button_ShowList.Enabled = true;
+            radioButton_PeerToPeer.Enabled = true;
+            button_ConnectMonitor.Enabled = true;
         }
 
+        // SDAP受信の周期(ms)
+        private const int SDAP_RECEIVE_PERIOD = 500;
+
+        /// <summary>
+        /// Timer callback: takes every queued SDAP packet into sdapList, one entry per monitor
+        /// (address and unit id), with the time it was last heard.
+        /// </summary>
+        private void timerReceiveSdap(object state)
+        {
+            SdapPacket pack;
+            string matched;
+            while (global_status.sdapUdp.read(null, out pack, out matched))
+            {
+                MonitorList monitor = new MonitorList();
+                monitor.sdap = pack;
+                monitor.receive_time = DateTime.Now;
+                lock (sync_object_sdap_list)
+                {
+                    int index = global_status.sdapList.FindIndex(m => m.sdap.unitID == pack.unitID
+                        && new System.Net.IPAddress(m.sdap.ipAddress).Equals(new System.Net.IPAddress(pack.ipAddress)));
+                    if (index < 0)
+                    {
+                        global_status.sdapList.Add(monitor);
+                    }
+                    else
+                    {
+                        global_status.sdapList[index] = monitor;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Shows the monitors heard on the LAN; the chosen one fills the monitor id and address.
+        /// </summary>
         private void button_ShowList_Click(object sender, EventArgs e)
         {
+            System.Collections.Generic.List<MonitorList> monitors;
+            lock (sync_object_sdap_list)
+            {
+                monitors = new System.Collections.Generic.List<MonitorList>(global_status.sdapList);
+            }
+            formSelectMonitor = new FormSelectMonitor(monitors);
+            formSelectMonitor.StartPosition = FormStartPosition.CenterParent;
+            if (DialogResult.OK == formSelectMonitor.ShowDialog(this) && formSelectMonitor.selected_monitor != null)
+            {
+                textBox_MonitorId.Text = formSelectMonitor.selected_monitor.sdap.unitID.ToString();
+                textBox_MonitorIpAddress.Text = new System.Net.IPAddress(formSelectMonitor.selected_monitor.sdap.ipAddress).ToString();
+            }
+            // ネットワーク設定のリセットで閉じられた場合は既に破棄されている
+            if (formSelectMonitor != null)
+            {
+                formSelectMonitor.Dispose();
+                formSelectMonitor = null;
+            }
         }
 
+        // 最後に受け付けたモニタID
+        private string old_monitor_id_text = "";
+
+        /// <summary>
+        /// The monitor id is a unit id (digits, 0-255); anything else goes back to the last
+        /// accepted text. A changed id clears the address found for the old one.
+        /// </summary>
         private void textBox_MonitorId_TextChanged(object sender, EventArgs e)
         {
+            byte id;
+            string text = textBox_MonitorId.Text;
+            if (text == "" || (byte.TryParse(text, out id) && text.Trim() == text && text[0] != '+'))
+            {
+                if (text != old_monitor_id_text)
+                {
+                    textBox_MonitorIpAddress.Text = "";
+                }
+                old_monitor_id_text = text;
+            }
+            else
+            {
+                textBox_MonitorId.Text = old_monitor_id_text;
+                textBox_MonitorId.Select(textBox_MonitorId.Text.Length, 0);
+            }
         }
 
         private void textBox_MonitorId_KeyDown(object sender, KeyEventArgs e)
         {
+            // Enterで接続
+            if (e.KeyCode == Keys.Enter)
+            {
+                e.SuppressKeyPress = true;
+                if (button_ConnectMonitor.Enabled)
+                {
+                    button_ConnectMonitor.PerformClick();
+                }
+            }
         }
 
+        /// <summary>
+        /// Connects to the monitor: peer to peer when that is selected, otherwise the monitor heard
+        /// on the LAN with the typed unit id.
+        /// </summary>
         private void button_ConnectMonitor_Click(object sender, EventArgs e)
         {
+            if (global_status.is_monitor_p2p_select)
+            {
+                Cursor.Current = Cursors.WaitCursor;
+                close_tcp_connect();
+                connectPeerToPeerMonitor();
+                return;
+            }
+
+            byte monitor_id;
+            string ip_addr = null;
+            bool found = false;
+            // ID 0 はP2P用
+            if (byte.TryParse(textBox_MonitorId.Text, out monitor_id) && monitor_id != 0)
+            {
+                lock (sync_object_sdap_list)
+                {
+                    found = search_monitor_ipaddr(global_status.sdapList, monitor_id, out ip_addr);
+                }
+            }
+            if (!found)
+            {
+                message_box_error_message(Properties.Resources.ERROR_MESSAGE_NOT_FOUND_LAN_MONITOR);
+                return;
+            }
+
+            Cursor.Current = Cursors.WaitCursor;
+            close_tcp_connect();
+            textBox_MonitorIpAddress.Text = ip_addr;
+            if (!connectMonitor(ip_addr, monitor_id.ToString()))
+            {
+                textBox_MonitorIpAddress.Text = "";
+                message_box_error_message(Properties.Resources.ERROR_MESSAGE_NOT_FOUND_LAN_MONITOR);
+            }
         }
 
+        // P2P接続するモニタのアドレス(App.config の appSettings)
+        private const string P2P_MONITOR_IP_ADDRESS_KEY = "P2PMonitorIpAddress";
+        private const string P2P_MONITOR_IP_ADDRESS_DEFAULT = "192.168.0.1";
+
+        /// <summary>
+        /// Connects to the monitor wired directly to this machine (unit id 0) at the address set in
+        /// the program's configuration file.
+        /// </summary>
         private void connectPeerToPeerMonitor()
         {
+            string ip_addr = System.Configuration.ConfigurationManager.AppSettings[P2P_MONITOR_IP_ADDRESS_KEY];
+            if (string.IsNullOrEmpty(ip_addr))
+            {
+                ip_addr = P2P_MONITOR_IP_ADDRESS_DEFAULT;
+            }
+            if (connectMonitor(ip_addr, "0"))
+            {
+                textBox_MonitorIpAddress.Text = ip_addr;
+            }
+            else
+            {
+                textBox_MonitorIpAddress.Text = "";
+                message_box_error_message(Properties.Resources.ERROR_MESSAGE_NOT_FOUND_P2P_MONITOR);
+            }
         }
         #endregion
 
@@ -235,11 +413,46 @@ namespace BvmAutoWhiteBalanceTool
 
         private void comboBox_SelectProbe_MouseClick(object sender, MouseEventArgs e)
         {
+            // 選択は SelectionChangeCommitted で処理する
         }
 
-        // プローブ校正の処理(issue 6)で実装する
+        // IProbe.getMessageString に渡す校正時の案内の要求
+        private const string GET_MESSAGE_CALIBRATE = "Calibrate";
+
+        /// <summary>
+        /// Calibrates the probe after showing its prompt (if it has one); Start Measuring follows
+        /// the result.
+        /// </summary>
         private void button_ProbeCalibrate_Click(object sender, EventArgs e)
         {
+            string message = global_status.probe.getMessageString(GET_MESSAGE_CALIBRATE);
+            if (message != "")
+            {
+                FormSelectOkorCancel dialog = new FormSelectOkorCancel(message, Properties.Resources.MAIN_FORM_FORM_TITLE);
+                dialog.StartPosition = FormStartPosition.CenterParent;
+                if (DialogResult.OK != dialog.ShowDialog(this))
+                {
+                    return;
+                }
+            }
+
+            Cursor.Current = Cursors.WaitCursor;
+            bool result;
+            lock (global_status.sync_object_probe)
+            {
+                result = global_status.probe.calibrate();
+            }
+            global_status.probeCalibrated = result;
+            if (result)
+            {
+                label_ProbeStatus.Text = Properties.Resources.MAIN_FORM_PROBE_STATUS_CALIBRATED;
+            }
+            else
+            {
+                label_ProbeStatus.Text = Properties.Resources.MAIN_FORM_PROBE_STATUS_NOT_CALIBRATE;
+                message_box_error_message(Properties.Resources.ERROR_MESSAGE_PROBE_NOT_CONNECT);
+            }
+            changeProbeMeasureButtonState();
         }
 
         /// <summary>
@@ -256,6 +469,8 @@ namespace BvmAutoWhiteBalanceTool
             {
                 manual_reset_event_measure_probe_data.Reset();
             }
+            // 測定中はプローブを変更させない
+            comboBox_SelectProbe.Enabled = !is_measure_start;
             changeProbeMeasureButtonState();
         }
         #endregion

@@ -169,6 +169,7 @@ namespace BvmAutoWhiteBalanceTool
             thread_keep_connect_monitor = new Thread(threadKeepConnectMonitor);
 
             // モニター管理LIST初期化スレッド
+            sync_object_sdap_list = new object();
             thread_remove_monitor_list = new Thread(threadRemoveMonitorList);
             manual_reset_remove_monitor = new ManualResetEvent(false);
             // Background threads do not keep the process alive, so an early return after

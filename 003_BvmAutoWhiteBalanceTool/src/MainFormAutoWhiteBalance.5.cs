@@ -811,9 +811,7 @@ namespace BvmAutoWhiteBalanceTool
             // signal xyz対応
             if (global_status.select_monitor_setting.is_signal_format_xyz)
             {
-                // The count comes from bvm_device_type_array while items come from
-                // bvm_xyz_device_type_array. The xyz list must be at least as long.
-                for (int device_count = 0; device_count < bvm_device_type_array.Count; device_count++)
+                for (int device_count = 0; device_count < bvm_xyz_device_type_array.Count; device_count++)
                 {
                     comboBox_ReferenceMonitorDevice.Items.Add(bvm_xyz_device_type_array[device_count].ToString());
                 }

@@ -1024,71 +1024,70 @@ namespace BvmAutoWhiteBalanceTool
 
         private void checkBox_YAdjustment_PVMA_CheckedChanged(object sender, EventArgs e)
         {
-            // Each Y-adjustment handler stores its own box as is but stores every other model's
-            // flag inverted from its box, and the last handler to fire sets whether the high-light
-            // box is enabled.
+            // Each Y-adjustment handler stores every model's flag from its box, and the last
+            // handler to fire sets whether the high-light box is enabled.
             global_status.target_value_setting.is_y_adjustment_pvma = checkBox_YAdjustment_PVMA.Checked;
             textBox_TargetLumiHighlight.Enabled = checkBox_YAdjustment_PVMA.Checked;
-            global_status.target_value_setting.is_y_adjustment_bvmx = !checkBox_YAdjustment_BVMX.Checked;
-            global_status.target_value_setting.is_y_adjustment_pvmx = !checkBox_YAdjustment_PVMX.Checked;
-            global_status.target_value_setting.is_y_adjustment_bvmhx = !checkBox_YAdjustment_BVMHX.Checked;
-            global_status.target_value_setting.is_y_adjustment_pvmxxx00 = !checkBox_YAdjustment_PVMXXX00.Checked;
-            global_status.target_value_setting.is_y_adjustment_bvmhxxx10 = !checkBox_YAdjustment_BVMHXXX10.Checked;
+            global_status.target_value_setting.is_y_adjustment_bvmx = checkBox_YAdjustment_BVMX.Checked;
+            global_status.target_value_setting.is_y_adjustment_pvmx = checkBox_YAdjustment_PVMX.Checked;
+            global_status.target_value_setting.is_y_adjustment_bvmhx = checkBox_YAdjustment_BVMHX.Checked;
+            global_status.target_value_setting.is_y_adjustment_pvmxxx00 = checkBox_YAdjustment_PVMXXX00.Checked;
+            global_status.target_value_setting.is_y_adjustment_bvmhxxx10 = checkBox_YAdjustment_BVMHXXX10.Checked;
         }
 
         private void checkBox_YAdjustment_BVMX_CheckedChanged(object sender, EventArgs e)
         {
             global_status.target_value_setting.is_y_adjustment_bvmx = checkBox_YAdjustment_BVMX.Checked;
             textBox_TargetLumiHighlight.Enabled = checkBox_YAdjustment_BVMX.Checked;
-            global_status.target_value_setting.is_y_adjustment_pvma = !checkBox_YAdjustment_PVMA.Checked;
-            global_status.target_value_setting.is_y_adjustment_pvmx = !checkBox_YAdjustment_PVMX.Checked;
-            global_status.target_value_setting.is_y_adjustment_bvmhx = !checkBox_YAdjustment_BVMHX.Checked;
-            global_status.target_value_setting.is_y_adjustment_pvmxxx00 = !checkBox_YAdjustment_PVMXXX00.Checked;
-            global_status.target_value_setting.is_y_adjustment_bvmhxxx10 = !checkBox_YAdjustment_BVMHXXX10.Checked;
+            global_status.target_value_setting.is_y_adjustment_pvma = checkBox_YAdjustment_PVMA.Checked;
+            global_status.target_value_setting.is_y_adjustment_pvmx = checkBox_YAdjustment_PVMX.Checked;
+            global_status.target_value_setting.is_y_adjustment_bvmhx = checkBox_YAdjustment_BVMHX.Checked;
+            global_status.target_value_setting.is_y_adjustment_pvmxxx00 = checkBox_YAdjustment_PVMXXX00.Checked;
+            global_status.target_value_setting.is_y_adjustment_bvmhxxx10 = checkBox_YAdjustment_BVMHXXX10.Checked;
         }
 
         private void checkBox_YAdjustment_PVMX_CheckedChanged(object sender, EventArgs e)
         {
             global_status.target_value_setting.is_y_adjustment_pvmx = checkBox_YAdjustment_PVMX.Checked;
             textBox_TargetLumiHighlight.Enabled = checkBox_YAdjustment_PVMX.Checked;
-            global_status.target_value_setting.is_y_adjustment_pvma = !checkBox_YAdjustment_PVMA.Checked;
-            global_status.target_value_setting.is_y_adjustment_bvmx = !checkBox_YAdjustment_BVMX.Checked;
-            global_status.target_value_setting.is_y_adjustment_bvmhx = !checkBox_YAdjustment_BVMHX.Checked;
-            global_status.target_value_setting.is_y_adjustment_pvmxxx00 = !checkBox_YAdjustment_PVMXXX00.Checked;
-            global_status.target_value_setting.is_y_adjustment_bvmhxxx10 = !checkBox_YAdjustment_BVMHXXX10.Checked;
+            global_status.target_value_setting.is_y_adjustment_pvma = checkBox_YAdjustment_PVMA.Checked;
+            global_status.target_value_setting.is_y_adjustment_bvmx = checkBox_YAdjustment_BVMX.Checked;
+            global_status.target_value_setting.is_y_adjustment_bvmhx = checkBox_YAdjustment_BVMHX.Checked;
+            global_status.target_value_setting.is_y_adjustment_pvmxxx00 = checkBox_YAdjustment_PVMXXX00.Checked;
+            global_status.target_value_setting.is_y_adjustment_bvmhxxx10 = checkBox_YAdjustment_BVMHXXX10.Checked;
         }
 
         private void checkBox_YAdjustment_BVMHX_CheckedChanged(object sender, EventArgs e)
         {
             global_status.target_value_setting.is_y_adjustment_bvmhx = checkBox_YAdjustment_BVMHX.Checked;
             textBox_TargetLumiHighlight.Enabled = checkBox_YAdjustment_BVMHX.Checked;
-            global_status.target_value_setting.is_y_adjustment_pvma = !checkBox_YAdjustment_PVMA.Checked;
-            global_status.target_value_setting.is_y_adjustment_bvmx = !checkBox_YAdjustment_BVMX.Checked;
-            global_status.target_value_setting.is_y_adjustment_pvmx = !checkBox_YAdjustment_PVMX.Checked;
-            global_status.target_value_setting.is_y_adjustment_pvmxxx00 = !checkBox_YAdjustment_PVMXXX00.Checked;
-            global_status.target_value_setting.is_y_adjustment_bvmhxxx10 = !checkBox_YAdjustment_BVMHXXX10.Checked;
+            global_status.target_value_setting.is_y_adjustment_pvma = checkBox_YAdjustment_PVMA.Checked;
+            global_status.target_value_setting.is_y_adjustment_bvmx = checkBox_YAdjustment_BVMX.Checked;
+            global_status.target_value_setting.is_y_adjustment_pvmx = checkBox_YAdjustment_PVMX.Checked;
+            global_status.target_value_setting.is_y_adjustment_pvmxxx00 = checkBox_YAdjustment_PVMXXX00.Checked;
+            global_status.target_value_setting.is_y_adjustment_bvmhxxx10 = checkBox_YAdjustment_BVMHXXX10.Checked;
         }
 
         private void checkBox_YAdjustment_PVMXXX00_CheckedChanged(object sender, EventArgs e)
         {
             global_status.target_value_setting.is_y_adjustment_pvmxxx00 = checkBox_YAdjustment_PVMXXX00.Checked;
             textBox_TargetLumiHighlight.Enabled = checkBox_YAdjustment_PVMXXX00.Checked;
-            global_status.target_value_setting.is_y_adjustment_pvma = !checkBox_YAdjustment_PVMA.Checked;
-            global_status.target_value_setting.is_y_adjustment_bvmx = !checkBox_YAdjustment_BVMX.Checked;
-            global_status.target_value_setting.is_y_adjustment_pvmx = !checkBox_YAdjustment_PVMX.Checked;
-            global_status.target_value_setting.is_y_adjustment_bvmhx = !checkBox_YAdjustment_BVMHX.Checked;
-            global_status.target_value_setting.is_y_adjustment_bvmhxxx10 = !checkBox_YAdjustment_BVMHXXX10.Checked;
+            global_status.target_value_setting.is_y_adjustment_pvma = checkBox_YAdjustment_PVMA.Checked;
+            global_status.target_value_setting.is_y_adjustment_bvmx = checkBox_YAdjustment_BVMX.Checked;
+            global_status.target_value_setting.is_y_adjustment_pvmx = checkBox_YAdjustment_PVMX.Checked;
+            global_status.target_value_setting.is_y_adjustment_bvmhx = checkBox_YAdjustment_BVMHX.Checked;
+            global_status.target_value_setting.is_y_adjustment_bvmhxxx10 = checkBox_YAdjustment_BVMHXXX10.Checked;
         }
 
         private void checkBox_YAdjustment_BVMHXXX10_CheckedChanged(object sender, EventArgs e)
         {
             global_status.target_value_setting.is_y_adjustment_bvmhxxx10 = checkBox_YAdjustment_BVMHXXX10.Checked;
             textBox_TargetLumiHighlight.Enabled = checkBox_YAdjustment_BVMHXXX10.Checked;
-            global_status.target_value_setting.is_y_adjustment_pvma = !checkBox_YAdjustment_PVMA.Checked;
-            global_status.target_value_setting.is_y_adjustment_bvmx = !checkBox_YAdjustment_BVMX.Checked;
-            global_status.target_value_setting.is_y_adjustment_pvmx = !checkBox_YAdjustment_PVMX.Checked;
-            global_status.target_value_setting.is_y_adjustment_bvmhx = !checkBox_YAdjustment_BVMHX.Checked;
-            global_status.target_value_setting.is_y_adjustment_pvmxxx00 = !checkBox_YAdjustment_PVMXXX00.Checked;
+            global_status.target_value_setting.is_y_adjustment_pvma = checkBox_YAdjustment_PVMA.Checked;
+            global_status.target_value_setting.is_y_adjustment_bvmx = checkBox_YAdjustment_BVMX.Checked;
+            global_status.target_value_setting.is_y_adjustment_pvmx = checkBox_YAdjustment_PVMX.Checked;
+            global_status.target_value_setting.is_y_adjustment_bvmhx = checkBox_YAdjustment_BVMHX.Checked;
+            global_status.target_value_setting.is_y_adjustment_pvmxxx00 = checkBox_YAdjustment_PVMXXX00.Checked;
         }
 
         private void checkBox_AutoOffset_CheckedChanged(object sender, EventArgs e)

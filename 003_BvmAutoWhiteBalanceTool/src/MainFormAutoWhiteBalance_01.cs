@@ -418,7 +418,7 @@ namespace BvmAutoWhiteBalanceTool
                 {
                     int index_target_color = int.Parse(bvm_default_color_list[comboBox_DefaultTarget.Text].ToString());
                     
-                    string key = bvm_xyz_device_type_array[(int)BVM_XYZ_DEVICE.INDEX_CAL_XYZ].ToString();
+                    string key = bvm_device_type_array[(int)BVM_DEVICE.INDEX_CAL_XYZ].ToString();
 
                     if (comboBox_DefaultTarget.Text == BvmAutoWhiteBalanceTool.Properties.Resources.MAIN_FORM_BUTTON_TEXT_MEASURED_DATA)
                     {
