@@ -303,5 +303,4 @@ public class MainWindowTests : IDisposable
 
         Assert.Equal(0.005, Field<double[,,,]>("pvm_offset_list")[0, p, c, 0], 5);
     }
-
 }
