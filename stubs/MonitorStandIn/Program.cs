@@ -1,5 +1,5 @@
 // Stands in for one monitor on the LAN (see StandInMonitor); this is its console start:
-//   mono MonitorStandIn.exe "<model name>" <unit id> [<software version>]
+//   mono MonitorStandIn.exe "<model name>" <unit id>
 using System;
 using System.Threading;
 
@@ -15,7 +15,6 @@ namespace MonitorStandIn
                 return;
             }
             StandInMonitor monitor = new StandInMonitor(args[0], byte.Parse(args[1]));
-            if (args.Length > 2) monitor.SoftwareVersion = args[2];
             ManualResetEvent stop = new ManualResetEvent(false);
             Console.CancelKeyPress += (sender, e) => { e.Cancel = true; stop.Set(); };
             monitor.Start();
