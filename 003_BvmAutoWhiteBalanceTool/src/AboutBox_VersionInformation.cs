@@ -29,23 +29,10 @@ namespace BvmAutoWhiteBalanceTool
             }
 
             label_Version = new Label { Text = text, AutoSize = true };
-            button_OK = new Button { Text = "OK", DialogResult = DialogResult.OK, Anchor = AnchorStyles.Right };
+            button_OK = new Button { Text = "OK", DialogResult = DialogResult.OK };
 
-            TableLayoutPanel layout = new TableLayoutPanel { ColumnCount = 1, AutoSize = true, Padding = new Padding(10) };
-            layout.Controls.Add(label_Version);
-            layout.Controls.Add(button_OK);
-
-            Text = Properties.Resources.VERSION_INFOR_FORM_TITLE;
-            Controls.Add(layout);
-            AcceptButton = button_OK;
-            CancelButton = button_OK;
-            FormBorderStyle = FormBorderStyle.FixedDialog;
+            DialogLayout.arrange(this, Properties.Resources.VERSION_INFOR_FORM_TITLE, label_Version, button_OK);
             StartPosition = FormStartPosition.CenterParent;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            ShowInTaskbar = false;
-            AutoSize = true;
-            AutoSizeMode = AutoSizeMode.GrowAndShrink;
         }
     }
 }

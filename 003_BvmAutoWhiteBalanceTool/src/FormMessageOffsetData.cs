@@ -22,23 +22,8 @@ namespace BvmAutoWhiteBalanceTool
         {
             label_Message = new Label { Text = OFFSET_DATA_MESSAGE, AutoSize = true, MaximumSize = new System.Drawing.Size(420, 0) };
             button_OK = new Button { Text = "OK", DialogResult = DialogResult.OK };
-
-            FlowLayoutPanel buttons = new FlowLayoutPanel { Anchor = AnchorStyles.Right, FlowDirection = FlowDirection.RightToLeft, AutoSize = true };
-            buttons.Controls.Add(button_OK);
-
-            Text = "Offset";
-            TableLayoutPanel layout = new TableLayoutPanel { ColumnCount = 1, AutoSize = true, Padding = new Padding(10) };
-            layout.Controls.Add(label_Message);
-            layout.Controls.Add(buttons);
-            Controls.Add(layout);
-            AcceptButton = button_OK;
-            CancelButton = button_OK;
-            FormBorderStyle = FormBorderStyle.FixedDialog;
+            DialogLayout.arrange(this, "Offset", label_Message, button_OK);
             StartPosition = FormStartPosition.CenterParent;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            AutoSize = true;
-            AutoSizeMode = AutoSizeMode.GrowAndShrink;
         }
     }
 }

@@ -17,24 +17,8 @@ namespace BvmAutoWhiteBalanceTool
             label_Message = new Label { Text = "Calibrate the monitor's built-in luminance sensor now?", AutoSize = true };
             button_Yes = new Button { Text = "Yes", DialogResult = DialogResult.Yes };
             button_No = new Button { Text = "No", DialogResult = DialogResult.No };
-
-            FlowLayoutPanel buttons = new FlowLayoutPanel { Anchor = AnchorStyles.Right, FlowDirection = FlowDirection.RightToLeft, AutoSize = true };
-            buttons.Controls.Add(button_No);
-            buttons.Controls.Add(button_Yes);
-
-            Text = "Luminance sensor calibration";
-            TableLayoutPanel layout = new TableLayoutPanel { ColumnCount = 1, AutoSize = true, Padding = new Padding(10) };
-            layout.Controls.Add(label_Message);
-            layout.Controls.Add(buttons);
-            Controls.Add(layout);
-            AcceptButton = button_Yes;
-            CancelButton = button_No;
-            FormBorderStyle = FormBorderStyle.FixedDialog;
+            DialogLayout.arrange(this, "Luminance sensor calibration", label_Message, button_Yes, button_No);
             StartPosition = FormStartPosition.CenterScreen;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            AutoSize = true;
-            AutoSizeMode = AutoSizeMode.GrowAndShrink;
         }
     }
 }

@@ -46,25 +46,7 @@ namespace BvmAutoWhiteBalanceTool
             button_OK = new Button { Text = "OK" };
             button_OK.Click += new EventHandler(button_OK_Click);
             button_Cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
-
-            FlowLayoutPanel buttons = new FlowLayoutPanel { Anchor = AnchorStyles.Right, FlowDirection = FlowDirection.RightToLeft, AutoSize = true };
-            buttons.Controls.Add(button_Cancel);
-            buttons.Controls.Add(button_OK);
-
-            TableLayoutPanel layout = new TableLayoutPanel { ColumnCount = 1, AutoSize = true, Padding = new Padding(10) };
-            layout.Controls.Add(listView_Monitor);
-            layout.Controls.Add(buttons);
-
-            Text = "Monitor list";
-            Controls.Add(layout);
-            AcceptButton = button_OK;
-            CancelButton = button_Cancel;
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            ShowInTaskbar = false;
-            AutoSize = true;
-            AutoSizeMode = AutoSizeMode.GrowAndShrink;
+            DialogLayout.arrange(this, "Monitor list", listView_Monitor, button_OK, button_Cancel);
         }
 
         private void button_OK_Click(object sender, EventArgs e)

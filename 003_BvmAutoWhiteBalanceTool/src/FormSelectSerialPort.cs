@@ -47,22 +47,10 @@ namespace BvmAutoWhiteBalanceTool
             button_OK.Click += new EventHandler(button_OK_Click);
             button_Cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
 
-            TableLayoutPanel layout = new TableLayoutPanel { ColumnCount = 2, AutoSize = true, Padding = new Padding(10) };
-            layout.Controls.Add(label_Port);
-            layout.Controls.Add(comboBox_Port);
-            layout.Controls.Add(button_OK);
-            layout.Controls.Add(button_Cancel);
-
-            Text = "Serial port";
-            Controls.Add(layout);
-            AcceptButton = button_OK;
-            CancelButton = button_Cancel;
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            ShowInTaskbar = false;
-            AutoSize = true;
-            AutoSizeMode = AutoSizeMode.GrowAndShrink;
+            FlowLayoutPanel port = new FlowLayoutPanel { AutoSize = true };
+            port.Controls.Add(label_Port);
+            port.Controls.Add(comboBox_Port);
+            DialogLayout.arrange(this, "Serial port", port, button_OK, button_Cancel);
         }
 
         private void button_OK_Click(object sender, EventArgs e)
