@@ -259,4 +259,38 @@ public class AutoWhiteBalanceTests : IDisposable
         Assert.Equal(new[] { 1024, 1024, 1024 }, monitor.UserWbGain[MonitorNetwork.VmsCommand.FAMILY_BVMX]);
         Assert.Equal(4, monitor.InternalSignal);
     }
+
+    [Fact]
+    public void AReadingOutOfRangeEndsTheRunWithTheProbeMessage()
+    {
+        // Green and blue nearly dark: the probe reads red light, x above the 0.55 the run accepts.
+        GlobalStatus status = Connect("BVM-X300");
+        monitor.PanelGain[1] = monitor.PanelGain[2] = 0.02;
+        Start();
+
+        Assert.Equal(new[] { "confirm", BvmAutoWhiteBalanceTool.Properties.Resources.ERROR_MESSAGE_PROBE_INVALID_VALUE }, Messages());
+        Assert.Equal(3, monitor.AdjustExecution);
+        Assert.Equal(new[] { 1024, 1024, 1024 }, monitor.UserWbGain[MonitorNetwork.VmsCommand.FAMILY_BVMX]);
+    }
+
+    [Fact]
+    public void AMonitorThatStopsAnsweringEndsTheRunAndTheConnection()
+    {
+        // Stopped while the run waits for its first reading: the next command finds no monitor.
+        GlobalStatus status = Connect("BVM-X300");
+        status.bvmx_measure_wait_msec = 1500;
+        whenRunning = () => true;
+        onRunning = run => new Thread(monitor.Stop).Start();
+        Start();
+        // The main window's keep-alive poll tells of the lost monitor once the window is back.
+        string lost = BvmAutoWhiteBalanceTool.Properties.Resources.ERROR_MESSAGE_NETWORK_DISCONNECT;
+        for (int i = 0; i < 250 && !Messages().Contains(lost); i++)
+        {
+            Application.DoEvents();
+            Thread.Sleep(20);
+        }
+
+        Assert.Equal(new[] { "confirm", lost }, Messages());
+        Assert.Equal(McLineupType.None, status.connected_monitor);
+    }
 }
