@@ -11,30 +11,11 @@ using Xunit;
 // fresh folder (XDG_CONFIG_HOME points the application-data folder at a temporary directory).
 public class AppTests : IDisposable
 {
-    private readonly string configHome;
-    private readonly string dataFolder;
-
-    public AppTests()
-    {
-        configHome = Path.Combine(Path.GetTempPath(), "AppTests-" + Guid.NewGuid().ToString("N"));
-        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configHome);
-        // Company and product of the program's assembly, as Application.CompanyName/ProductName give them
-        // when the program runs.
-        Assembly program = typeof(MainFormAutoWhiteBalance).Assembly;
-        dataFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData),
-                                  program.GetCustomAttribute<AssemblyCompanyAttribute>().Company,
-                                  program.GetCustomAttribute<AssemblyProductAttribute>().Product);
-        Directory.CreateDirectory(dataFolder);
-        foreach (string file in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data")))
-        {
-            File.Copy(file, Path.Combine(dataFolder, Path.GetFileName(file)));
-        }
-    }
+    private readonly ProgramFolder folder = new ProgramFolder();
 
     public void Dispose()
     {
-        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", null);
-        Directory.Delete(configHome, true);
+        folder.Dispose();
     }
 
     private static object Field(object form, string name)
@@ -141,7 +122,7 @@ public class AppTests : IDisposable
 
     private void SetRow(string file, string probe, string colour, string values)
     {
-        string path = Path.Combine(dataFolder, file);
+        string path = Path.Combine(folder.dataFolder, file);
         string[] lines = File.ReadAllLines(path);
         for (int i = 2; i < lines.Length; i++)
         {
@@ -176,8 +157,8 @@ public class AppTests : IDisposable
         SetRow("DEFAULT_PVM_OFFSET_V2.csv", probe, d65, "0.005,0.000,0.000,0.000");
         SetRow("DEFAULT_PVM_OFFSET_V2.csv", probe, d93, "0.007,0.000,0.000,0.000");
         // The custom file holds the D65 row only; the D93 row comes from the default file.
-        string[] header = File.ReadAllLines(Path.Combine(dataFolder, "DEFAULT_PVM_OFFSET_V2.csv"));
-        File.WriteAllLines(Path.Combine(dataFolder, "PVM_OFFSET_V2.csv"),
+        string[] header = File.ReadAllLines(Path.Combine(folder.dataFolder, "DEFAULT_PVM_OFFSET_V2.csv"));
+        File.WriteAllLines(Path.Combine(folder.dataFolder, "PVM_OFFSET_V2.csv"),
             new[] { header[0], header[1], probe + "," + d65 + ",0.020,0.000,0.000,0.000" });
 
         using (MainFormAutoWhiteBalance form = new MainFormAutoWhiteBalance())

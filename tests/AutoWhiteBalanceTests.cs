@@ -16,7 +16,7 @@ using Xunit;
 // texts.
 public class AutoWhiteBalanceTests : IDisposable
 {
-    private readonly string configHome;
+    private readonly ProgramFolder folder = new ProgramFolder();
     private StandInMonitor monitor;
     private MainFormAutoWhiteBalance form;
     private readonly List<string> messages = new List<string>();
@@ -28,29 +28,13 @@ public class AutoWhiteBalanceTests : IDisposable
     private Action<Form> onRunning;
     private Thread watcher;
 
-    public AutoWhiteBalanceTests()
-    {
-        configHome = Path.Combine(Path.GetTempPath(), "AutoWbTests-" + Guid.NewGuid().ToString("N"));
-        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configHome);
-        Assembly program = typeof(MainFormAutoWhiteBalance).Assembly;
-        string dataFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData),
-                                         program.GetCustomAttribute<AssemblyCompanyAttribute>().Company,
-                                         program.GetCustomAttribute<AssemblyProductAttribute>().Product);
-        Directory.CreateDirectory(dataFolder);
-        foreach (string file in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data")))
-        {
-            File.Copy(file, Path.Combine(dataFolder, Path.GetFileName(file)));
-        }
-    }
-
     public void Dispose()
     {
         if (form != null) form.Dispose();
         watching = false;
         if (watcher != null) watcher.Join(2000);
         if (monitor != null) monitor.Stop();
-        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", null);
-        Directory.Delete(configHome, true);
+        folder.Dispose();
     }
 
     private static FieldInfo FieldOf(Type type, string name)

@@ -18,8 +18,7 @@ using R = BvmAutoWhiteBalanceTool.Properties.Resources;
 // dialog on 127.0.0.1).
 public class MainWindowTests : IDisposable
 {
-    private readonly string configHome;
-    private readonly string dataFolder;
+    private readonly ProgramFolder folder = new ProgramFolder();
     private readonly List<string> messages = new List<string>();
     private readonly System.Windows.Forms.Timer dialogs = new System.Windows.Forms.Timer { Interval = 100 };
     private StandInMonitor monitor;
@@ -27,17 +26,6 @@ public class MainWindowTests : IDisposable
 
     public MainWindowTests()
     {
-        configHome = Path.Combine(Path.GetTempPath(), "MainWindowTests-" + Guid.NewGuid().ToString("N"));
-        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configHome);
-        Assembly program = typeof(MainFormAutoWhiteBalance).Assembly;
-        dataFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData),
-                                  program.GetCustomAttribute<AssemblyCompanyAttribute>().Company,
-                                  program.GetCustomAttribute<AssemblyProductAttribute>().Product);
-        Directory.CreateDirectory(dataFolder);
-        foreach (string file in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data")))
-        {
-            File.Copy(file, Path.Combine(dataFolder, Path.GetFileName(file)));
-        }
         dialogs.Tick += AnswerDialogs;
         dialogs.Start();
     }
@@ -53,8 +41,7 @@ public class MainWindowTests : IDisposable
         {
             monitor.Stop();
         }
-        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", null);
-        Directory.Delete(configHome, true);
+        folder.Dispose();
     }
 
     private void AnswerDialogs(object sender, EventArgs e)
@@ -192,8 +179,7 @@ public class MainWindowTests : IDisposable
     [Fact]
     public void PeerToPeerConnectsToTheConfiguredAddress()
     {
-        monitor = new StandInMonitor("PVM-X550", 1) { SoftwareVersion = "2.10" };
-        monitor.Start();
+        StartMonitor("PVM-X550", 1);
         Open();
         Click("button_NetworkSetup_Click");
         Field<RadioButton>("radioButton_PeerToPeer").Checked = true;
@@ -275,7 +261,7 @@ public class MainWindowTests : IDisposable
 
         StopMonitorUntilNotConnected();
         Close();
-        Assert.True(File.Exists(Path.Combine(dataFolder, "BVMX_OFFSET_V2.csv")));
+        Assert.True(File.Exists(Path.Combine(folder.dataFolder, "BVMX_OFFSET_V2.csv")));
 
         Open();
         int device = Convert.ToInt32(Field<Hashtable>("bvmx_device_type_list")["CAL-XYZ"]);
@@ -289,11 +275,11 @@ public class MainWindowTests : IDisposable
     {
         string probe = R.MAIN_FORM_PROBE_CA310;
         string d65 = R.MAIN_FORM_BUTTON_TEXT_D65;
-        string defaults = Path.Combine(dataFolder, "DEFAULT_PVM_OFFSET_V2.csv");
+        string defaults = Path.Combine(folder.dataFolder, "DEFAULT_PVM_OFFSET_V2.csv");
         string[] lines = File.ReadAllLines(defaults);
         string row = probe + "," + d65 + ",";
         File.WriteAllLines(defaults, Array.ConvertAll(lines, l => l.StartsWith(row) ? row + "0.005,0.000,0.000,0.000" : l));
-        File.WriteAllLines(Path.Combine(dataFolder, "PVM_OFFSET_V2.csv"), new[] { lines[0], lines[1], row + "0.020,0.000,0.000,0.000" });
+        File.WriteAllLines(Path.Combine(folder.dataFolder, "PVM_OFFSET_V2.csv"), new[] { lines[0], lines[1], row + "0.020,0.000,0.000,0.000" });
         Open();
         int p = Convert.ToInt32(Field<Hashtable>("probe_list")[probe]);
         int c = Convert.ToInt32(Field<Hashtable>("pvm_lmd_default_color_list")[d65]);
