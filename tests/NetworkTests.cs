@@ -72,6 +72,17 @@ public class NetworkTests : IDisposable
     }
 
     [Fact]
+    public void AfterARestartTheClosedConnectionIsAReceiveError()
+    {
+        VmaServiceCommand vma = new VmaServiceCommand();
+        Assert.True(sdcpTcp.openTarget("127.0.0.1"));
+
+        Assert.Equal(VmaServiceCommand.NO_ERROR, vma.sendUpgradeRestart(ref sdcpTcp, ref sdcpPacket));
+
+        Assert.Equal(VmaServiceCommand.RECV_ERROR, vma.sendGetControlSoftwareVersion(ref sdcpTcp, ref sdcpPacket));
+    }
+
+    [Fact]
     public void SdapDatagramIsReadWithUnitIdAndSender()
     {
         monitor.Stop();

@@ -141,8 +141,8 @@ namespace MonitorNetwork
                 byte[] temp = new byte[packet.maxSize];
                 // One Read may return fewer bytes than a full reply; the count is not kept, so the
                 // buffer keeps maxSize length with zeros past the data. The reRead overloads
-                // append later bytes.
-                stream.Read(temp, 0, packet.maxSize);
+                // append later bytes. A read of 0 bytes means the peer has closed the connection.
+                if (stream.Read(temp, 0, packet.maxSize) == 0) return false;
                 packet.packet = temp;
             }
             catch (Exception e)
@@ -158,7 +158,7 @@ namespace MonitorNetwork
             {
                 NetworkStream stream = client.GetStream();
                 byte[] temp = new byte[packet.maxSize];
-                stream.Read(temp, 0, packet.maxSize);
+                if (stream.Read(temp, 0, packet.maxSize) == 0) return false;
                 packet.packetV4 = temp;
             }
             catch (Exception e)

@@ -104,8 +104,8 @@ namespace MonitorNetwork
         }
 
         /// <summary>
-        /// Reads one reply into packetV4. A read that fails, or that brings no V4 reply frame with
-        /// at least the six fixed data bytes (e.g. the connection was closed), is an error.
+        /// Reads one reply into packetV4. A read that fails (e.g. the connection was closed), or that
+        /// brings no V4 reply frame with at least the six fixed data bytes, is an error.
         /// </summary>
         public int recvVmsPacket(SdcpTcp sdcpTcp, SdcpPacket sdcpPacket)
         {
