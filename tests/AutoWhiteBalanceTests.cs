@@ -177,6 +177,26 @@ public class AutoWhiteBalanceTests : IDisposable
         Assert.All(shownCurrent, v => Assert.StartsWith("0" + status.target_value_setting.arithmeticPoint + "3", v));
     }
 
+    [Theory]
+    [InlineData("LMD-2451")]
+    [InlineData("PVM-2541")]
+    public void LmdAndPvmRunsWithYAdjustmentEndAtTheHighlightTarget(string model)
+    {
+        GlobalStatus status = Connect(model);
+        // shown, so that the Start button reads the highlight box the Y adjustment box enables
+        form.Show();
+        ((CheckBox)FieldOf(typeof(MainFormAutoWhiteBalance), "checkBox_YAdjustment").GetValue(form)).Checked = true;
+        ((TextBox)FieldOf(typeof(MainFormAutoWhiteBalance), "textBox_TargetLumiHighlight").GetValue(form)).Text = "80";
+        Start();
+
+        Assert.Equal(new[] { "confirm", BvmAutoWhiteBalanceTool.Properties.Resources.AUTO_WB_PROCESS_MESSAGE_ADJUST_FINISH }, Messages());
+        GlobalStatus.AccuracyAdjustment accuracy = model.StartsWith("PVM") ? status.pvm_accuracy_adjustment : status.lmd_accuracy_adjustment;
+        AssertWhiteWithin(status, accuracy.gain_x, accuracy.gain_y);
+        double x, y, Y;
+        monitor.GetLight(out x, out y, out Y);
+        Assert.InRange(Y, 80 - 0.8 * accuracy.highlight, 80 + 0.8 * accuracy.highlight);
+    }
+
     // A linear display with biases: XYZ = white + sum over channels of bias * (XYZ per bias unit).
     private static readonly double[][] perBias = { new[] { 0.0040, 0.0021, 0.0002 }, new[] { 0.0035, 0.0070, 0.0012 }, new[] { 0.0018, 0.0007, 0.0090 } };
 

@@ -1177,6 +1177,8 @@ namespace BvmAutoWhiteBalanceTool
         {
             textBox_TargetLumiHighlight.Enabled = checkBox_YAdjustment.Checked;
             global_status.target_value_setting.is_y_adjustment_lmda = checkBox_YAdjustment.Checked;
+            // The same box asks LMD and PVM monitors to adjust their highlight luminance.
+            global_status.target_value_setting.is_adjust_contrast_pvm_lmd = checkBox_YAdjustment.Checked;
         }
 
         private void MainFormAutoWhiteBalance_FormClosing(object sender, FormClosingEventArgs e)

@@ -1,7 +1,8 @@
 // Stands in for one monitor on the LAN, the device the tool finds and drives through
 // 004_MonitorNetwork: it answers SDCP requests (VMC text, VMS binary, VMA) on TCP
 // 127.0.0.1:53484 from its own state, announces itself by SDAP datagrams to 127.0.0.1:53862, and
-// tells the light it shows (xyY, by a plain linear model) on TCP 127.0.0.1:53485.
+// tells the light it shows (xyY, by a plain model: the VMC gains ahead of a panel gamma, the rest
+// linear) on TCP 127.0.0.1:53485.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -116,6 +117,7 @@ namespace MonitorStandIn
         static readonly double[] CHANNEL_SHARE = { 0.2200, 0.7152, 0.0680 };
         const double WHITE_LEVEL = 100.0;           // cd/m2 of full white at unity settings
         const double VMC_GAIN_UNITY = 512, VMC_BIAS_SCALE = 2000;
+        const double PANEL_GAMMA = 2.2;             // the VMC gain scales the signal ahead of it
         const double USER_WB_BIAS_SCALE = 10000;
         const short BACKLIGHT_UNITY = 50;
         const double PANEL_BIAS_SCALE = 20000;
@@ -177,7 +179,7 @@ namespace MonitorStandIn
             {
                 for (int c = 0; c < 3; c++)
                 {
-                    double gain = Gain[c] / VMC_GAIN_UNITY * UserWbGain[ActiveFamily][c] / (double)UserWbGainUnity
+                    double gain = Math.Pow(Gain[c] / VMC_GAIN_UNITY, PANEL_GAMMA) * UserWbGain[ActiveFamily][c] / (double)UserWbGainUnity
                         * PanelGain[c] * Contrast / 80.0 * Backlight / BACKLIGHT_UNITY * LuminanceScale;
                     double bias = Bias[c] / VMC_BIAS_SCALE + UserWbBias[ActiveFamily][c] / USER_WB_BIAS_SCALE
                         + PanelBias[c] / PANEL_BIAS_SCALE + (Brightness - 50) / 500.0;
