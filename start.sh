@@ -3,7 +3,8 @@
 # Arguments: the model name and unit id the stand-in monitor reports (default BVM-X300 1).
 set -e
 cd "$(dirname "$0")"
-dotnet build -v q -nologo 003_BvmAutoWhiteBalanceTool && dotnet build -v q -nologo stubs/MonitorStandIn
+dotnet build -v q -nologo 003_BvmAutoWhiteBalanceTool
+dotnet build -v q -nologo stubs/MonitorStandIn
 D="${XDG_CONFIG_HOME:-$HOME/.config}/BvmAutoWhiteBalanceTool/BvmAutoWhiteBalanceTool"
 mkdir -p "$D" && cp -n 003_BvmAutoWhiteBalanceTool/data/*.csv "$D"/
 # The peer-to-peer monitor is the stand-in on this machine.

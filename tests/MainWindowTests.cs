@@ -289,4 +289,49 @@ public class MainWindowTests : IDisposable
 
         Assert.Equal(0.005, Field<double[,,,]>("pvm_offset_list")[0, p, c, 0], 5);
     }
+
+    // Runs the job with a stand-in xdg-open first on PATH, and gives the path it was started with.
+    private string PathGivenToXdgOpen(Action job)
+    {
+        string bin = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "xdg-open-" + Guid.NewGuid().ToString("N"))).FullName;
+        string given = Path.Combine(bin, "given");
+        string path = Environment.GetEnvironmentVariable("PATH");
+        try
+        {
+            File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\nprintf %s \"$1\" > \"" + given + ".part\" && mv \"" + given + ".part\" \"" + given + "\"\n");
+            Process.Start("chmod", "+x " + Path.Combine(bin, "xdg-open")).WaitForExit();
+            Environment.SetEnvironmentVariable("PATH", bin + Path.PathSeparator + path);
+            job();
+            Assert.True(Until(() => File.Exists(given)));
+            return File.ReadAllText(given);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("PATH", path);
+            Directory.Delete(bin, true);
+        }
+    }
+
+    [Fact]
+    public void AManualIsOpenedByXdgOpenAndTheProgramGoesOn()
+    {
+        // The manual the build puts beside the program's folder; the menu finds it from the
+        // program's own path, which under the test host is not the program's.
+        string manual = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "doc", "Monitor_AutoWhiteAdjustment_e.pdf"));
+        Open();
+
+        Assert.Equal(manual, PathGivenToXdgOpen(() => Call("open_pdf_file", manual)));
+        Assert.False(form.IsDisposed);
+    }
+
+    [Fact]
+    public void OpenLogFolderStartsXdgOpenWithTheAdjustmentsLogFolder()
+    {
+        Open();
+
+        string opened = PathGivenToXdgOpen(() => Click("openlogfolder_Click"));
+
+        Assert.Equal(Path.Combine(folder.dataFolder, "debug_file_v2"), opened);
+        Assert.True(Directory.Exists(opened));
+    }
 }

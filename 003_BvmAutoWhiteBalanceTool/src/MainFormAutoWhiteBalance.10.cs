@@ -132,8 +132,19 @@ namespace BvmAutoWhiteBalanceTool
             // shell with the viewer associated to its type.
             if (File.Exists(file_path))
             {
-                Process process = Process.Start(file_path);
+                Process process = open_with_shell(file_path);
             }
+        }
+
+        private static Process open_with_shell(string path)
+        {
+            // Mono does not hand a document or folder to the desktop, so on Unix xdg-open is
+            // started with the path.
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                return Process.Start("xdg-open", "\"" + path + "\"");
+            }
+            return Process.Start(path);
         }
 
         private void open_pdf_manual(string file_name)
@@ -345,6 +356,10 @@ namespace BvmAutoWhiteBalanceTool
 
         private void openlogfolder_Click(object sender, EventArgs e)
         {
+            // The folder the adjustment writes its logs to (ADJUST_LOG_FILE, MAKE_MATRIX_LOG_FILE).
+            string folder_path = (program_data_file_save_path + LOG_FOLDER).Replace('\\', Path.DirectorySeparatorChar);
+            Directory.CreateDirectory(folder_path);
+            open_with_shell(folder_path);
         }
 
         protected override void Dispose(bool disposing)

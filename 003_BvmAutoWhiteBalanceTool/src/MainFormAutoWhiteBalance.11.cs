@@ -529,7 +529,7 @@ namespace BvmAutoWhiteBalanceTool
 
             global_status.input_signal = comboBox_LmdPvmInputSignal.SelectedIndex;
             // ログの書き出し先(ADJUST_LOG_FILE, MAKE_MATRIX_LOG_FILE のフォルダ)
-            System.IO.Directory.CreateDirectory(program_data_file_save_path + "\\debug_file_v2");
+            System.IO.Directory.CreateDirectory(program_data_file_save_path + LOG_FOLDER);
             make_matrix_debug_file();
             try
             {

@@ -60,6 +60,7 @@ namespace BvmAutoWhiteBalanceTool
 		// ログ確認用
 		private const string ADJUST_LOG_FILE = "\\debug_file_v2\\Debug_matrix.csv";
 		private const string MAKE_MATRIX_LOG_FILE = "\\debug_file_v2\\Make_matrix_data.csv";
+		private const string LOG_FOLDER = "\\debug_file_v2";
 
 		// オフセットデータの配列の列
 		private const int OFFSET_DATA_x = 0;
