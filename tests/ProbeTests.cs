@@ -68,7 +68,7 @@ public class ProbeTests
     }
 
     [Fact]
-    public void KleinK10OnAPortThatDoesNotExistReportsNotConnectedAtOnce()
+    public void KleinK10OnAPortThatDoesNotExistReportsNotConnected()
     {
         IProbe probe = new KleinK10("COM99", 3);
         Assert.False(probe.isConnected());
