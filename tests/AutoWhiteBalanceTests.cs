@@ -47,6 +47,14 @@ public class AutoWhiteBalanceTests : IDisposable
         return target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, args);
     }
 
+    // Mono's Form sets shown_raised once ShowDialog has mapped and activated the window. A form
+    // closed, or a monitor stopped, before that can leave ShowDialog waiting for an activation
+    // that never comes.
+    internal static bool Shown(Form f)
+    {
+        return (bool)FieldOf(typeof(Form), "shown_raised").GetValue(f);
+    }
+
     private static string TextOf(Form f, string name)
     {
         return ((Control)FieldOf(f.GetType(), name).GetValue(f)).Text;
@@ -64,7 +72,7 @@ public class AutoWhiteBalanceTests : IDisposable
         {
             foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
             {
-                if (!f.Visible) continue;
+                if (!f.Visible || !Shown(f)) continue;
                 if (f.GetType().Name == "MessageBoxForm" || f is FormSelectOkorCancel)
                 {
                     string message = f is FormSelectOkorCancel ? "confirm" : (string)text.GetValue(f);
@@ -79,7 +87,7 @@ public class AutoWhiteBalanceTests : IDisposable
                 }
             }
             Form open = form == null ? null : (Form)FieldOf(typeof(MainFormAutoWhiteBalance), "start_auto_wb").GetValue(form);
-            if (onRunning != null && open != null && open.Visible && whenRunning())
+            if (onRunning != null && open != null && open.Visible && Shown(open) && whenRunning())
             {
                 Action<Form> act = onRunning;
                 onRunning = null;

@@ -49,7 +49,7 @@ public class MainWindowTests : IDisposable
         List<Form> open = new List<Form>();
         foreach (Form f in Application.OpenForms)
         {
-            if (!(f is MainFormAutoWhiteBalance)) open.Add(f);
+            if (!(f is MainFormAutoWhiteBalance) && AutoWhiteBalanceTests.Shown(f)) open.Add(f);
         }
         foreach (Form f in open)
         {

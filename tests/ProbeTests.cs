@@ -50,8 +50,14 @@ public class ProbeTests
         StandInMonitor monitor = new StandInMonitor("BVM-HX310", 1);
         monitor.Start();
         IProbe probe = new JETI_specbos_spectraval("", 3, "specbos 1211");
-        Assert.True(probe.isConnected());
-        monitor.Stop();
+        try
+        {
+            Assert.True(probe.isConnected());
+        }
+        finally
+        {
+            monitor.Stop();
+        }
         CIExyY xyY = Reading();
         Assert.Equal(2, probe.read(ref xyY));
         AssertUnchanged(xyY);

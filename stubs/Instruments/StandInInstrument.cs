@@ -14,7 +14,7 @@ namespace SysaRia
     {
         private const string LIGHT_QUERY_HOST = "127.0.0.1";
         private const int LIGHT_QUERY_PORT = 53485;
-        private const int TIMEOUT_MSEC = 1000;
+        private const int TIMEOUT_MSEC = 5000;
 
         public StandInInstrument(string model)
         {
