@@ -137,7 +137,7 @@ namespace BvmAutoWhiteBalanceTool
             {
                 // The probe lock is released before the flag is cleared, so a disconnect handler
                 // that sees the flag still set may try to exit a monitor this thread no longer
-                // holds; disonnectNetwork guards that exit with a catch, disonnectProbe does not.
+                // holds; both disconnect handlers guard that exit with a catch.
                 System.Threading.Monitor.Exit(global_status.sync_object_probe);
                 global_status.is_sync_object_probe_locked = false;
             }
@@ -861,11 +861,18 @@ namespace BvmAutoWhiteBalanceTool
                         global_status.is_sync_object_network_locked = false;
                     }
                 }
-                // Here the probe lock is exited without a catch, unlike disonnectNetwork; this
-                // throws if the current thread does not own the lock.
+                // As in disonnectNetwork, exiting the probe lock throws if the current thread
+                // does not own it, so the exception is only logged.
                 if (global_status.is_sync_object_probe_locked == true)
                 {
-                    System.Threading.Monitor.Exit(global_status.sync_object_probe);
+                    try
+                    {
+                        System.Threading.Monitor.Exit(global_status.sync_object_probe);
+                    }
+                    catch (Exception exception)
+                    {
+                        System.Console.WriteLine(exception.Message);
+                    }
                     global_status.is_sync_object_probe_locked = false;
                 }
                 message_box_error_message(BvmAutoWhiteBalanceTool.Properties.Resources.ERROR_MESSAGE_PROBE_DISCONNECT);
