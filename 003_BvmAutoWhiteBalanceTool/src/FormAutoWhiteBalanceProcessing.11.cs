@@ -614,10 +614,10 @@ namespace BvmAutoWhiteBalanceTool
                     try
                     {
                         // The connected series selects the cancel command. BVM, PVM-A and LMD also
-                        // have a sensor-calibration branch, taken when the state is 7.
+                        // have a sensor-calibration branch, taken when the state is 4.
                         if (global_status.connected_monitor == (int)MONITOR_SELECT_STATUS.BVM_CONNECT)
                         {
-                            if (processing_state == 7)
+                            if (processing_state == 4)
                             {
                                 //測定中止
                                 if (global_status.connected_monitor != (int)MONITOR_SELECT_STATUS.INITIALIZE)
@@ -645,7 +645,7 @@ namespace BvmAutoWhiteBalanceTool
                         }
                         else if (global_status.connected_monitor == (int)MONITOR_SELECT_STATUS.PVMA_CONNECT)
                         {
-                            if (processing_state == 7)
+                            if (processing_state == 4)
                             {
                                 //測定中止
                                 if (global_status.connected_monitor != (int)MONITOR_SELECT_STATUS.INITIALIZE)
@@ -668,7 +668,7 @@ namespace BvmAutoWhiteBalanceTool
                         }
                         else if (global_status.connected_monitor == (int)MONITOR_SELECT_STATUS.LMD_CONNECT)
                         {
-                            if (processing_state == 7)
+                            if (processing_state == 4)
                             {
                                 //測定中止
                                 if (global_status.connected_monitor != (int)MONITOR_SELECT_STATUS.INITIALIZE)
