@@ -249,9 +249,8 @@ namespace BvmAutoWhiteBalanceTool
             XYZ_Value hx_a = global_status.make_matrix.conv_xyY_to_XYZ(a_data);
 
             float[,] white = new float[3, 3];
-            // The PVM bias value is passed here even on an LMD, although the LMD target was used
-            // for the measurements above.
-            global_status.make_matrix.make_matrix_bias(global_status.pvm_calc_matrix_value_bias,
+            // The same bias target that was used for the measurements above is passed here.
+            global_status.make_matrix.make_matrix_bias(bias_target,
                                               hx_Def, hx_r, hx_g, hx_b, hx_a,
                                               out global_status.pvm_lmd_matrix_bias, out white);
 
