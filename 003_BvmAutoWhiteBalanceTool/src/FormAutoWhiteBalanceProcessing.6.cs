@@ -727,7 +727,7 @@ namespace BvmAutoWhiteBalanceTool
                             this.Invoke((MethodInvoker)settingValueErrorUserWBBias);
                         }
                         //BVMに設定
-                        int res = control_vms_command.execSetAutoColorTemperatureUserWbBiasValue( ref global_status.sdcpTcp, sdcpPacket, global_status.currentSettingValue.UserWbBiasR , global_status.currentSettingValue.UserWbBiasG , global_status.currentSettingValue.UserWbBiasB );
+                        int res = sendMonitorBiasVaule( global_status.currentSettingValue.UserWbBiasR , global_status.currentSettingValue.UserWbBiasG , global_status.currentSettingValue.UserWbBiasB );
                         if (res != 32)
                         {
                             errorInvoke( res );
