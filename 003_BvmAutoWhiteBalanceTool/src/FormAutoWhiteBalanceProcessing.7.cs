@@ -8,6 +8,11 @@ namespace BvmAutoWhiteBalanceTool
 {
     public partial class FormAutoWhiteBalanceProcessing : Form
     {
+        // The PVM-X gains when the gain matrix was built: the base of every gain guess of the run.
+        private int start_gain_r = 0;
+        private int start_gain_g = 0;
+        private int start_gain_b = 0;
+
         //=============================================================================
         //* autoWhiteBalanceUserWbBiasPvmx()
         // 機能概要：
@@ -322,9 +327,6 @@ namespace BvmAutoWhiteBalanceTool
             float delta_Y = 0;
             int logs = 0;
             int ng_frr_empty = 0;
-            int start_gain_r = 0;
-            int start_gain_g = 0;
-            int start_gain_b = 0;
             int debug_origin_x = 0;
             int debug_origin_y = 0;
             int debug_origin_z = 0;
@@ -426,9 +428,8 @@ namespace BvmAutoWhiteBalanceTool
                         // 初回に差を取る用のターゲット値を計算
                         makeGainCalcMatrixPVMX(out current_data);
                         global_status.is_gain_matirx_make = true;
-                        // The starting gains are captured after the matrix is built, and only on
-                        // that pass. If the matrix already existed from an earlier run, they stay
-                        // 0 when passed to the estimator.
+                        // The starting gains are captured after the matrix is built, and kept for
+                        // the later gain passes of the run.
                         start_gain_r = global_status.currentSettingValue.UserWbGainR;
                         start_gain_g = global_status.currentSettingValue.UserWbGainG;
                         start_gain_b = global_status.currentSettingValue.UserWbGainB;
