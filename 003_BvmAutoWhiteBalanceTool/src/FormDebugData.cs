@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -208,12 +209,29 @@ namespace BvmAutoWhiteBalanceTool {
         }
 
         /// <summary>
-        /// Each box is parsed straight into global_status one after another and nothing here
-        /// catches a parse error. If one box holds empty or non-numeric text (FormatException) or
-        /// an int out of range (OverflowException), every field assigned before it is already
-        /// updated and every field after it keeps its old value.
+        /// Every box that Set reads is checked first. If one box holds empty or non-numeric text
+        /// or a value out of range, a message is shown and nothing in global_status is changed.
+        /// Otherwise each box is parsed into global_status one after another.
         /// </summary>
         private void button_set_Click(object sender, EventArgs e) {
+            List<TextBox> ints = new List<TextBox> { textBox_BVM_WAIT, textBox_LMD_PVM_WAIT, textBox_sig_change_wait, textBox_vmc_wait_time };
+            List<TextBox> floats = new List<TextBox>();
+            List<TextBox> doubles = new List<TextBox>();
+            if(setting_monitor == BVM || setting_monitor == PVM || setting_monitor == LMD) {
+                ints.AddRange(new TextBox[] { textBox_aa_bias_x, textBox_aa_bias_y, textBox_aa_gain_x, textBox_aa_gain_y, textBox_bias_roop, textBox_gain_roop, textBox_error_roop, textBox_matrix_bias });
+                floats.AddRange(new TextBox[] { textBox_aa_highlight, textBox_gamma });
+                doubles.AddRange(new TextBox[] { textBox_threshold_gain, textBox_threshold_bias, textBox_contrast_factor_high, textBox_contrast_factor_low });
+            }
+            if(setting_monitor == BVM) {
+                floats.AddRange(new TextBox[] { textBox_aa_lowlight, textBox_matrix_gain_base, textBoxmatrix_gain_change });
+            } else if(setting_monitor == PVM || setting_monitor == LMD) {
+                ints.AddRange(new TextBox[] { textBox_matrix_gain_base, textBoxmatrix_gain_change, textBox_threshold_tight, textBox_threshold_loose, textBox_LMD_PVM_gain_bias_Error_counter });
+            }
+            if(!CanParseAll(ints, floats, doubles)) {
+                MessageBox.Show("Invalid value.");
+                return;
+            }
+
             global_status.is_debug_file_write = checkBox_debug_write.Checked;
             // int.Parse, float.Parse and double.Parse use the current culture, as ToString does
             // when the boxes are filled. A decimal point typed in another culture's format may
@@ -232,8 +250,7 @@ namespace BvmAutoWhiteBalanceTool {
                 global_status.bvm_accuracy_adjustment.gain_x = int.Parse(textBox_aa_gain_x.Text);
                 global_status.bvm_accuracy_adjustment.gain_y = int.Parse(textBox_aa_gain_y.Text);
                 global_status.bvm_accuracy_adjustment.highlight = float.Parse(textBox_aa_highlight.Text);
-                // BVM is the only family whose lowlight is read back. Empty text here throws
-                // before the loop, matrix and finish values below are written.
+                // BVM is the only family whose lowlight is read back.
                 global_status.bvm_accuracy_adjustment.lowlight = float.Parse(textBox_aa_lowlight.Text);
                 //roop
                 global_status.bvm_adjust_roop_num_bias = int.Parse(textBox_bias_roop.Text);
@@ -267,7 +284,7 @@ namespace BvmAutoWhiteBalanceTool {
                 //Matrix
                 global_status.pvm_calc_matrix_value_bias = int.Parse(textBox_matrix_bias.Text);
                 // For PVM and LMD both matrix gain boxes are parsed with int.Parse, so they take
-                // whole numbers only and "1.5" throws. The BVM branch uses float.Parse for the
+                // whole numbers only and "1.5" is rejected. The BVM branch uses float.Parse for the
                 // same two boxes.
                 global_status.pvm_init_matrix_val_gain = int.Parse(textBox_matrix_gain_base.Text);
                 global_status.pvm_calc_matrix_val_gain = int.Parse(textBoxmatrix_gain_change.Text);
@@ -310,6 +327,16 @@ namespace BvmAutoWhiteBalanceTool {
             }
 
       
+        }
+
+        private static bool CanParseAll(List<TextBox> ints, List<TextBox> floats, List<TextBox> doubles) {
+            int i;
+            float f;
+            double d;
+            foreach(TextBox t in ints) if(!int.TryParse(t.Text, out i)) return false;
+            foreach(TextBox t in floats) if(!float.TryParse(t.Text, out f)) return false;
+            foreach(TextBox t in doubles) if(!double.TryParse(t.Text, out d)) return false;
+            return true;
         }
 
         /// <summary>
