@@ -207,7 +207,7 @@ namespace BvmAutoWhiteBalanceTool
         {
             // For example, 4 devices × 10 probes × N colors × 2 gives 80·N doubles.
             bvm_offset_list = new double[bvm_device_type_list.Count, probe_list.Count, DefaultColorListBVM.Length, 2];
-            set_offset_value_bvm(array_list, bvm_device_type_list.Count);
+            if (!set_offset_value_bvm(array_list, bvm_device_type_list.Count)) return false;
             return true;
         }
         /// <summary>
@@ -219,7 +219,7 @@ namespace BvmAutoWhiteBalanceTool
             // The XYZ table uses DefaultColorListBVMXYZ for its color dimension, not the BVM color
             // list.
             bvm_xyz_offset_list = new double[bvm_xyz_device_type_list.Count, probe_list.Count, DefaultColorListBVMXYZ.Length, 2];
-            set_offset_value_bvm_xyz(array_list, bvm_xyz_device_type_list.Count);
+            if (!set_offset_value_bvm_xyz(array_list, bvm_xyz_device_type_list.Count)) return false;
             return true;
         }
         /// <summary>
@@ -289,7 +289,7 @@ namespace BvmAutoWhiteBalanceTool
                 // probe_list decides the table slot, not the position of the row in the file.
                 if (probe_name != "" && probe_name != null)
                 {
-                    if (!int.TryParse(probe_list[probe_name].ToString(), out probe_index))
+                    if (!int.TryParse(Convert.ToString(probe_list[probe_name]), out probe_index))
                         continue;
                 }
                 else
@@ -542,7 +542,7 @@ namespace BvmAutoWhiteBalanceTool
         {
             // PVM and LMD both use DefaultColorListLmdPvm for the color dimension.
             pvm_offset_list = new double[pvm_device_type_list.Count, probe_list.Count, DefaultColorListLmdPvm.Length, 2];
-            set_offset_value_pvm(array_list, pvm_device_type_list.Count);
+            if (!set_offset_value_pvm(array_list, pvm_device_type_list.Count)) return false;
             return true;
         }
         /// <summary>
@@ -569,7 +569,7 @@ namespace BvmAutoWhiteBalanceTool
                 int color_index = 0;
                 if (probe_name != "" && probe_name != null)
                 {
-                    if (!int.TryParse(probe_list[probe_name].ToString(), out probe_index))
+                    if (!int.TryParse(Convert.ToString(probe_list[probe_name]), out probe_index))
                         continue;
                 }
                 else
@@ -754,7 +754,7 @@ namespace BvmAutoWhiteBalanceTool
         {
             // The LMD table has the same color dimension as PVM but its own device dimension.
             lmd_offset_list = new double[lmd_device_type_list.Count, probe_list.Count, DefaultColorListLmdPvm.Length, 2];
-            set_offset_value_lmd(array_list, lmd_device_type_list.Count);
+            if (!set_offset_value_lmd(array_list, lmd_device_type_list.Count)) return false;
             return true;
         }
         /// <summary>
@@ -971,7 +971,7 @@ namespace BvmAutoWhiteBalanceTool
             // The color dimension is DefaultColorListBvmx. The colors are looked up through
             // bvmx_default_color_list, so both must cover the same color indexes.
             bvmx_offset_list = new double[bvmx_device_type_list.Count, probe_list.Count, DefaultColorListBvmx.Length, 2];
-            set_offset_value_bvmx(array_list, bvmx_device_type_list.Count);
+            if (!set_offset_value_bvmx(array_list, bvmx_device_type_list.Count)) return false;
             return true;
         }
         /// <summary>
@@ -1188,7 +1188,7 @@ namespace BvmAutoWhiteBalanceTool
             // The color dimension is DefaultColorListPvmx, which matches the
             // pvmx_default_color_list lookup in set_offset_value_pvmx.
             pvmx_offset_list = new double[pvmx_device_type_list.Count, probe_list.Count, DefaultColorListPvmx.Length, 2];
-            set_offset_value_pvmx(array_list, pvmx_device_type_list.Count);
+            if (!set_offset_value_pvmx(array_list, pvmx_device_type_list.Count)) return false;
             return true;
         }
         /// <summary>
