@@ -71,6 +71,6 @@ namespace BvmAutoWhiteBalanceTool
 		/// </summary>
 		private double[,] xyY_to_XYZ_Matrix = new double[3, 3] { { 3.241, - 1.5374, -0.4986 } ,
                                                                                               { -0.9692, 1.876, 0.0416 },
-                                                                                              {0.0556, -0.204, 1.507 }};
+                                                                                              {0.0556, -0.204, 1.057 }};
 	}
 }
