@@ -592,6 +592,10 @@ namespace BvmAutoWhiteBalanceTool
                 {
                     ret = control_vms_command.execSetAutoColorTemperatureUserWbBiasValueBvmx(ref global_status.sdcpTcp, sdcpPacket, r_val, g_val, b_val);
                 }
+                else if (global_status.connected_monitor == ControlVmsCommand.PVMX_MODEL_CODE)
+                {
+                    ret = control_vms_command.execSetAutoColorTemperatureUserWbBiasValuePvmx(ref global_status.sdcpTcp, sdcpPacket, r_val, g_val, b_val);
+                }
                 else
                 {
                     ret = control_vms_command.execSetAutoColorTemperatureUserWbBiasValue(ref global_status.sdcpTcp, sdcpPacket, r_val, g_val, b_val);

@@ -234,7 +234,7 @@ namespace BvmAutoWhiteBalanceTool
 
                     // BiasGain Sending Setting to PVM-X
                     int ret;
-                    ret = control_vms_command.execSetAutoColorTemperatureUserWbBiasValuePvmx(ref global_status.sdcpTcp, sdcpPacket, (int)global_status.currentSettingValue.UserWbBiasR, (int)global_status.currentSettingValue.UserWbBiasG, (int)global_status.currentSettingValue.UserWbBiasB);
+                    ret = sendMonitorBiasVaule((int)global_status.currentSettingValue.UserWbBiasR, (int)global_status.currentSettingValue.UserWbBiasG, (int)global_status.currentSettingValue.UserWbBiasB);
                     // 32 is the success value these command helpers return. Any other value goes
                     // to errorInvoke, and the loop carries on afterwards.
                     if (32 != ret){

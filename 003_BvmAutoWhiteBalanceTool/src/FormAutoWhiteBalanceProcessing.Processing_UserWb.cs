@@ -549,9 +549,8 @@ namespace BvmAutoWhiteBalanceTool
                         bias_debug_roop--;
                         this.Invoke(new MethodInvoker(settingValueErrorUserWBBiasBvmx));
                     }
-                    // Bias is sent directly under the Bvmx command rather than through
-                    // sendMonitorGainVaule.
-                    int result = control_vms_command.execSetAutoColorTemperatureUserWbBiasValueBvmx(ref global_status.sdcpTcp, sdcpPacket, global_status.currentSettingValue.UserWbBiasR, global_status.currentSettingValue.UserWbBiasG, global_status.currentSettingValue.UserWbBiasB);
+                    // Bias is sent through sendMonitorBiasVaule, which picks the Bvmx command.
+                    int result = sendMonitorBiasVaule(global_status.currentSettingValue.UserWbBiasR, global_status.currentSettingValue.UserWbBiasG, global_status.currentSettingValue.UserWbBiasB);
                     if (32 != result)
                     {
                         errorInvoke(result);

@@ -207,9 +207,7 @@ namespace BvmAutoWhiteBalanceTool
                         }
 
                         // 設定値を反映させる
-                        int setResult = control_vms_command.execSetAutoColorTemperatureUserWbBiasValuePvmaLmda(ref global_status.sdcpTcp,
-                                                                    sdcpPacket,
-                                                                    global_status.currentSettingValue.UserWbBiasR,
+                        int setResult = sendMonitorBiasVaule(global_status.currentSettingValue.UserWbBiasR,
                                                                     global_status.currentSettingValue.UserWbBiasG,
                                                                     global_status.currentSettingValue.UserWbBiasB);// 設定値の反映
                         // 32 is the only result treated as success from the monitor command calls
@@ -662,9 +660,7 @@ namespace BvmAutoWhiteBalanceTool
                                 calc_setting_value.guessNextBiasUserWbLmda(best_target_x, best_target_y, best_target_Lumi, lmda_bias_base_value);
 
                                 //プローブで最終確認可能な位置へ
-                                int setResult = control_vms_command.execSetAutoColorTemperatureUserWbBiasValuePvmaLmda(ref global_status.sdcpTcp,
-                                                                                                                        sdcpPacket,
-                                                                                                                        global_status.currentSettingValue.UserWbBiasR,
+                                int setResult = sendMonitorBiasVaule(global_status.currentSettingValue.UserWbBiasR,
                                                                                                                         global_status.currentSettingValue.UserWbBiasG,
                                                                                                                         global_status.currentSettingValue.UserWbBiasB);
                                 if (32 != setResult)
@@ -699,9 +695,7 @@ namespace BvmAutoWhiteBalanceTool
                             calc_setting_value.guessNextBiasUserWbLmda(best_target_x, best_target_y, best_target_Lumi, lmda_bias_base_value);
 
                             //プローブで最終確認可能な位置へ
-                            int setResult = control_vms_command.execSetAutoColorTemperatureUserWbBiasValuePvmaLmda(ref global_status.sdcpTcp,
-                                                                                    sdcpPacket,
-                                                                                    global_status.currentSettingValue.UserWbBiasR,
+                            int setResult = sendMonitorBiasVaule(global_status.currentSettingValue.UserWbBiasR,
                                                                                     global_status.currentSettingValue.UserWbBiasG,
                                                                                     global_status.currentSettingValue.UserWbBiasB);
                             if (32 != setResult)
@@ -773,9 +767,7 @@ namespace BvmAutoWhiteBalanceTool
                             // the one that produced the better reading.
                             calc_setting_value.guessNextBiasUserWbLmda(target_x_tmp, target_y_tmp, target_Lumi_tmp, lmda_bias_base_value);
 
-                            int setResult = control_vms_command.execSetAutoColorTemperatureUserWbBiasValuePvmaLmda(ref global_status.sdcpTcp,
-                                                                                    sdcpPacket,
-                                                                                    global_status.currentSettingValue.UserWbBiasR,
+                            int setResult = sendMonitorBiasVaule(global_status.currentSettingValue.UserWbBiasR,
                                                                                     global_status.currentSettingValue.UserWbBiasG,
                                                                                     global_status.currentSettingValue.UserWbBiasB);
                             if (32 != setResult)
@@ -883,9 +875,7 @@ namespace BvmAutoWhiteBalanceTool
                         }
 
                         // 設定値を反映させる
-                        int setResult = control_vms_command.execSetAutoColorTemperatureUserWbBiasValuePvmaLmda(ref global_status.sdcpTcp,
-                            sdcpPacket,
-                            global_status.currentSettingValue.UserWbBiasR,
+                        int setResult = sendMonitorBiasVaule(global_status.currentSettingValue.UserWbBiasR,
                             global_status.currentSettingValue.UserWbBiasG,
                             global_status.currentSettingValue.UserWbBiasB);// 設定値の反映
                         if (32 != setResult)
