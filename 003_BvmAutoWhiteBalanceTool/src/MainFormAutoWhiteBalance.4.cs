@@ -352,7 +352,7 @@ namespace BvmAutoWhiteBalanceTool
                 int color_index = 0;
                 if (probe_name != "" && probe_name != null)
                 {
-                    if (!int.TryParse(probe_list[probe_name].ToString(), out probe_index))
+                    if (!int.TryParse(Convert.ToString(probe_list[probe_name]), out probe_index))
                         continue;
                 }
                 else
@@ -779,7 +779,7 @@ namespace BvmAutoWhiteBalanceTool
                 int color_index = 0;
                 if (probe_name != "" && probe_name != null)
                 {
-                    if (!int.TryParse(probe_list[probe_name].ToString(), out probe_index))
+                    if (!int.TryParse(Convert.ToString(probe_list[probe_name]), out probe_index))
                         continue;
                 }
                 else
@@ -996,7 +996,7 @@ namespace BvmAutoWhiteBalanceTool
                 int color_index = 0;
                 if (probe_name != "" && probe_name != null)
                 {
-                    if (!int.TryParse(probe_list[probe_name].ToString(), out probe_index))
+                    if (!int.TryParse(Convert.ToString(probe_list[probe_name]), out probe_index))
                         continue;
                 }
                 else
@@ -1213,7 +1213,7 @@ namespace BvmAutoWhiteBalanceTool
                 int color_index = 0;
                 if (probe_name != "" && probe_name != null)
                 {
-                    if (!int.TryParse(probe_list[probe_name].ToString(), out probe_index))
+                    if (!int.TryParse(Convert.ToString(probe_list[probe_name]), out probe_index))
                         continue;
                 }
                 else

@@ -196,10 +196,7 @@ namespace BvmAutoWhiteBalanceTool
             // from the device names just read from row 0, so the device list must be rebuilt
             // before this call.
             bvmhx_offset_list = new double[bvmhx_device_type_list.Count, probe_list.Count, DefaultColorListBvmhx.Length, 2];
-            // The result of filling the table is not checked here, so this method returns true
-            // even when a row stops the fill part way. Cells already written keep their values and
-            // the rest stay 0.
-            set_offset_value_bvmhx(array_list, bvmhx_device_type_list.Count);
+            if (!set_offset_value_bvmhx(array_list, bvmhx_device_type_list.Count)) return false;
             return true;
         }
 
@@ -229,7 +226,7 @@ namespace BvmAutoWhiteBalanceTool
                 {
                     // The probe name is looked up in probe_list to get its index in the table. A
                     // name missing from probe_list has no index to use.
-                    if (!Int32.TryParse(probe_list[offset_array_probe].ToString(), out probe_number))
+                    if (!Int32.TryParse(Convert.ToString(probe_list[offset_array_probe]), out probe_number))
                     {
                         continue;
                     }
@@ -446,7 +443,7 @@ namespace BvmAutoWhiteBalanceTool
             // Indexed [device, probe, colour, gain/offset], sized from the freshly rebuilt
             // pvmxxx00 device list.
             pvmxxx00_offset_list = new double[pvmxxx00_device_type_list.Count, probe_list.Count, DefaultColorListPvmxxx00.Length, 2];
-            set_offset_value_pvmxxx00(array_list, pvmxxx00_device_type_list.Count);
+            if (!set_offset_value_pvmxxx00(array_list, pvmxxx00_device_type_list.Count)) return false;
             return true;
         }
 
@@ -474,7 +471,7 @@ namespace BvmAutoWhiteBalanceTool
                 // 数値化
                 if (offset_array_probe != "" && offset_array_probe != null)
                 {
-                    if (!Int32.TryParse(probe_list[offset_array_probe].ToString(), out probe_number))
+                    if (!Int32.TryParse(Convert.ToString(probe_list[offset_array_probe]), out probe_number))
                     {
                         continue;
                     }
