@@ -173,6 +173,21 @@ public class AutoWhiteBalanceTests : IDisposable
     }
 
     [Fact]
+    public void AnLmdaWhiteThatDriftsDuringTheBiasPassIsBroughtBackByTheNextGainPass()
+    {
+        GlobalStatus status = Connect("LMD-A240");
+        status.lmda_error_roop_num = 30;
+        // Once the bias pass shows its lowlight signal, the panel's blue loses 5 %.
+        whenRunning = () => monitor.InternalSignal == 2;
+        onRunning = run => monitor.PanelGain[2] = 0.95;
+        Start();
+
+        Assert.Equal(new[] { "confirm", BvmAutoWhiteBalanceTool.Properties.Resources.AUTO_WB_PROCESS_MESSAGE_ADJUST_FINISH }, Messages());
+        Assert.Equal(0.95, monitor.PanelGain[2]);
+        AssertWhiteWithin(status, status.lmda_accuracy_adjustment.gain_x, status.lmda_accuracy_adjustment.gain_y);
+    }
+
+    [Fact]
     public void LmdRunEndsFinishedWithTheWhiteInSpec()
     {
         GlobalStatus status = Connect("LMD-2451");

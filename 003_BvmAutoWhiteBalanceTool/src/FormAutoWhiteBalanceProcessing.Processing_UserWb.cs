@@ -8,6 +8,11 @@ namespace BvmAutoWhiteBalanceTool
 {
     public partial class FormAutoWhiteBalanceProcessing
     {
+        // The Lmda gains when the gain matrix was built: the base of every gain guess of the run.
+        private int matrix_r_user_wb_gain = 0;
+        private int matrix_g_user_wb_gain = 0;
+        private int matrix_b_user_wb_gain = 0;
+
         /// <summary>
         /// Gain loop for the Lmda path. Each pass reads back the monitor's gain and bias, measures
         /// the screen, and decides whether to stop. Otherwise it shifts the aimed-at chromaticity
@@ -52,9 +57,6 @@ namespace BvmAutoWhiteBalanceTool
             int gain_count_matrix = global_status.lmda_gain_bias_error_counter;
             int gain_threshold_loose_counter = global_status.lmda_threshold_loose;
             int gain_threshold_tight_counter = global_status.lmda_threshold_tight;
-            int matrix_r_user_wb_gain = 0;
-            int matrix_g_user_wb_gain = 0;
-            int matrix_b_user_wb_gain = 0;
 
             // Puts the monitor into gain-adjust mode once, under the network lock, before any
             // measuring starts.
@@ -294,7 +296,7 @@ namespace BvmAutoWhiteBalanceTool
                     {
                         // Building the matrix replaces CIExyYData with the reading it returns, and
                         // that reading drives the aim update below. The gains at build time become
-                        // the base that every later guess is computed from.
+                        // the base that every later guess of the run is computed from.
                         makeGainCalcMatrixLMDA(out CIExyYData);
                         global_status.is_gain_matirx_make = true;
                         matrix_r_user_wb_gain = global_status.currentSettingValue.UserWbGainR;
