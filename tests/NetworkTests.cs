@@ -7,7 +7,7 @@ using MonitorStandIn;
 using Xunit;
 
 /// <summary>
-/// The network jobs of 004_MonitorNetwork against a stand-in monitor on 127.0.0.1, started per test.
+/// The network jobs of MonitorNetwork against a stand-in monitor on 127.0.0.1, started per test.
 /// </summary>
 public class NetworkTests : IDisposable
 {

@@ -1,5 +1,5 @@
 // Stands in for one monitor on the LAN, the device the tool finds and drives through
-// 004_MonitorNetwork: it answers SDCP requests (VMC text, VMS binary, VMA) on TCP
+// MonitorNetwork: it answers SDCP requests (VMC text, VMS binary, VMA) on TCP
 // 127.0.0.1:53484 from its own state, announces itself by SDAP datagrams to 127.0.0.1:53862, and
 // tells the light it shows (xyY, by a plain model: the VMC gains ahead of a panel gamma, the rest
 // linear) on TCP 127.0.0.1:53485.
