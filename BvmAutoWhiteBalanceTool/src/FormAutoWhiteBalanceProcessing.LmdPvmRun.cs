@@ -64,7 +64,7 @@ namespace BvmAutoWhiteBalanceTool
             int local_count_threshold = 0;
 
                    //呼び出し側でもらったデバッグ用変数
-            if (global_status.connected_monitor == 3)//PVM
+            if (global_status.connected_monitor == CONNECTED_PVM)//PVM
             {
                 this.gain_debug_roop = global_status.pvm_adjust_roop_num_gain;
                 this.bias_debug_roop = global_status.pvm_adjust_roop_num_bias;
@@ -107,7 +107,7 @@ namespace BvmAutoWhiteBalanceTool
                 manual_reset_auto_wb.WaitOne();//全体停止と消灯処理
 
                 int error_roop;
-                if (global_status.connected_monitor == 3)//PVM
+                if (global_status.connected_monitor == CONNECTED_PVM)//PVM
                 {
                     error_roop = global_status.pvm_error_roop_num; 
                 }
@@ -361,9 +361,9 @@ namespace BvmAutoWhiteBalanceTool
 
                                 target_x += global_status.target_value_setting.target_x10 - xyY_data.x4;
                                 target_y += global_status.target_value_setting.target_y10 - xyY_data.y4;
-                                // Low-light luminance is steered only when connected_monitor is 2.
+                                // Low-light luminance is steered only when connected_monitor is CONNECTED_LMD.
                                 // Otherwise only chromaticity is corrected.
-                                if(global_status.connected_monitor == 2)//LMDで輝度調整
+                                if(global_status.connected_monitor == CONNECTED_LMD)//LMDで輝度調整
                                     target_lumi_low += global_status.target_value_setting.target_Lumi_Lowlight - xyY_data.Y;
                             }
                             else
@@ -379,7 +379,7 @@ namespace BvmAutoWhiteBalanceTool
                             }
 
                             // The last argument is true only for connected_monitor 3.
-                            guess_result = lmd_pvm_status.guessNextBias(xyY_update_data, target_x, target_y, target_lumi_low, global_status.connected_monitor == 3 );//PVMのみプロファイル更新を行わない
+                            guess_result = lmd_pvm_status.guessNextBias(xyY_update_data, target_x, target_y, target_lumi_low, global_status.connected_monitor == CONNECTED_PVM );//PVMのみプロファイル更新を行わない
 
                             if (0 == guess_result)
                             {
@@ -630,9 +630,9 @@ namespace BvmAutoWhiteBalanceTool
                                 before_target_y += global_status.target_value_setting.target_y10 - xyY_data.y4;
 
                                 // Highlight luminance is steered when contrast adjustment is on,
-                                // or when connected_monitor is 2.
+                                // or when connected_monitor is CONNECTED_LMD.
                                 if (global_status.target_value_setting.is_adjust_contrast_pvm_lmd ||
-                                    global_status.connected_monitor == 2)//輝度調整が設定されている場合は輝度調整
+                                    global_status.connected_monitor == CONNECTED_LMD)//輝度調整が設定されている場合は輝度調整
                                 {
                                     before_target_lumi_high = target_lumi_high;
                                     target_lumi_high += global_status.target_value_setting.target_Lumi_Highlight - xyY_data.Y;
@@ -666,7 +666,7 @@ namespace BvmAutoWhiteBalanceTool
                                 this.white_balance_state = LMD_PVM_AUTO_White_BALANCE_STATE.ERROR;
                                 is_state_loop = this.set_adjust_error_processing_pvm_lmd();
                                 //PVM abl疑い
-                                if (global_status.connected_monitor == 3)//PVM
+                                if (global_status.connected_monitor == CONNECTED_PVM)//PVM
                                 {
                                     if (global_status.target_value_setting.is_adjust_contrast_pvm_lmd)//コントラスト調整有りの時
                                     {
@@ -738,7 +738,7 @@ namespace BvmAutoWhiteBalanceTool
 
         /// <summary>
         /// The score is the Euclidean distance of the xy error and the weighted luminance error.
-        /// Luminance counts only when contrast adjustment is on or connected_monitor is 2. For
+        /// Luminance counts only when contrast adjustment is on or connected_monitor is CONNECTED_LMD. For
         /// example, deltas of 0.003 and 0.004 with no luminance term give 0.005.
         /// </summary>
         private void calc_current_threshold_compare_value(float delta_x, float delta_y, float delta_Y,double contrast_factor )
@@ -747,7 +747,7 @@ namespace BvmAutoWhiteBalanceTool
             double local_factor = 0.0;
 
             if (global_status.target_value_setting.is_adjust_contrast_pvm_lmd ||
-                global_status.connected_monitor == 2)//輝度調整が設定されている場合は輝度調整
+                global_status.connected_monitor == CONNECTED_LMD)//輝度調整が設定されている場合は輝度調整
                     {
                         delta_luminance = delta_Y;
                         local_factor = contrast_factor;
@@ -914,7 +914,7 @@ namespace BvmAutoWhiteBalanceTool
         private int checkInSpecBiasPvmLmd(CIExyY xyY_data)
         {
             int state;
-            if (global_status.connected_monitor == 3)
+            if (global_status.connected_monitor == CONNECTED_PVM)
             {
                 state = lmd_pvm_status.inSpecBias(xyY_data, global_status.pvm_accuracy_adjustment.bias_x, global_status.pvm_accuracy_adjustment.bias_y);
             }

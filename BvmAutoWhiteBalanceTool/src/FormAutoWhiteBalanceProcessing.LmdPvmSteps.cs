@@ -25,7 +25,7 @@ namespace BvmAutoWhiteBalanceTool
 
             // Any monitor other than 3 takes the LMD branch, so an unexpected monitor type is
             // calibrated with the LMD gain values and gamma.
-            if (global_status.connected_monitor == 3) // PVM
+            if (global_status.connected_monitor == CONNECTED_PVM) // PVM
             {
                 // Gain registers are scaled against 512, so 512 maps to 1.0; raising to the
                 // monitor gamma turns the register ratio into a light-output ratio. Example: 384 /
@@ -182,14 +182,14 @@ namespace BvmAutoWhiteBalanceTool
         //----------------------------------------------
         private void makeBiasCalcMatrixPvmLmd(CIExyY f_data)
         {
-            // PVM values are the default; only monitor 2 switches to the LMD bias target, so every
+            // PVM values are the default; only CONNECTED_LMD switches to the LMD bias target, so every
             // other monitor type uses the PVM value.
             int bias_target = global_status.pvm_calc_matrix_value_bias;
             // The bias baseline is 0 on every channel, matching the zeroed bias set by
             // set_start_adjust_value_pvm and set_start_adjust_value_lmd.
             int bias_internal = 0;
 
-            if (global_status.connected_monitor == 2) // LMD
+            if (global_status.connected_monitor == CONNECTED_LMD) // LMD
             {
                 bias_target = global_status.lmd_calc_matrix_value_bias;
             }
@@ -692,7 +692,7 @@ namespace BvmAutoWhiteBalanceTool
             // 初期Bias設定
             double target_colorw = 0;
             // Only the PVM returns true. The LMD starts at a bias level of 239 and the PVM at 250.
-            if (global_status.connected_monitor == 2) // LMD
+            if (global_status.connected_monitor == CONNECTED_LMD) // LMD
             {
                 target_colorw = 239;
             }
@@ -739,11 +739,11 @@ namespace BvmAutoWhiteBalanceTool
             lmd_pvm_status.is_get_start_value = get_lmd_pvm_setting_adjust_value(out lmd_pvm_status.start);
 
             // 初期状態からクリアする為、Gain/Bias値を初期化　LMD / PVM
-            if (global_status.connected_monitor == 2) // LMD
+            if (global_status.connected_monitor == CONNECTED_LMD) // LMD
             {
                 set_start_adjust_value_lmd();
             }
-            else if (global_status.connected_monitor == 3) // PVM
+            else if (global_status.connected_monitor == CONNECTED_PVM) // PVM
             {
                 set_start_adjust_value_pvm();
             }
@@ -760,7 +760,7 @@ namespace BvmAutoWhiteBalanceTool
                 // the start values from being sent.
                 if (white_balance_state != LMD_PVM_AUTO_White_BALANCE_STATE.CANCEL)
                 {
-                    if (global_status.connected_monitor == 3) // PVM
+                    if (global_status.connected_monitor == CONNECTED_PVM) // PVM
                     {
                         // On a PVM the menu is closed and Enter is sent before the internal signal
                         // is switched.
