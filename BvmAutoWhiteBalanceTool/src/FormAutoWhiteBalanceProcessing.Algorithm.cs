@@ -212,7 +212,7 @@ namespace BvmAutoWhiteBalanceTool
                                                                     global_status.currentSettingValue.UserWbBiasB);// 設定値の反映
                         // 32 is the only result treated as success from the monitor command calls
                         // in this file. Any other value goes to errorInvoke.
-                        if (32 != setResult)
+                        if (ErrorMsg.MNW_NO_ERROR != setResult)
                         {
                             errorInvoke(setResult);
                         }
@@ -256,7 +256,7 @@ namespace BvmAutoWhiteBalanceTool
             try
             {
                 int setResult = control_vms_command.execAutoColorTemperatureAdjustBiasSettingPvmaLmda(ref global_status.sdcpTcp, sdcpPacket);
-                if (32 != setResult)
+                if (ErrorMsg.MNW_NO_ERROR != setResult)
                 {
                     errorInvoke(setResult);
                 }
@@ -452,7 +452,7 @@ namespace BvmAutoWhiteBalanceTool
                         }
 
                         int setResult = sendMonitorGainVaule(global_status.currentSettingValue.UserWbGainR, global_status.currentSettingValue.UserWbGainG, global_status.currentSettingValue.UserWbGainB);
-                        if (32 != setResult)
+                        if (ErrorMsg.MNW_NO_ERROR != setResult)
                         {
                             errorInvoke(setResult);
                         }
@@ -491,7 +491,7 @@ namespace BvmAutoWhiteBalanceTool
             try
             {
                 int setResult = control_vms_command.execAutoColorTemperatureAdjustGainSettingPvmaLmda(ref global_status.sdcpTcp, sdcpPacket);
-                if (32 != setResult)
+                if (ErrorMsg.MNW_NO_ERROR != setResult)
                 {
                     errorInvoke(setResult);
                 }
@@ -663,7 +663,7 @@ namespace BvmAutoWhiteBalanceTool
                                 int setResult = sendMonitorBiasVaule(global_status.currentSettingValue.UserWbBiasR,
                                                                                                                         global_status.currentSettingValue.UserWbBiasG,
                                                                                                                         global_status.currentSettingValue.UserWbBiasB);
-                                if (32 != setResult)
+                                if (ErrorMsg.MNW_NO_ERROR != setResult)
                                 {
                                     errorInvoke(setResult);
                                 }
@@ -698,7 +698,7 @@ namespace BvmAutoWhiteBalanceTool
                             int setResult = sendMonitorBiasVaule(global_status.currentSettingValue.UserWbBiasR,
                                                                                     global_status.currentSettingValue.UserWbBiasG,
                                                                                     global_status.currentSettingValue.UserWbBiasB);
-                            if (32 != setResult)
+                            if (ErrorMsg.MNW_NO_ERROR != setResult)
                             {
                                 errorInvoke(setResult);
                             }
@@ -770,7 +770,7 @@ namespace BvmAutoWhiteBalanceTool
                             int setResult = sendMonitorBiasVaule(global_status.currentSettingValue.UserWbBiasR,
                                                                                     global_status.currentSettingValue.UserWbBiasG,
                                                                                     global_status.currentSettingValue.UserWbBiasB);
-                            if (32 != setResult)
+                            if (ErrorMsg.MNW_NO_ERROR != setResult)
                             {
                                 errorInvoke(setResult);
                             }
@@ -878,7 +878,7 @@ namespace BvmAutoWhiteBalanceTool
                         int setResult = sendMonitorBiasVaule(global_status.currentSettingValue.UserWbBiasR,
                             global_status.currentSettingValue.UserWbBiasG,
                             global_status.currentSettingValue.UserWbBiasB);// 設定値の反映
-                        if (32 != setResult)
+                        if (ErrorMsg.MNW_NO_ERROR != setResult)
                         {
                             errorInvoke(setResult);
                         }
@@ -929,7 +929,7 @@ namespace BvmAutoWhiteBalanceTool
             try
             {
                 int setResult = control_vms_command.execAutoColorTemperatureAdjustBiasSettingPvmaLmda(ref global_status.sdcpTcp, sdcpPacket);
-                if (32 != setResult)
+                if (ErrorMsg.MNW_NO_ERROR != setResult)
                 {
                     errorInvoke(setResult);
                 }

@@ -28,7 +28,7 @@ namespace BvmAutoWhiteBalanceTool
                 // Any return other than 32 from a monitor command is passed to errorInvoke;
                 // execution then carries on to the next step.
                 int result = control_vms_command.execStartUserWbAdjustPvmxxx00( ref global_status.sdcpTcp, sdcpPacket );
-                if ( result != 32 )
+                if ( result != ErrorMsg.MNW_NO_ERROR )
                 {
                     errorInvoke( result );
                 }
@@ -80,7 +80,7 @@ namespace BvmAutoWhiteBalanceTool
                 try
                 {
                     int result = control_vms_command.execAutoColorTemperatureAdjustInitialSettingPvmxxx00(ref global_status.sdcpTcp, sdcpPacket);
-                    if (result != 32)
+                    if (result != ErrorMsg.MNW_NO_ERROR)
                     {
                         errorInvoke(result);
                     }
@@ -129,7 +129,7 @@ namespace BvmAutoWhiteBalanceTool
             try
             {
                 int result = control_vms_command.execSetAutoColorTemperatureTargetValuePvmxxx00(ref global_status.sdcpTcp, sdcpPacket, target_x, target_y, target_high, target_low);
-                if (result != 32)
+                if (result != ErrorMsg.MNW_NO_ERROR)
                 {
                     errorInvoke(result);
                 }
@@ -181,7 +181,7 @@ namespace BvmAutoWhiteBalanceTool
             try
             {
                 int result = control_vms_command.execStartUserWbAdjustBvmhxxx10(ref global_status.sdcpTcp, sdcpPacket);
-                if (result != 32)
+                if (result != ErrorMsg.MNW_NO_ERROR)
                 {
                     errorInvoke(result);
                 }
@@ -223,7 +223,7 @@ namespace BvmAutoWhiteBalanceTool
                 try
                 {
                     int result = control_vms_command.execAutoColorTemperatureAdjustInitialSettingBvmhxxx10(ref global_status.sdcpTcp, sdcpPacket);
-                    if (result != 32)
+                    if (result != ErrorMsg.MNW_NO_ERROR)
                     {
                         errorInvoke(result);
                     }
@@ -261,7 +261,7 @@ namespace BvmAutoWhiteBalanceTool
             try
             {
                 int result = control_vms_command.execSetAutoColorTemperatureTargetValueBvmhxxx10(ref global_status.sdcpTcp, sdcpPacket, target_x, target_y, target_high, target_low);
-                if (result != 32)
+                if (result != ErrorMsg.MNW_NO_ERROR)
                 {
                     errorInvoke(result);
                 }
@@ -728,7 +728,7 @@ namespace BvmAutoWhiteBalanceTool
                         }
                         //BVMに設定
                         int res = sendMonitorBiasVaule( global_status.currentSettingValue.UserWbBiasR , global_status.currentSettingValue.UserWbBiasG , global_status.currentSettingValue.UserWbBiasB );
-                        if (res != 32)
+                        if (res != ErrorMsg.MNW_NO_ERROR)
                         {
                             errorInvoke( res );
                         }
@@ -769,7 +769,7 @@ namespace BvmAutoWhiteBalanceTool
             try
             {
                 int result = control_vms_command.execAutoColorTemperatureAdjustBiasSetting( ref global_status.sdcpTcp , sdcpPacket );
-                if ( result != 32 )
+                if ( result != ErrorMsg.MNW_NO_ERROR )
                 {
                     errorInvoke( result );
                 }
@@ -938,7 +938,7 @@ namespace BvmAutoWhiteBalanceTool
                         }
                         //BVMに設定
                         int res = sendMonitorGainVaule( global_status.currentSettingValue.UserWbGainR , global_status.currentSettingValue.UserWbGainG , global_status.currentSettingValue.UserWbGainB );
-                        if (res != 32)
+                        if (res != ErrorMsg.MNW_NO_ERROR)
                         {
                             errorInvoke( res );
                         }
@@ -977,7 +977,7 @@ namespace BvmAutoWhiteBalanceTool
             try
             {
                 int result = control_vms_command.execAutoColorTemperatureAdjustGainSetting( ref global_status.sdcpTcp, sdcpPacket );
-                if ( result != 32 )
+                if ( result != ErrorMsg.MNW_NO_ERROR )
                 {
                     errorInvoke( result );
                 }

@@ -199,7 +199,7 @@ namespace BvmAutoWhiteBalanceTool
             int status = sendMonitorGainVaule(global_status.currentSettingValue.UserWbGainR, global_status.currentSettingValue.UserWbGainG, global_status.currentSettingValue.UserWbGainB);
             // Any status other than 32 is passed to errorInvoke. Measuring then continues in this
             // method with whatever the monitor shows.
-            if (32 != status)
+            if (ErrorMsg.MNW_NO_ERROR != status)
             {
                 errorInvoke(status);
             }
@@ -217,7 +217,7 @@ namespace BvmAutoWhiteBalanceTool
             //　Rゲイン変化時
             int work = (int)(global_status.currentSettingValue.UserWbGainR * global_status.bvmx_calc_matrix_value_gain);
             status = sendMonitorGainVaule(work, global_status.currentSettingValue.UserWbGainG, global_status.currentSettingValue.UserWbGainB);
-            if (32 != status)
+            if (ErrorMsg.MNW_NO_ERROR != status)
             {
                 errorInvoke(status);
             }
@@ -233,7 +233,7 @@ namespace BvmAutoWhiteBalanceTool
             // Red returns to its user gain in the same command that scales green, so each reading
             // reflects one changed channel.
             status = sendMonitorGainVaule(global_status.currentSettingValue.UserWbGainR, work, global_status.currentSettingValue.UserWbGainB);
-            if (32 != status)
+            if (ErrorMsg.MNW_NO_ERROR != status)
             {
                 errorInvoke(status);
             }
@@ -249,7 +249,7 @@ namespace BvmAutoWhiteBalanceTool
             // After this call the monitor is left with blue scaled. This method does not send the
             // user gains back.
             status = sendMonitorGainVaule(global_status.currentSettingValue.UserWbGainR, global_status.currentSettingValue.UserWbGainG, work);
-            if (32 != status)
+            if (ErrorMsg.MNW_NO_ERROR != status)
             {
                 errorInvoke(status);
             }

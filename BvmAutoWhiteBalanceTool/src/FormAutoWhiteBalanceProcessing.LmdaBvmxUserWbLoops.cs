@@ -153,7 +153,7 @@ namespace BvmAutoWhiteBalanceTool
                             calc_setting_value.guessNextGainUserWbLmda(target_x10_min_distance, target_y10_min_distance, target_Lumi_Highlight_min_distance, matrix_r_user_wb_gain, matrix_g_user_wb_gain, matrix_b_user_wb_gain);
                             int result = sendMonitorGainVaule(global_status.currentSettingValue.UserWbGainR, global_status.currentSettingValue.UserWbGainG, global_status.currentSettingValue.UserWbGainB);
                             // Any result other than 32 is passed to errorInvoke.
-                            if (32 != result)
+                            if (ErrorMsg.MNW_NO_ERROR != result)
                             {
                                 errorInvoke(result);
                             }
@@ -187,7 +187,7 @@ namespace BvmAutoWhiteBalanceTool
                         b_gain_repeat = true;
                         calc_setting_value.guessNextGainUserWbLmda(target_x10_min_distance, target_y10_min_distance, target_Lumi_Highlight_min_distance, matrix_r_user_wb_gain, matrix_g_user_wb_gain, matrix_b_user_wb_gain);
                         int result = sendMonitorGainVaule(global_status.currentSettingValue.UserWbGainR, global_status.currentSettingValue.UserWbGainG, global_status.currentSettingValue.UserWbGainB);
-                        if (32 != result)
+                        if (ErrorMsg.MNW_NO_ERROR != result)
                         {
                             errorInvoke(result);
                         }
@@ -248,7 +248,7 @@ namespace BvmAutoWhiteBalanceTool
                         b_gain_repeat = true;
                         calc_setting_value.guessNextGainUserWbLmda(target_x10_max_lumi, target_y10_max_lumi, target_Lumi_Highlight_max_lumi, matrix_r_user_wb_gain, matrix_g_user_wb_gain, matrix_b_user_wb_gain);
                         int result = sendMonitorGainVaule(global_status.currentSettingValue.UserWbGainR, global_status.currentSettingValue.UserWbGainG, global_status.currentSettingValue.UserWbGainB);
-                        if (32 != result)
+                        if (ErrorMsg.MNW_NO_ERROR != result)
                         {
                             errorInvoke(result);
                         }
@@ -350,7 +350,7 @@ namespace BvmAutoWhiteBalanceTool
                         this.Invoke(new MethodInvoker(settingValueErrorUserWBGainLmda));
                     }
                     int result3 = sendMonitorGainVaule(global_status.currentSettingValue.UserWbGainR, global_status.currentSettingValue.UserWbGainG, global_status.currentSettingValue.UserWbGainB);
-                    if (32 != result3)
+                    if (ErrorMsg.MNW_NO_ERROR != result3)
                     {
                         errorInvoke(result3);
                     }
@@ -397,7 +397,7 @@ namespace BvmAutoWhiteBalanceTool
             try
             {
                 int result = control_vms_command.execAutoColorTemperatureAdjustGainSettingPvmaLmda(ref global_status.sdcpTcp, sdcpPacket);
-                if (32 != result)
+                if (ErrorMsg.MNW_NO_ERROR != result)
                 {
                     errorInvoke(result);
                 }
@@ -553,7 +553,7 @@ namespace BvmAutoWhiteBalanceTool
                     }
                     // Bias is sent through sendMonitorBiasVaule, which picks the Bvmx command.
                     int result = sendMonitorBiasVaule(global_status.currentSettingValue.UserWbBiasR, global_status.currentSettingValue.UserWbBiasG, global_status.currentSettingValue.UserWbBiasB);
-                    if (32 != result)
+                    if (ErrorMsg.MNW_NO_ERROR != result)
                     {
                         errorInvoke(result);
                     }
@@ -592,7 +592,7 @@ namespace BvmAutoWhiteBalanceTool
             try
             {
                 int result = control_vms_command.execAutoColorTemperatureAdjustBiasSettingBvmx(ref global_status.sdcpTcp, sdcpPacket);
-                if (32 != result)
+                if (ErrorMsg.MNW_NO_ERROR != result)
                 {
                     errorInvoke(result);
                 }
@@ -744,7 +744,7 @@ namespace BvmAutoWhiteBalanceTool
                         this.Invoke(new MethodInvoker(settingValueErrorUserWBGainBvmx));
                     }
                     int result = sendMonitorGainVaule(global_status.currentSettingValue.UserWbGainR, global_status.currentSettingValue.UserWbGainG, global_status.currentSettingValue.UserWbGainB);
-                    if (32 != result)
+                    if (ErrorMsg.MNW_NO_ERROR != result)
                     {
                         errorInvoke(result);
                     }
@@ -779,7 +779,7 @@ namespace BvmAutoWhiteBalanceTool
             try
             {
                 int result = control_vms_command.execAutoColorTemperatureAdjustGainSettingBvmx(ref global_status.sdcpTcp, sdcpPacket);
-                if (32 != result)
+                if (ErrorMsg.MNW_NO_ERROR != result)
                 {
                     errorInvoke(result);
                 }

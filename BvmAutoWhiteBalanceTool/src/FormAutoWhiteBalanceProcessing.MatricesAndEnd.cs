@@ -209,7 +209,7 @@ namespace BvmAutoWhiteBalanceTool
 
             // A return of 32 counts as success. On any other value errorInvoke is called, but
             // measuring still carries on with this setting.
-            if (rett_val != 32)
+            if (rett_val != ErrorMsg.MNW_NO_ERROR)
             {
                 errorInvoke(rett_val);
             }
@@ -236,7 +236,7 @@ namespace BvmAutoWhiteBalanceTool
             // reading therefore differs from the baseline in one channel alone.
             rett_val = sendMonitorGainVaule(change_val, global_status.currentSettingValue.UserWbGainG, global_status.currentSettingValue.UserWbGainB);
 
-            if (rett_val != 32)
+            if (rett_val != ErrorMsg.MNW_NO_ERROR)
             {
                 errorInvoke(rett_val);
             }
@@ -257,7 +257,7 @@ namespace BvmAutoWhiteBalanceTool
             // Green alone changes here, and red and blue keep their current values.
             rett_val = sendMonitorGainVaule(global_status.currentSettingValue.UserWbGainR, change_val, global_status.currentSettingValue.UserWbGainB);
 
-            if (rett_val != 32)
+            if (rett_val != ErrorMsg.MNW_NO_ERROR)
             {
                 errorInvoke(rett_val);
             }
@@ -278,7 +278,7 @@ namespace BvmAutoWhiteBalanceTool
             // Blue alone changes here, and red and green keep their current values.
             rett_val = sendMonitorGainVaule(global_status.currentSettingValue.UserWbGainR, global_status.currentSettingValue.UserWbGainG, change_val);
 
-            if (rett_val != 32)
+            if (rett_val != ErrorMsg.MNW_NO_ERROR)
             {
                 errorInvoke(rett_val);
             }
@@ -360,7 +360,7 @@ namespace BvmAutoWhiteBalanceTool
 
             // A return of 32 counts as success. Any other value is reported, but the routine goes
             // on measuring.
-            if (rett_val != 32)
+            if (rett_val != ErrorMsg.MNW_NO_ERROR)
             {
                 errorInvoke(rett_val);
             }
@@ -384,7 +384,7 @@ namespace BvmAutoWhiteBalanceTool
 
             rett_val = sendMonitorGainVaule(change_val, global_status.currentSettingValue.UserWbGainG, global_status.currentSettingValue.UserWbGainB);
 
-            if (rett_val != 32)
+            if (rett_val != ErrorMsg.MNW_NO_ERROR)
             {
                 errorInvoke(rett_val);
             }
@@ -404,7 +404,7 @@ namespace BvmAutoWhiteBalanceTool
 
             rett_val = sendMonitorGainVaule(global_status.currentSettingValue.UserWbGainR, change_val, global_status.currentSettingValue.UserWbGainB);
 
-            if (rett_val != 32)
+            if (rett_val != ErrorMsg.MNW_NO_ERROR)
             {
                 errorInvoke(rett_val);
             }
@@ -424,7 +424,7 @@ namespace BvmAutoWhiteBalanceTool
 
             rett_val = sendMonitorGainVaule(global_status.currentSettingValue.UserWbGainR, global_status.currentSettingValue.UserWbGainG, change_val);
 
-            if (rett_val != 32)
+            if (rett_val != ErrorMsg.MNW_NO_ERROR)
             {
                 errorInvoke(rett_val);
             }
@@ -503,7 +503,7 @@ namespace BvmAutoWhiteBalanceTool
 
             // A return of 32 counts as success. Any other value is reported, but the routine goes
             // on measuring.
-            if (rett_val != 32)
+            if (rett_val != ErrorMsg.MNW_NO_ERROR)
             {
                 errorInvoke(rett_val);
             }
@@ -527,7 +527,7 @@ namespace BvmAutoWhiteBalanceTool
 
             rett_val = sendMonitorGainVaule(change_val, global_status.currentSettingValue.UserWbGainG, global_status.currentSettingValue.UserWbGainB);
 
-            if (rett_val != 32)
+            if (rett_val != ErrorMsg.MNW_NO_ERROR)
             {
                 errorInvoke(rett_val);
             }
@@ -547,7 +547,7 @@ namespace BvmAutoWhiteBalanceTool
 
             rett_val = sendMonitorGainVaule(global_status.currentSettingValue.UserWbGainR, change_val, global_status.currentSettingValue.UserWbGainB);
 
-            if (rett_val != 32)
+            if (rett_val != ErrorMsg.MNW_NO_ERROR)
             {
                 errorInvoke(rett_val);
             }
@@ -567,7 +567,7 @@ namespace BvmAutoWhiteBalanceTool
 
             rett_val = sendMonitorGainVaule(global_status.currentSettingValue.UserWbGainR, global_status.currentSettingValue.UserWbGainG, change_val);
 
-            if (rett_val != 32)
+            if (rett_val != ErrorMsg.MNW_NO_ERROR)
             {
                 errorInvoke(rett_val);
             }
@@ -667,7 +667,7 @@ namespace BvmAutoWhiteBalanceTool
                 // and the lock is still released in finally.
                 int rett_val = this.control_vms_command.execEndAutoColorTemperatureAdjustBVM_EF(ref global_status.sdcpTcp, sdcpPacket);
                 //処理が正常終了しなかった
-                if (rett_val != 32)
+                if (rett_val != ErrorMsg.MNW_NO_ERROR)
                 {
                     errorInvoke(rett_val);
                 }
@@ -697,7 +697,7 @@ namespace BvmAutoWhiteBalanceTool
                 // still released in finally.
                 int rett_val = this.control_vms_command.execEndAutoColorTemperatureAdjustPVMA_EF(ref global_status.sdcpTcp, sdcpPacket);
                 //処理が正常終了しなかった
-                if (rett_val != 32)
+                if (rett_val != ErrorMsg.MNW_NO_ERROR)
                 {
                     errorInvoke(rett_val);
                 }
@@ -728,7 +728,7 @@ namespace BvmAutoWhiteBalanceTool
                 // still released in finally.
                 int rett_val = this.control_vms_command.execEndAutoColorTemperatureAdjustLMDA_EF(ref global_status.sdcpTcp, sdcpPacket);
                 //処理が正常終了しなかった
-                if (rett_val != 32)
+                if (rett_val != ErrorMsg.MNW_NO_ERROR)
                 {
                     errorInvoke(rett_val);
                 }
@@ -760,7 +760,7 @@ namespace BvmAutoWhiteBalanceTool
                 // still released in finally.
                 int rett_val = this.control_vms_command.execEndAutoColorTemperatureAdjustBvmx(ref global_status.sdcpTcp, sdcpPacket);
                 //処理が正常終了しなかった
-                if (rett_val != 32)
+                if (rett_val != ErrorMsg.MNW_NO_ERROR)
                 {
                     errorInvoke(rett_val);
                 }
@@ -791,7 +791,7 @@ namespace BvmAutoWhiteBalanceTool
                 // still released in finally.
                 int rett_val = this.control_vms_command.execEndAutoColorTemperatureAdjustPvmx(ref global_status.sdcpTcp, sdcpPacket);
                 //処理が正常終了しなかった
-                if (rett_val != 32)
+                if (rett_val != ErrorMsg.MNW_NO_ERROR)
                 {
                     errorInvoke(rett_val);
                 }
@@ -822,7 +822,7 @@ namespace BvmAutoWhiteBalanceTool
                 // still released in finally.
                 int rett_val = this.control_vms_command.execEndAutoColorTemperatureAdjustBvmhx(ref global_status.sdcpTcp, sdcpPacket);
                 //処理が正常終了しなかった
-                if (rett_val != 32)
+                if (rett_val != ErrorMsg.MNW_NO_ERROR)
                 {
                     errorInvoke(rett_val);
                 }
@@ -854,7 +854,7 @@ namespace BvmAutoWhiteBalanceTool
                 // still released in finally.
                 int rett_val = this.control_vms_command.execEndAutoColorTemperatureAdjustPvmxxx00(ref global_status.sdcpTcp, sdcpPacket);
                 //処理が正常終了しなかった
-                if (rett_val != 32)
+                if (rett_val != ErrorMsg.MNW_NO_ERROR)
                 {
                     errorInvoke(rett_val);
                 }

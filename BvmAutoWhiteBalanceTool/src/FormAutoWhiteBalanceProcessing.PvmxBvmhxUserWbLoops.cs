@@ -237,7 +237,7 @@ namespace BvmAutoWhiteBalanceTool
                     ret = sendMonitorBiasVaule((int)global_status.currentSettingValue.UserWbBiasR, (int)global_status.currentSettingValue.UserWbBiasG, (int)global_status.currentSettingValue.UserWbBiasB);
                     // 32 is the success value these command helpers return. Any other value goes
                     // to errorInvoke, and the loop carries on afterwards.
-                    if (32 != ret){
+                    if (ErrorMsg.MNW_NO_ERROR != ret){
                         errorInvoke(ret);
                     }
                     // A successful send clears the bad-reading count and marks the first estimate
@@ -284,7 +284,7 @@ namespace BvmAutoWhiteBalanceTool
             try
             {
                 int ret = control_vms_command.execAutoColorTemperatureAdjustBiasSettingPvmx(ref global_status.sdcpTcp, sdcpPacket);
-                if (32 != ret)
+                if (ErrorMsg.MNW_NO_ERROR != ret)
                 {
                     errorInvoke(ret);
                 }
@@ -501,7 +501,7 @@ namespace BvmAutoWhiteBalanceTool
                     (int)global_status.currentSettingValue.UserWbGainG,
                     (int)global_status.currentSettingValue.UserWbGainB);
 
-                    if (32 != ret)
+                    if (ErrorMsg.MNW_NO_ERROR != ret)
                     {
                         errorInvoke(ret);
                     }
@@ -543,7 +543,7 @@ namespace BvmAutoWhiteBalanceTool
             try
             {
                 int ret = control_vms_command.execAutoColorTemperatureAdjustGainSettingPvmx(ref global_status.sdcpTcp, sdcpPacket);
-                if (32 != ret)
+                if (ErrorMsg.MNW_NO_ERROR != ret)
                 {
                     errorInvoke(ret);
                 }
@@ -750,7 +750,7 @@ namespace BvmAutoWhiteBalanceTool
                     (int)global_status.currentSettingValue.UserWbGainR,
                     (int)global_status.currentSettingValue.UserWbGainG,
                     (int)global_status.currentSettingValue.UserWbGainB);
-                    if (32 != ret)
+                    if (ErrorMsg.MNW_NO_ERROR != ret)
                     {
                         errorInvoke(ret);
                     }
@@ -791,7 +791,7 @@ namespace BvmAutoWhiteBalanceTool
             try
             {
                 int ret = control_vms_command.execAutoColorTemperatureAdjustGainSettingBvmhx(ref global_status.sdcpTcp, sdcpPacket);
-                if (32 != ret)
+                if (ErrorMsg.MNW_NO_ERROR != ret)
                 {
                     errorInvoke(ret);
                 }

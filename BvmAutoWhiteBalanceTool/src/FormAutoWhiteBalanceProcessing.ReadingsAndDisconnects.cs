@@ -27,7 +27,7 @@ namespace BvmAutoWhiteBalanceTool
                 retVal = control_vms_command.execEndAutoColorTemperatureAdjustBvmhxxx10(ref global_status.sdcpTcp, sdcpPacket);
                 // 32 is the success code returned by every control_vms_command call in this file;
                 // any other value is passed to errorInvoke.
-                if (32 != retVal)
+                if (ErrorMsg.MNW_NO_ERROR != retVal)
                 {
                     errorInvoke(retVal);
                 }
@@ -269,7 +269,7 @@ namespace BvmAutoWhiteBalanceTool
             {
                 System.Threading.Monitor.Exit(global_status.sync_object_network);
             }
-            if (32 == retVal)
+            if (ErrorMsg.MNW_NO_ERROR == retVal)
             {
                 global_status.currentSettingValue.UserWbBiasR = r;
                 global_status.currentSettingValue.UserWbBiasG = g;
@@ -328,7 +328,7 @@ namespace BvmAutoWhiteBalanceTool
             {
                 System.Threading.Monitor.Exit(global_status.sync_object_network);
             }
-            if (32 == retVal)
+            if (ErrorMsg.MNW_NO_ERROR == retVal)
             {
                 global_status.currentSettingValue.UserWbGainR = r;
                 global_status.currentSettingValue.UserWbGainG = g;
@@ -359,7 +359,7 @@ namespace BvmAutoWhiteBalanceTool
             {
                 System.Threading.Monitor.Exit(global_status.sync_object_network);
             }
-            if (32 == retVal)
+            if (ErrorMsg.MNW_NO_ERROR == retVal)
             {
                 global_status.currentSettingValue.PanelCorrectBiasR = r;
                 global_status.currentSettingValue.PanelCorrectBiasG = g;
@@ -390,7 +390,7 @@ namespace BvmAutoWhiteBalanceTool
             {
                 System.Threading.Monitor.Exit(global_status.sync_object_network);
             }
-            if (32 == retVal)
+            if (ErrorMsg.MNW_NO_ERROR == retVal)
             {
                 global_status.currentSettingValue.PanelCorrectGainR = r;
                 global_status.currentSettingValue.PanelCorrectGainG = g;
@@ -428,7 +428,7 @@ namespace BvmAutoWhiteBalanceTool
                     try
                     {
                         retVal = control_vms_command.execStartLuminanceSensorCalibrationExecution(ref global_status.sdcpTcp, sdcpPacket);
-                        if (32 != retVal)
+                        if (ErrorMsg.MNW_NO_ERROR != retVal)
                         {
                             errorInvoke(retVal);
                         }
@@ -449,7 +449,7 @@ namespace BvmAutoWhiteBalanceTool
                         try
                         {
                             retVal = control_vms_command.execGetLuminanceSensorCalibrationExecutionStatus(ref global_status.sdcpTcp, sdcpPacket, out execStatus);
-                            if (32 != retVal)
+                            if (ErrorMsg.MNW_NO_ERROR != retVal)
                             {
                                 errorInvoke(retVal);
                             }
@@ -511,7 +511,7 @@ namespace BvmAutoWhiteBalanceTool
                         try
                         {
                             retVal = control_vms_command.execEndLuminanceSensorCalibrationExecution(ref global_status.sdcpTcp, sdcpPacket);
-                            if (32 != retVal)
+                            if (ErrorMsg.MNW_NO_ERROR != retVal)
                             {
                                 errorInvoke(retVal);
                             }
@@ -532,12 +532,12 @@ namespace BvmAutoWhiteBalanceTool
                             // longer applied. Both run under one lock so no other command can come
                             // between them.
                             retVal = control_vms_command.execApplyLuminanceSensorCalibrationExecution(ref global_status.sdcpTcp, sdcpPacket);
-                            if (32 != retVal)
+                            if (ErrorMsg.MNW_NO_ERROR != retVal)
                             {
                                 errorInvoke(retVal);
                             }
                             retVal = control_vms_command.execEndLuminanceSensorCalibrationExecution(ref global_status.sdcpTcp, sdcpPacket);
-                            if (32 != retVal)
+                            if (ErrorMsg.MNW_NO_ERROR != retVal)
                             {
                                 errorInvoke(retVal);
                             }
@@ -702,14 +702,14 @@ namespace BvmAutoWhiteBalanceTool
                                 retVal = control_vms_command.execCancelLuminanceSensorCalibrationExecution(ref global_status.sdcpTcp, sdcpPacket);
                                 // A failed cancel closes the connection so the monitor is not left
                                 // receiving commands in an unknown state.
-                                if (32 != retVal)
+                                if (ErrorMsg.MNW_NO_ERROR != retVal)
                                 {
                                     close_monitor_network_connection();
                                 }
                                 else
                                 {
                                     retVal = control_vms_command.execEndLuminanceSensorCalibrationExecution(ref global_status.sdcpTcp, sdcpPacket);
-                                    if (32 != retVal)
+                                    if (ErrorMsg.MNW_NO_ERROR != retVal)
                                     {
                                         close_monitor_network_connection();
                                     }
@@ -723,7 +723,7 @@ namespace BvmAutoWhiteBalanceTool
                             {
                                 int retVal;
                                 retVal = control_vms_command.execCancelAutoColorTemperatureAdjustBVM_EF(ref global_status.sdcpTcp, sdcpPacket);
-                                if (32 != retVal)
+                                if (ErrorMsg.MNW_NO_ERROR != retVal)
                                 {
                                     close_monitor_network_connection();
                                 }
@@ -735,14 +735,14 @@ namespace BvmAutoWhiteBalanceTool
                             {
                                 int retVal;
                                 retVal = control_vms_command.execCancelLuminanceSensorCalibrationExecution(ref global_status.sdcpTcp, sdcpPacket);
-                                if (32 != retVal)
+                                if (ErrorMsg.MNW_NO_ERROR != retVal)
                                 {
                                     close_monitor_network_connection();
                                 }
                                 else
                                 {
                                     retVal = control_vms_command.execEndLuminanceSensorCalibrationExecution(ref global_status.sdcpTcp, sdcpPacket);
-                                    if (32 != retVal)
+                                    if (ErrorMsg.MNW_NO_ERROR != retVal)
                                     {
                                         close_monitor_network_connection();
                                     }
@@ -756,7 +756,7 @@ namespace BvmAutoWhiteBalanceTool
                             {
                                 int retVal;
                                 retVal = control_vms_command.execCancelAutoColorTemperatureAdjustPVMA_EF(ref global_status.sdcpTcp, sdcpPacket);
-                                if (32 != retVal)
+                                if (ErrorMsg.MNW_NO_ERROR != retVal)
                                 {
                                     close_monitor_network_connection();
                                 }
@@ -768,14 +768,14 @@ namespace BvmAutoWhiteBalanceTool
                             {
                                 int retVal;
                                 retVal = control_vms_command.execCancelLuminanceSensorCalibrationExecution(ref global_status.sdcpTcp, sdcpPacket);
-                                if (32 != retVal)
+                                if (ErrorMsg.MNW_NO_ERROR != retVal)
                                 {
                                     close_monitor_network_connection();
                                 }
                                 else
                                 {
                                     retVal = control_vms_command.execEndLuminanceSensorCalibrationExecution(ref global_status.sdcpTcp, sdcpPacket);
-                                    if (32 != retVal)
+                                    if (ErrorMsg.MNW_NO_ERROR != retVal)
                                     {
                                         close_monitor_network_connection();
                                     }
@@ -789,7 +789,7 @@ namespace BvmAutoWhiteBalanceTool
                             {
                                 int retVal;
                                 retVal = control_vms_command.execCancelAutoColorTemperatureAdjustLMDA_EF(ref global_status.sdcpTcp, sdcpPacket);
-                                if (32 != retVal)
+                                if (ErrorMsg.MNW_NO_ERROR != retVal)
                                 {
                                     close_monitor_network_connection();
                                 }
@@ -799,7 +799,7 @@ namespace BvmAutoWhiteBalanceTool
                         {
                             int retVal;
                             retVal = control_vms_command.execCancelAutoColorTemperatureAdjustBvmx(ref global_status.sdcpTcp, sdcpPacket);
-                            if (32 != retVal)
+                            if (ErrorMsg.MNW_NO_ERROR != retVal)
                             {
                                 close_monitor_network_connection();
                             }
@@ -808,7 +808,7 @@ namespace BvmAutoWhiteBalanceTool
                         {
                             int retVal;
                             retVal = control_vms_command.execCancelAutoColorTemperatureAdjustPvmx(ref global_status.sdcpTcp, sdcpPacket);
-                            if (32 != retVal)
+                            if (ErrorMsg.MNW_NO_ERROR != retVal)
                             {
                                 close_monitor_network_connection();
                             }
@@ -817,7 +817,7 @@ namespace BvmAutoWhiteBalanceTool
                         {
                             int retVal;
                             retVal = control_vms_command.execCancelAutoColorTemperatureAdjustBvmhx(ref global_status.sdcpTcp, sdcpPacket);
-                            if (32 != retVal)
+                            if (ErrorMsg.MNW_NO_ERROR != retVal)
                             {
                                 close_monitor_network_connection();
                             }
@@ -826,7 +826,7 @@ namespace BvmAutoWhiteBalanceTool
                         {
                             int retVal;
                             retVal = control_vms_command.execCancelAutoColorTemperatureAdjustPvmxxx00(ref global_status.sdcpTcp, sdcpPacket);
-                            if (32 != retVal)
+                            if (ErrorMsg.MNW_NO_ERROR != retVal)
                             {
                                 close_monitor_network_connection();
                             }
@@ -835,7 +835,7 @@ namespace BvmAutoWhiteBalanceTool
                         {
                             int retVal;
                             retVal = control_vms_command.execCancelAutoColorTemperatureAdjustBvmhxxx10(ref global_status.sdcpTcp, sdcpPacket);
-                            if (32 != retVal)
+                            if (ErrorMsg.MNW_NO_ERROR != retVal)
                             {
                                 close_monitor_network_connection();
                             }

@@ -161,7 +161,7 @@ namespace BvmAutoWhiteBalanceTool
                                                     sdcpPacket);
                 // The commands return 32 on success; any other code goes to errorInvoke. The
                 // sequence does not stop here, and the next command is still sent.
-                if (err_code != 32)
+                if (err_code != ErrorMsg.MNW_NO_ERROR)
                 {
                     errorInvoke(err_code);
                 }
@@ -172,7 +172,7 @@ namespace BvmAutoWhiteBalanceTool
                     err_code = control_vms_command.execAutoColorTemperatureAdjustContrastBrightHoldOn(
                                                         ref global_status.sdcpTcp,
                                                         sdcpPacket);
-                    if (err_code != 32)
+                    if (err_code != ErrorMsg.MNW_NO_ERROR)
                     {
                         errorInvoke(err_code);
                     }
@@ -182,7 +182,7 @@ namespace BvmAutoWhiteBalanceTool
                     err_code = control_vms_command.execAutoColorTemperatureAdjustContrastBrightHoldOff(
                                                         ref global_status.sdcpTcp,
                                                         sdcpPacket);
-                    if (err_code != 32)
+                    if (err_code != ErrorMsg.MNW_NO_ERROR)
                     {
                         errorInvoke(err_code);
                     }
@@ -248,7 +248,7 @@ namespace BvmAutoWhiteBalanceTool
                 err_code = control_vms_command.execStartAutoColorTemperatureAdjustPVMA_EF(
                                                      ref global_status.sdcpTcp,
                                                      sdcpPacket);
-                if (err_code != 32)
+                if (err_code != ErrorMsg.MNW_NO_ERROR)
                 {
                     errorInvoke(err_code);
                 }
@@ -260,7 +260,7 @@ namespace BvmAutoWhiteBalanceTool
                    // monitor always gets one explicit state.
                    err_code = control_vms_command.execAutoColorTemperatureAdjustYAdjustmentModeOn(
                                                        ref global_status.sdcpTcp, sdcpPacket);
-                    if (err_code != 32)
+                    if (err_code != ErrorMsg.MNW_NO_ERROR)
                     {
                         errorInvoke(err_code);
                     }
@@ -271,7 +271,7 @@ namespace BvmAutoWhiteBalanceTool
                     err_code = control_vms_command.execAutoColorTemperatureAdjustYAdjustmentModeOff(
                                                         ref global_status.sdcpTcp,
                                                         sdcpPacket);
-                    if (err_code != 32)
+                    if (err_code != ErrorMsg.MNW_NO_ERROR)
                     {
                         errorInvoke(err_code);
                     }
@@ -299,7 +299,7 @@ namespace BvmAutoWhiteBalanceTool
                 err_code = control_vms_command.execAutoColorTemperatureAdjustContrastBrightYAdjustmentExecution(
                                                     ref global_status.sdcpTcp,
                                                     sdcpPacket);
-                if (err_code != 32)
+                if (err_code != ErrorMsg.MNW_NO_ERROR)
                 {
                     // A failure here goes through errorInvokeDebug with a message for invalid
                     // contrast or brightness, not the generic errorInvoke.
@@ -326,7 +326,7 @@ namespace BvmAutoWhiteBalanceTool
                 err_code = control_vms_command.execAutoColorTemperatureAdjustInternalSignalLevelCalcExecution(
                                                     ref global_status.sdcpTcp,
                                                     sdcpPacket);
-                if (err_code != 32)
+                if (err_code != ErrorMsg.MNW_NO_ERROR)
                 {
                     // A failure to get the internal signal level is reported with its own message
                     // resource.
@@ -384,7 +384,7 @@ namespace BvmAutoWhiteBalanceTool
                 int gain_b = (int)Math.Round(bs / kkk * 512.0);
 
                 int err_code = sendMonitorGainVaule(gain_r, gain_g, gain_b);
-                if (err_code != 32)
+                if (err_code != ErrorMsg.MNW_NO_ERROR)
                 {
                     errorInvoke(err_code);
                 }
@@ -410,7 +410,7 @@ namespace BvmAutoWhiteBalanceTool
                 int err_code = control_vms_command.execAutoColorTemperatureAdjustBacklightSettingPvmaLmda(
                                                     ref global_status.sdcpTcp,
                                                     sdcpPacket);
-                if (err_code != 32)
+                if (err_code != ErrorMsg.MNW_NO_ERROR)
                 {
                     errorInvoke(err_code);
                 }
@@ -428,7 +428,7 @@ namespace BvmAutoWhiteBalanceTool
                                                     ref global_status.sdcpTcp,
                                                     sdcpPacket,
                                                     (short)backlight_value);
-                if (err_code != 32)
+                if (err_code != ErrorMsg.MNW_NO_ERROR)
                 {
                     errorInvoke(err_code);
                 }
@@ -456,7 +456,7 @@ namespace BvmAutoWhiteBalanceTool
                                                             ref global_status.sdcpTcp,
                                                             sdcpPacket,
                                                             (short)backlight_value);
-                        if (err_code != 32)
+                        if (err_code != ErrorMsg.MNW_NO_ERROR)
                         {
                             errorInvoke(err_code);
                         }
@@ -482,7 +482,7 @@ namespace BvmAutoWhiteBalanceTool
                                                             ref global_status.sdcpTcp,
                                                             sdcpPacket,
                                                             (short)backlight_value);
-                        if (err_code != 32)
+                        if (err_code != ErrorMsg.MNW_NO_ERROR)
                         {
                             errorInvoke(err_code);
                         }
@@ -502,7 +502,7 @@ namespace BvmAutoWhiteBalanceTool
                                                     ref global_status.sdcpTcp,
                                                     sdcpPacket,
                                                     (short)backlight_value);
-                if (err_code != 32)
+                if (err_code != ErrorMsg.MNW_NO_ERROR)
                 {
                     errorInvoke(err_code);
                 }
@@ -568,7 +568,7 @@ namespace BvmAutoWhiteBalanceTool
                 err_code = control_vms_command.execStartAutoColorTemperatureAdjustLMDA_EF(
                                                     ref global_status.sdcpTcp,
                                                     sdcpPacket);
-                if (err_code != 32)
+                if (err_code != ErrorMsg.MNW_NO_ERROR)
                 {
                     errorInvoke(err_code);
                 }
@@ -661,7 +661,7 @@ namespace BvmAutoWhiteBalanceTool
                 err_code = control_vms_command.execStartAutoColorTemperatureAdjustBvmx(
                                                     ref global_status.sdcpTcp,
                                                     sdcpPacket);
-                if (err_code != 32)
+                if (err_code != ErrorMsg.MNW_NO_ERROR)
                 {
                     errorInvoke(err_code);
                 }
@@ -671,7 +671,7 @@ namespace BvmAutoWhiteBalanceTool
                                                     ref global_status.sdcpTcp,
                                                     sdcpPacket, 
                                                     global_status.target_value_setting.is_y_adjustment_bvmx);
-                if (err_code != 32)
+                if (err_code != ErrorMsg.MNW_NO_ERROR)
                 {
                     errorInvoke(err_code);
                 }
@@ -698,7 +698,7 @@ namespace BvmAutoWhiteBalanceTool
                 err_code = control_vms_command.execAutoColorTemperatureAdjustContrastBrightYAdjustmentExecutionBvmx(
                                                     ref global_status.sdcpTcp,
                                                     sdcpPacket);
-                if (err_code != 32)
+                if (err_code != ErrorMsg.MNW_NO_ERROR)
                 {
                     errorInvokeDebug(err_code, Properties.Resources.ERROR_MESSAGE_CONT_BRIT_INVALID);
                 }
@@ -728,7 +728,7 @@ namespace BvmAutoWhiteBalanceTool
                 err_code = control_vms_command.execAutoColorTemperatureAdjustInternalSignalLevelCalcExecutionBvmx(
                                                     ref global_status.sdcpTcp,
                                                     sdcpPacket);
-                if (err_code != 32)
+                if (err_code != ErrorMsg.MNW_NO_ERROR)
                 {
                     errorInvokeDebug(err_code, Properties.Resources.ERROR_MESSAGE_INTERNAL_SIG_INVALID);
                 }
@@ -788,7 +788,7 @@ namespace BvmAutoWhiteBalanceTool
                 err_code = control_vms_command.execStartAutoColorTemperatureAdjustPvmx(
                                                     ref global_status.sdcpTcp,
                                                     sdcpPacket);
-                if (err_code != 32)
+                if (err_code != ErrorMsg.MNW_NO_ERROR)
                 {
                     errorInvoke(err_code);
                 }
@@ -798,7 +798,7 @@ namespace BvmAutoWhiteBalanceTool
                                                     ref global_status.sdcpTcp,
                                                     sdcpPacket,
                                                     global_status.target_value_setting.is_y_adjustment_pvmx);
-                if (err_code != 32)
+                if (err_code != ErrorMsg.MNW_NO_ERROR)
                 {
                     errorInvoke(err_code);
                 }
@@ -825,7 +825,7 @@ namespace BvmAutoWhiteBalanceTool
                 err_code = control_vms_command.execAutoColorTemperatureAdjustContrastBrightYAdjustmentExecutionPvmx(
                                                     ref global_status.sdcpTcp,
                                                     sdcpPacket);
-                if (err_code != 32)
+                if (err_code != ErrorMsg.MNW_NO_ERROR)
                 {
                     errorInvokeDebug(err_code, Properties.Resources.ERROR_MESSAGE_CONT_BRIT_INVALID);
                 }
@@ -854,7 +854,7 @@ namespace BvmAutoWhiteBalanceTool
                 err_code = control_vms_command.execAutoColorTemperatureAdjustInternalSignalLevelCalcExecutionPvmx(
                                                     ref global_status.sdcpTcp,
                                                     sdcpPacket);
-                if (err_code != 32)
+                if (err_code != ErrorMsg.MNW_NO_ERROR)
                 {
                     errorInvokeDebug(err_code, Properties.Resources.ERROR_MESSAGE_INTERNAL_SIG_INVALID);
                 }
@@ -916,7 +916,7 @@ namespace BvmAutoWhiteBalanceTool
                 err_code = control_vms_command.execStartAutoColorTemperatureAdjustBvmhx(
                                                     ref global_status.sdcpTcp,
                                                     sdcpPacket);
-                if (err_code != 32)
+                if (err_code != ErrorMsg.MNW_NO_ERROR)
                 {
                     errorInvoke(err_code);
                 }
@@ -926,7 +926,7 @@ namespace BvmAutoWhiteBalanceTool
                                                     ref global_status.sdcpTcp,
                                                     sdcpPacket, 
                                                     global_status.target_value_setting.is_y_adjustment_bvmhx);
-                if (err_code != 32)
+                if (err_code != ErrorMsg.MNW_NO_ERROR)
                 {
                     errorInvoke(err_code);
                 }
@@ -953,7 +953,7 @@ namespace BvmAutoWhiteBalanceTool
                 err_code = control_vms_command.execAutoColorTemperatureAdjustContrastBrightYAdjustmentExecutionBvmhx(
                                                     ref global_status.sdcpTcp,
                                                     sdcpPacket);
-                if (err_code != 32)
+                if (err_code != ErrorMsg.MNW_NO_ERROR)
                 {
                     errorInvokeDebug(err_code, Properties.Resources.ERROR_MESSAGE_CONT_BRIT_INVALID);
                 }
@@ -1022,7 +1022,7 @@ namespace BvmAutoWhiteBalanceTool
                 err_code = control_vms_command.execStartAutoColorTemperatureAdjustPvmxxx00(
                                                     ref global_status.sdcpTcp,
                                                     sdcpPacket);
-                if (err_code != 32)
+                if (err_code != ErrorMsg.MNW_NO_ERROR)
                 {
                     errorInvoke(err_code);
                 }
@@ -1032,7 +1032,7 @@ namespace BvmAutoWhiteBalanceTool
                                                     ref global_status.sdcpTcp,
                                                     sdcpPacket,
                                                     global_status.target_value_setting.is_y_adjustment_pvmxxx00);
-                if (err_code != 32)
+                if (err_code != ErrorMsg.MNW_NO_ERROR)
                 {
                     errorInvoke(err_code);
                 }
@@ -1059,7 +1059,7 @@ namespace BvmAutoWhiteBalanceTool
                 err_code = control_vms_command.execAutoColorTemperatureAdjustContrastBrightYAdjustmentExecutionPvmxxx00(
                                                     ref global_status.sdcpTcp,
                                                     sdcpPacket);
-                if (err_code != 32)
+                if (err_code != ErrorMsg.MNW_NO_ERROR)
                 {
                     errorInvokeDebug(err_code, Properties.Resources.ERROR_MESSAGE_CONT_BRIT_INVALID);
                 }
@@ -1128,7 +1128,7 @@ namespace BvmAutoWhiteBalanceTool
                 err_code = control_vms_command.execStartAutoColorTemperatureAdjustBvmhxxx10(
                                                     ref global_status.sdcpTcp,
                                                     sdcpPacket);
-                if (err_code != 32)
+                if (err_code != ErrorMsg.MNW_NO_ERROR)
                 {
                     errorInvoke(err_code);
                 }
@@ -1138,7 +1138,7 @@ namespace BvmAutoWhiteBalanceTool
                                                     ref global_status.sdcpTcp,
                                                     sdcpPacket, 
                                                     global_status.target_value_setting.is_y_adjustment_bvmhxxx10);
-                if (err_code != 32)
+                if (err_code != ErrorMsg.MNW_NO_ERROR)
                 {
                     errorInvoke(err_code);
                 }
@@ -1165,7 +1165,7 @@ namespace BvmAutoWhiteBalanceTool
                 err_code = control_vms_command.execAutoColorTemperatureAdjustContrastBrightYAdjustmentExecutionBvmhxxx10(
                                                     ref global_status.sdcpTcp,
                                                     sdcpPacket);
-                if (err_code != 32)
+                if (err_code != ErrorMsg.MNW_NO_ERROR)
                 {
                     errorInvokeDebug(err_code, Properties.Resources.ERROR_MESSAGE_CONT_BRIT_INVALID);
                 }

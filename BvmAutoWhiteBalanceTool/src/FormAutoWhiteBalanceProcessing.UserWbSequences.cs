@@ -33,7 +33,7 @@ namespace BvmAutoWhiteBalanceTool
                     ret = control_vms_command.execAutoColorTemperatureAdjustBiasSetting(ref global_status.sdcpTcp, this.sdcpPacket);
                 // Only a return value of 32 counts as success. Any other code goes to errorInvoke,
                 // and execution then carries on past this check.
-                if (32 != ret) errorInvoke(ret);
+                if (ErrorMsg.MNW_NO_ERROR != ret) errorInvoke(ret);
             }
             finally
             {
@@ -109,7 +109,7 @@ namespace BvmAutoWhiteBalanceTool
                             System.Threading.Monitor.Exit(global_status.sync_object_network);
                             global_status.is_sync_object_network_locked = false;
                         }
-                        if (32 != ret) errorInvoke(ret);
+                        if (ErrorMsg.MNW_NO_ERROR != ret) errorInvoke(ret);
                         //通信が完了するのを待つ
                         System.Threading.Thread.Sleep(100);
                         // A successful send resets the bad-reading counter, so the next prompt
@@ -154,7 +154,7 @@ namespace BvmAutoWhiteBalanceTool
                     ret = control_vms_command.execAutoColorTemperatureAdjustGainSetting(ref global_status.sdcpTcp, this.sdcpPacket);
                 // Only a return value of 32 counts as success. Any other code goes to errorInvoke,
                 // and execution then carries on.
-                if (32 != ret) errorInvoke(ret);
+                if (ErrorMsg.MNW_NO_ERROR != ret) errorInvoke(ret);
             }
             finally
             {
@@ -219,7 +219,7 @@ namespace BvmAutoWhiteBalanceTool
                             System.Threading.Monitor.Exit(global_status.sync_object_network);
                             global_status.is_sync_object_network_locked = false;
                         }
-                        if (32 != ret) errorInvoke(ret);
+                        if (ErrorMsg.MNW_NO_ERROR != ret) errorInvoke(ret);
                         //通信が完了するのを待つ
                         System.Threading.Thread.Sleep(100);
                         // A successful send resets the bad-reading counter.
@@ -284,7 +284,7 @@ namespace BvmAutoWhiteBalanceTool
                 // The start command must go before the target values. The target is sent under the
                 // same lock, so no other network traffic can slip between the two.
                 int ret = control_vms_command.execStartUserWbAdjustBVM_EF(ref global_status.sdcpTcp, sdcpPacket);
-                if (32 != ret) errorInvoke(ret);
+                if (ErrorMsg.MNW_NO_ERROR != ret) errorInvoke(ret);
                 int high, low;
                 int x_data, y_data;
                 high = (int)global_status.target_value_setting.target_Lumi_Highlight;
@@ -305,7 +305,7 @@ namespace BvmAutoWhiteBalanceTool
                 ret = control_vms_command.execSetAutoColorTemperatureTargetValue(ref global_status.sdcpTcp, sdcpPacket,
                                                                                       (ushort)x_data, (ushort)y_data,
                                                                                       (ushort)high, (ushort)low);
-                if (32 != ret) errorInvoke(ret);
+                if (ErrorMsg.MNW_NO_ERROR != ret) errorInvoke(ret);
             }
             finally
             {
@@ -360,7 +360,7 @@ namespace BvmAutoWhiteBalanceTool
             try
             {
                 int ret = control_vms_command.execStartUserWbAdjustPVMA_EF(ref global_status.sdcpTcp, sdcpPacket);
-                if (32 != ret) errorInvoke(ret);
+                if (ErrorMsg.MNW_NO_ERROR != ret) errorInvoke(ret);
             }
             finally
             {
@@ -394,7 +394,7 @@ namespace BvmAutoWhiteBalanceTool
                     // Puts the monitor in its initial measuring state. The wait that follows gives
                     // the screen time to settle before the probe reads luminance.
                     int ret = control_vms_command.execAutoColorTemperatureAdjustInitialSettingPvmaLmda(ref global_status.sdcpTcp, sdcpPacket);
-                    if (32 != ret) errorInvoke(ret);
+                    if (ErrorMsg.MNW_NO_ERROR != ret) errorInvoke(ret);
                 }
                 finally
                 {
@@ -434,7 +434,7 @@ namespace BvmAutoWhiteBalanceTool
             {
                 int ret = control_vms_command.execSetAutoColorTemperatureTargetValuePvmaLmda(ref global_status.sdcpTcp, sdcpPacket,
                                                                       x_data, y_data, target_high, target_low);
-                if (32 != ret) errorInvoke(ret);
+                if (ErrorMsg.MNW_NO_ERROR != ret) errorInvoke(ret);
             }
             finally
             {
@@ -486,7 +486,7 @@ namespace BvmAutoWhiteBalanceTool
             try
             {
                 int ret = control_vms_command.execStartUserWbAdjustBvmx(ref global_status.sdcpTcp, sdcpPacket);
-                if (32 != ret) errorInvoke(ret);
+                if (ErrorMsg.MNW_NO_ERROR != ret) errorInvoke(ret);
             }
             finally
             {
@@ -517,7 +517,7 @@ namespace BvmAutoWhiteBalanceTool
                 try
                 {
                     int ret = control_vms_command.execAutoColorTemperatureAdjustInitialSettingBvmx(ref global_status.sdcpTcp, sdcpPacket);
-                    if (32 != ret) errorInvoke(ret);
+                    if (ErrorMsg.MNW_NO_ERROR != ret) errorInvoke(ret);
                 }
                 finally
                 {
@@ -554,7 +554,7 @@ namespace BvmAutoWhiteBalanceTool
             {
                 int ret = control_vms_command.execSetAutoColorTemperatureTargetValueBvmx(ref global_status.sdcpTcp, sdcpPacket,
                                                                     x_data, y_data, target_high, target_low);
-                if (32 != ret) errorInvoke(ret);
+                if (ErrorMsg.MNW_NO_ERROR != ret) errorInvoke(ret);
             }
             finally
             {
@@ -621,7 +621,7 @@ namespace BvmAutoWhiteBalanceTool
             try
             {
                 int ret = control_vms_command.execStartUserWbAdjustLMDA_EF(ref global_status.sdcpTcp, sdcpPacket);
-                if (32 != ret) errorInvoke(ret);
+                if (ErrorMsg.MNW_NO_ERROR != ret) errorInvoke(ret);
             }
             finally
             {
@@ -650,7 +650,7 @@ namespace BvmAutoWhiteBalanceTool
                 {
                     // LMDA shares the PVMA initial-setting command.
                     int ret = control_vms_command.execAutoColorTemperatureAdjustInitialSettingPvmaLmda(ref global_status.sdcpTcp, sdcpPacket);
-                    if (32 != ret) errorInvoke(ret);
+                    if (ErrorMsg.MNW_NO_ERROR != ret) errorInvoke(ret);
                 }
                 finally
                 {
@@ -704,7 +704,7 @@ namespace BvmAutoWhiteBalanceTool
             {
                 int ret = control_vms_command.execSetAutoColorTemperatureTargetValuePvmaLmda(ref global_status.sdcpTcp, sdcpPacket,
                                                                       x_data, y_data, target_high, target_low);
-                if (32 != ret) errorInvoke(ret);
+                if (ErrorMsg.MNW_NO_ERROR != ret) errorInvoke(ret);
             }
             finally
             {
@@ -767,7 +767,7 @@ namespace BvmAutoWhiteBalanceTool
             try
             {
                 int ret = control_vms_command.execStartUserWbAdjustPvmx(ref global_status.sdcpTcp, sdcpPacket);
-                if (32 != ret) errorInvoke(ret);
+                if (ErrorMsg.MNW_NO_ERROR != ret) errorInvoke(ret);
             }
             finally
             {
@@ -798,7 +798,7 @@ namespace BvmAutoWhiteBalanceTool
                 try
                 {
                     int ret = control_vms_command.execAutoColorTemperatureAdjustInitialSettingPvmx(ref global_status.sdcpTcp, sdcpPacket);
-                    if (32 != ret) errorInvoke(ret);
+                    if (ErrorMsg.MNW_NO_ERROR != ret) errorInvoke(ret);
                 }
                 finally
                 {
@@ -836,7 +836,7 @@ namespace BvmAutoWhiteBalanceTool
             {
                 int ret = control_vms_command.execSetAutoColorTemperatureTargetValuePvmx(ref global_status.sdcpTcp, sdcpPacket,
                                                                     x_data, y_data, target_high, target_low);
-                if (32 != ret) errorInvoke(ret);
+                if (ErrorMsg.MNW_NO_ERROR != ret) errorInvoke(ret);
             }
             finally
             {
@@ -888,7 +888,7 @@ namespace BvmAutoWhiteBalanceTool
             try
             {
                 int ret = control_vms_command.execStartUserWbAdjustBvmhx(ref global_status.sdcpTcp, sdcpPacket);
-                if (32 != ret) errorInvoke(ret);
+                if (ErrorMsg.MNW_NO_ERROR != ret) errorInvoke(ret);
             }
             finally
             {
@@ -919,7 +919,7 @@ namespace BvmAutoWhiteBalanceTool
                 try
                 {
                     int ret = control_vms_command.execAutoColorTemperatureAdjustInitialSettingBvmhx(ref global_status.sdcpTcp, sdcpPacket);
-                    if (32 != ret) errorInvoke(ret);
+                    if (ErrorMsg.MNW_NO_ERROR != ret) errorInvoke(ret);
                 }
                 finally
                 {
@@ -957,7 +957,7 @@ namespace BvmAutoWhiteBalanceTool
             {
                 int ret = control_vms_command.execSetAutoColorTemperatureTargetValueBvmhx(ref global_status.sdcpTcp, sdcpPacket,
                                                                     x_data, y_data, target_high, target_low);
-                if (32 != ret) errorInvoke(ret);
+                if (ErrorMsg.MNW_NO_ERROR != ret) errorInvoke(ret);
             }
             finally
             {

@@ -588,7 +588,7 @@ namespace BvmAutoWhiteBalanceTool
                 result_code = control_vmc_command.getModelName(ref global_status.sdcpTcp, sdcp_packet, out global_status.select_monitor_setting.model_name);
                 // 32 is the result code this file treats as success. A non-32 code or an empty
                 // name closes the TCP link and fails the connect.
-                if (32 != result_code || "" == global_status.select_monitor_setting.model_name)
+                if (ErrorMsg.MNW_NO_ERROR != result_code || "" == global_status.select_monitor_setting.model_name)
                 {
                     // エラー処理
                     close_tcp_connect();
@@ -598,7 +598,7 @@ namespace BvmAutoWhiteBalanceTool
                 // sees the renamed form.
                 renamePvmLmdModelName(ref global_status.select_monitor_setting.model_name);
 
-                if (32 == result_code)
+                if (ErrorMsg.MNW_NO_ERROR == result_code)
                 {
                     string monitorNameTmp = global_status.select_monitor_setting.model_name;
                     string productLine;//製品群
@@ -1129,7 +1129,7 @@ namespace BvmAutoWhiteBalanceTool
             // On success this overwrites model_name with the product-information name, replacing
             // the one read and renamed during the connect check.
             result_code = control_vms_command.execCommonGetProductInformation(ref global_status.sdcpTcp, sdcp_packet, out model_name, out software_version, out serial_number);
-            if (32 == result_code)
+            if (ErrorMsg.MNW_NO_ERROR == result_code)
             {
                 global_status.select_monitor_setting.model_name = model_name;
                 global_status.select_monitor_setting.serial_number = serial_number;
@@ -1146,7 +1146,7 @@ namespace BvmAutoWhiteBalanceTool
 
             // The mode and the luminance and colour targets are applied only on code 32. Otherwise
             // the previous targets remain.
-            if (32 == result_code)
+            if (ErrorMsg.MNW_NO_ERROR == result_code)
             {
                 set_bvm_information_mode(ml);
 

@@ -75,7 +75,7 @@ namespace BvmAutoWhiteBalanceTool
             int ret = control_vms_command.execGetAutoColorTemperatureTargetLuminanceMode(
                                         ref global_status.sdcpTcp, sdcp_packet, out pvma_information_mode);
 
-            if (32 == ret)
+            if (ErrorMsg.MNW_NO_ERROR == ret)
             {
                 set_pvma_information_mode(pvma_information_mode);
                 set_pvma_connect_luminance_target();
@@ -170,7 +170,7 @@ namespace BvmAutoWhiteBalanceTool
             int ret = control_vms_command.execGetAutoColorTemperatureTargetLuminanceMode(
                                         ref global_status.sdcpTcp, sdcp_packet, out lmda_information_mode);
 
-            if (32 == ret)
+            if (ErrorMsg.MNW_NO_ERROR == ret)
             {
                 set_lmda_information_mode(lmda_information_mode);
                 set_lmda_connect_luminance_target();
@@ -346,7 +346,7 @@ namespace BvmAutoWhiteBalanceTool
             int ret = control_vms_command.execColorCustomizingColorTempSense(
                                         ref global_status.sdcpTcp, sdcp_packet, out userPreset, out colorTemp);
 
-            if (32 == ret)
+            if (ErrorMsg.MNW_NO_ERROR == ret)
             {
                 set_bvmx_information_mode(userPreset, colorTemp, bvmx_information_mode);
                 set_bvmx_connect_luminance_target();
@@ -451,7 +451,7 @@ namespace BvmAutoWhiteBalanceTool
             int ret = control_vms_command.execColorCustomizingColorTempSense(
                                         ref global_status.sdcpTcp, sdcp_packet, out userPreset, out colorTemp);
 
-            if (32 == ret)
+            if (ErrorMsg.MNW_NO_ERROR == ret)
             {
                 set_pvmx_information_mode(userPreset, colorTemp, pvmx_information_mode);
                 set_pvmx_connect_luminance_target();
@@ -556,7 +556,7 @@ namespace BvmAutoWhiteBalanceTool
             int ret = control_vms_command.execColorCustomizingColorTempSense(
                                         ref global_status.sdcpTcp, sdcp_packet, out userPreset, out colorTemp);
 
-            if (32 == ret)
+            if (ErrorMsg.MNW_NO_ERROR == ret)
             {
                 set_bvmhx_information_mode(userPreset, colorTemp, bvmhx_information_mode);
                 set_bvmhx_connect_luminance_target();
@@ -661,7 +661,7 @@ namespace BvmAutoWhiteBalanceTool
             int ret = control_vms_command.execColorCustomizingColorTempSense(
                                         ref global_status.sdcpTcp, sdcp_packet, out userPreset, out colorTemp);
 
-            if (32 == ret)
+            if (ErrorMsg.MNW_NO_ERROR == ret)
             {
                 set_pvmxxx00_information_mode(userPreset, colorTemp, pvmxxx00_information_mode);
                 set_pvmxxx00_connect_luminance_target();
@@ -767,7 +767,7 @@ namespace BvmAutoWhiteBalanceTool
             int ret = control_vms_command.execColorCustomizingColorTempSense(
                                         ref global_status.sdcpTcp, sdcp_packet, out userPreset, out colorTemp);
 
-            if (32 == ret)
+            if (ErrorMsg.MNW_NO_ERROR == ret)
             {
                 set_bvmhxxx10_information_mode(userPreset, colorTemp, bvmhxxx10_information_mode);
                 set_bvmhxxx10_connect_luminance_target();

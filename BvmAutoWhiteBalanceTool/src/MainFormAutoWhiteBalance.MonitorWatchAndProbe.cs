@@ -303,7 +303,7 @@ namespace BvmAutoWhiteBalanceTool
 
             // Any result other than 32 is treated as a lost link, here and in every
             // connect_check_* method.
-            if (32 != result)
+            if (ErrorMsg.MNW_NO_ERROR != result)
             {
                 network_disconnect_detection();
             }
@@ -320,7 +320,7 @@ namespace BvmAutoWhiteBalanceTool
             byte targetMode;
 
             result = control_vms_command.execGetAutoColorTemperatureTargetLuminanceMode(ref global_status.sdcpTcp, sdcp_packet, out targetMode);
-            if (32 != result)
+            if (ErrorMsg.MNW_NO_ERROR != result)
             {
                 network_disconnect_detection();
             }
@@ -350,7 +350,7 @@ namespace BvmAutoWhiteBalanceTool
                 Monitor.Exit(global_status.sync_object_network);
             }
 
-            if (32 != result)
+            if (ErrorMsg.MNW_NO_ERROR != result)
             {
                 network_disconnect_detection();
             }
@@ -370,7 +370,7 @@ namespace BvmAutoWhiteBalanceTool
                 Monitor.Exit(global_status.sync_object_network);
             }
 
-            if (32 != result)
+            if (ErrorMsg.MNW_NO_ERROR != result)
             {
                 network_disconnect_detection();
             }
@@ -396,7 +396,7 @@ namespace BvmAutoWhiteBalanceTool
             {
                 Monitor.Exit(global_status.sync_object_network);
             }
-            if (32 != result)
+            if (ErrorMsg.MNW_NO_ERROR != result)
             {
                 network_disconnect_detection();
             }
@@ -428,7 +428,7 @@ namespace BvmAutoWhiteBalanceTool
             {
                 Monitor.Exit(global_status.sync_object_network);
             }
-            if (32 != result)
+            if (ErrorMsg.MNW_NO_ERROR != result)
             {
                 network_disconnect_detection();
             }
@@ -460,7 +460,7 @@ namespace BvmAutoWhiteBalanceTool
             {
                 Monitor.Exit(global_status.sync_object_network);
             }
-            if (32 != result)
+            if (ErrorMsg.MNW_NO_ERROR != result)
             {
                 network_disconnect_detection();
             }
@@ -492,7 +492,7 @@ namespace BvmAutoWhiteBalanceTool
             {
                 Monitor.Exit(global_status.sync_object_network);
             }
-            if (32 != result)
+            if (ErrorMsg.MNW_NO_ERROR != result)
             {
                 network_disconnect_detection();
             }
@@ -524,7 +524,7 @@ namespace BvmAutoWhiteBalanceTool
             {
                 Monitor.Exit(global_status.sync_object_network);
             }
-            if (32 != result)
+            if (ErrorMsg.MNW_NO_ERROR != result)
             {
                 network_disconnect_detection();
             }
