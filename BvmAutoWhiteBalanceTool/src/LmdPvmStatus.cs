@@ -113,9 +113,9 @@ namespace BvmAutoWhiteBalanceTool
 		*/
 		public bool isLmdPvmRangeOver()
 		{
-			// The monitor code 2 means LDM and 3 means PVM. Any other value is never reported as
+			// McLineupType.LMD_V2 means LMD and PVM_V2 means PVM. Any other value is never reported as
 			// over range.
-			if (global_status.connected_monitor == 2)
+			if (global_status.connected_monitor == McLineupType.LMD_V2)
 			{
 				// LDMの場合
 				if (current.bias_r > LMD_BIAS_VALUE_MAX || current.bias_g > LMD_BIAS_VALUE_MAX
@@ -129,7 +129,7 @@ namespace BvmAutoWhiteBalanceTool
 					return true;
 				}
 			}
-			else if (global_status.connected_monitor == 3)
+			else if (global_status.connected_monitor == McLineupType.PVM_V2)
 			{
 				// PVMの場合
 				if (current.bias_r > PVM_BIAS_VALUE_MAX || current.bias_g > PVM_BIAS_VALUE_MAX
@@ -224,7 +224,7 @@ namespace BvmAutoWhiteBalanceTool
             // example, a target of 100 and a setting of 5 allow ±5.
             float highlight = global_status.target_value_setting.target_Lumi_Highlight * global_status.lmd_accuracy_adjustment.highlight / 100;
 			// A PVM replaces the LDM tolerances. Any other monitor code keeps the LDM ones.
-			if (global_status.connected_monitor == 3)
+			if (global_status.connected_monitor == McLineupType.PVM_V2)
             {
 				accuracy_x = global_status.pvm_accuracy_adjustment.gain_x;
 				accuracy_y = global_status.pvm_accuracy_adjustment.gain_y;
@@ -364,7 +364,7 @@ namespace BvmAutoWhiteBalanceTool
 										  + global_status.pvm_lmd_matrix_gain[2, 2] * xyY_param.Z_data;
 
 			double gain_1oR, gain_1oG, gain_1oB;
-			if (global_status.connected_monitor == 2)
+			if (global_status.connected_monitor == McLineupType.LMD_V2)
 			{
 				// Taking the gamma root turns the linear RGB from the matrix into drive-level
 				// ratios before they are scaled to register steps.
@@ -379,7 +379,7 @@ namespace BvmAutoWhiteBalanceTool
 				gain_1oB = Math.Pow(gainB, (1 / global_status.pvm_gamma));
 			}
 
-			if (global_status.target_value_setting.is_adjust_contrast_pvm_lmd == false && global_status.connected_monitor == 3)
+			if (global_status.target_value_setting.is_adjust_contrast_pvm_lmd == false && global_status.connected_monitor == McLineupType.PVM_V2)
             {
 				double max_val = gain_1oR;
 				if (max_val < gain_1oG)
@@ -403,9 +403,9 @@ namespace BvmAutoWhiteBalanceTool
 			current.gain_g = (int)Math.Round(PVM_GAIN_VALUE_MAX * gain_1oG);
 			current.gain_b = (int)Math.Round(PVM_GAIN_VALUE_MAX * gain_1oB);
 
-			// The checks here use monitor code 3 for PVM. Every other code uses the LDM upper
+			// The checks here use McLineupType.PVM_V2 for PVM. Every other code uses the LMD upper
 			// limit.
-			if (global_status.connected_monitor == 3)
+			if (global_status.connected_monitor == McLineupType.PVM_V2)
 			{
 				if (current.gain_r > PVM_GAIN_VALUE_MAX || current.gain_g > PVM_GAIN_VALUE_MAX || current.gain_b > PVM_GAIN_VALUE_MAX)
 				{

@@ -557,7 +557,7 @@ namespace BvmAutoWhiteBalanceTool
             reset_event_keep_connect_monitor.Set();
             // connected_monitor is 0 for an unsupported model or after a closed link. In that case
             // no success message is shown, yet true is still returned.
-            if (global_status.connected_monitor != 0) // 対応モニタの確認
+            if (global_status.connected_monitor != McLineupType.None) // 対応モニタの確認
             {
                 string message;
                 if (global_status.is_monitor_p2p_select)
@@ -683,7 +683,7 @@ namespace BvmAutoWhiteBalanceTool
             global_status.sdcpTcp.closeTarget();
             // Setting this to 0 marks "no supported monitor", which connectMonitor checks before
             // showing success.
-            global_status.connected_monitor = 0;
+            global_status.connected_monitor = McLineupType.None;
         }
 
         /// <summary>
@@ -749,7 +749,7 @@ namespace BvmAutoWhiteBalanceTool
         // 非対応に接続時の設定
         private void set_disconnect_monitor_target_setting()
         {
-            global_status.connected_monitor = 0;
+            global_status.connected_monitor = McLineupType.None;
             setMonitorLuminanceModeOtherBVM();
             comboBox_ReferenceMonitorDevice.Items.Clear();
 
@@ -757,7 +757,7 @@ namespace BvmAutoWhiteBalanceTool
         // LMD対応時の設定
         private void set_LMD_target_setting()
         {
-            global_status.connected_monitor = 2;
+            global_status.connected_monitor = McLineupType.LMD_V2;
             setMonitorLuminanceModeLMD();
             setMonitorLuminanceModeOtherBVM();
             comboBox_ReferenceMonitorDevice.Items.Clear();
@@ -773,7 +773,7 @@ namespace BvmAutoWhiteBalanceTool
         // PVM対応時の設定
         private void set_PVM_target_setting()
         {
-            global_status.connected_monitor = 3;
+            global_status.connected_monitor = McLineupType.PVM_V2;
             setMonitorLuminanceModePVM();
             setMonitorLuminanceModeOtherBVM();
             comboBox_ReferenceMonitorDevice.Items.Clear();
@@ -789,7 +789,7 @@ namespace BvmAutoWhiteBalanceTool
         private void set_BVM_target_setting()
         {
 
-            global_status.connected_monitor = 1;
+            global_status.connected_monitor = McLineupType.BVM;
 
             control_vms_command.execCommonControlStart(ref global_status.sdcpTcp, sdcp_packet);
             setMonitorLuminanceModeBVM(); // 自動色温度設定
@@ -830,7 +830,7 @@ namespace BvmAutoWhiteBalanceTool
         // PVMA対応時の設定
         private void set_PVMA_target_setting()
         {
-            global_status.connected_monitor = 4;
+            global_status.connected_monitor = McLineupType.PVM_A;
             control_vms_command.execCommonControlStart(ref global_status.sdcpTcp, sdcp_packet);
             setMonitorLuminanceModePVMA();
             int result_log = getMonitorProductInformation();
@@ -880,7 +880,7 @@ namespace BvmAutoWhiteBalanceTool
         // LMDA設定
         private void set_LMDA_target_setting()
         {
-            global_status.connected_monitor = 5;
+            global_status.connected_monitor = McLineupType.LMDa;
             control_vms_command.execCommonControlStart(ref global_status.sdcpTcp, sdcp_packet);
             setMonitorLuminanceModeLMDA();
             int result_log = getMonitorProductInformation();
@@ -903,7 +903,7 @@ namespace BvmAutoWhiteBalanceTool
         // BVMX設定
         private void set_BVMX_target_setting()
         {
-            global_status.connected_monitor = 6;
+            global_status.connected_monitor = McLineupType.BVMx;
             control_vms_command.execCommonControlStart(ref global_status.sdcpTcp, sdcp_packet);
             setMonitorLuminanceModeBVMX();
             int result_log = getMonitorProductInformation();
@@ -935,7 +935,7 @@ namespace BvmAutoWhiteBalanceTool
         // PVMX設定
         private void set_PVMX_target_setting()
         {
-            global_status.connected_monitor = 7;
+            global_status.connected_monitor = McLineupType.PVMx;
             control_vms_command.execCommonControlStart(ref global_status.sdcpTcp, sdcp_packet);
             setMonitorLuminanceModePVMX();
             int result_log = getMonitorProductInformation();
@@ -980,7 +980,7 @@ namespace BvmAutoWhiteBalanceTool
         // BVMHX設定
         private void set_BVMHX_target_setting()
         {
-            global_status.connected_monitor = 8;
+            global_status.connected_monitor = McLineupType.BVM_HX;
             control_vms_command.execCommonControlStart(ref global_status.sdcpTcp, sdcp_packet);
             setMonitorLuminanceModeBVMHX();
             int result_log = getMonitorProductInformation();
@@ -1026,7 +1026,7 @@ namespace BvmAutoWhiteBalanceTool
         // PVMXXX00設定
         private void set_PVMXXX00_target_setting()
         {
-            global_status.connected_monitor = 9;
+            global_status.connected_monitor = McLineupType.PVM_HX_xxx00;
             control_vms_command.execCommonControlStart(ref global_status.sdcpTcp, sdcp_packet);
             setMonitorLuminanceModePVMXXX00();
             int result_log = getMonitorProductInformation();
@@ -1070,7 +1070,7 @@ namespace BvmAutoWhiteBalanceTool
         // BVMHXXX10設定
         private void set_BVMHXXX10_target_setting()
         {
-            global_status.connected_monitor = 10;
+            global_status.connected_monitor = McLineupType.BVM_HX_xxx10;
             control_vms_command.execCommonControlStart(ref global_status.sdcpTcp, sdcp_packet);
             setMonitorLuminanceModeBVMHXXX10();
             int result_log = getMonitorProductInformation();

@@ -297,7 +297,7 @@ namespace BvmAutoWhiteBalanceTool
         {
             this.comboBox_DefaultTarget.Items.Clear();
 
-            if (global_status.connected_monitor == 1)
+            if (global_status.connected_monitor == McLineupType.BVM)
             {
                 if (global_status.select_monitor_setting.is_signal_format_xyz)
                 {
@@ -308,36 +308,36 @@ namespace BvmAutoWhiteBalanceTool
                     setBVMDefaultTargetList();
                 }
             }
-            else if ((global_status.connected_monitor == 2)
-                || (global_status.connected_monitor == 3))
+            else if ((global_status.connected_monitor == McLineupType.LMD_V2)
+                || (global_status.connected_monitor == McLineupType.PVM_V2))
             {
                 setLmdPvmDefaultTargetList();
             }
-            else if (global_status.connected_monitor == 4)
+            else if (global_status.connected_monitor == McLineupType.PVM_A)
             {
                 setPvmaDefaultTargetList();
             }
-            else if (global_status.connected_monitor == 5)
+            else if (global_status.connected_monitor == McLineupType.LMDa)
             {
                 setLmdaDefaultTargetList();
             }
-            else if (global_status.connected_monitor == 6)
+            else if (global_status.connected_monitor == McLineupType.BVMx)
             {
                 setBvmxDefaultTargetList();
             }
-            else if (global_status.connected_monitor == 7)
+            else if (global_status.connected_monitor == McLineupType.PVMx)
             {
                 setPvmxDefaultTargetList();
             }
-            else if (global_status.connected_monitor == 8)
+            else if (global_status.connected_monitor == McLineupType.BVM_HX)
             {
                 setBvmhxDefaultTargetList();
             }
-            else if (global_status.connected_monitor == 9)
+            else if (global_status.connected_monitor == McLineupType.PVM_HX_xxx00)
             {
                 setPvmxxx00DefaultTargetList();
             }
-            else if (global_status.connected_monitor == 10)
+            else if (global_status.connected_monitor == McLineupType.BVM_HX_xxx10)
             {
                 setBvmhxxx10DefaultTargetList();
             }
@@ -911,11 +911,11 @@ namespace BvmAutoWhiteBalanceTool
                     // PVM; 6 uses BVMX; 7 uses PVMX; 8 and 10 use BVMHX; 9 uses PVMXXX00. This
                     // mapping does not fully match the one used for target lists. For example,
                     // codes 2 and 3 share a target list but use different tables here.
-                    if (global_status.connected_monitor == 0)
+                    if (global_status.connected_monitor == McLineupType.None)
                     {
                         set_offset_value_zero();
                     }
-                    else if (global_status.connected_monitor == 1)
+                    else if (global_status.connected_monitor == McLineupType.BVM)
                     {
                         int index_color;
                         // The XYZ signal format has its own colour dictionary, so the same target
@@ -931,33 +931,33 @@ namespace BvmAutoWhiteBalanceTool
                             set_bvm_offset_value(index_probe, index_color);
                         }
                     }
-                    else if ((global_status.connected_monitor == 2) || (global_status.connected_monitor == 5))
+                    else if ((global_status.connected_monitor == McLineupType.LMD_V2) || (global_status.connected_monitor == McLineupType.LMDa))
                     {
                         int index_color = int.Parse(pvm_lmd_default_color_list[comboBox_DefaultTarget.Text].ToString());
                         set_lmd_offset_value(index_probe, index_color);
                     }
-                    else if ((global_status.connected_monitor == 3) || (global_status.connected_monitor == 4))
+                    else if ((global_status.connected_monitor == McLineupType.PVM_V2) || (global_status.connected_monitor == McLineupType.PVM_A))
                     {
                         int index_color = int.Parse(pvm_lmd_default_color_list[comboBox_DefaultTarget.Text].ToString());
                         set_pvm_offset_value(index_probe, index_color);
                     }
-                    else if (global_status.connected_monitor == 6)
+                    else if (global_status.connected_monitor == McLineupType.BVMx)
                     {
                         int index_color = int.Parse(bvmx_default_color_list[comboBox_DefaultTarget.Text].ToString());
                         set_bvmx_offset_value(index_probe, index_color);
                     }
-                    else if (global_status.connected_monitor == 7)
+                    else if (global_status.connected_monitor == McLineupType.PVMx)
                     {
                         int index_color = int.Parse(pvmx_default_color_list[comboBox_DefaultTarget.Text].ToString());
                         set_pvmx_offset_value(index_probe, index_color);
                     }
-                    else if ((global_status.connected_monitor == 8)
-                             || (global_status.connected_monitor == 10))
+                    else if ((global_status.connected_monitor == McLineupType.BVM_HX)
+                             || (global_status.connected_monitor == McLineupType.BVM_HX_xxx10))
                     {
                         int index_color = int.Parse(bvmhx_default_color_list[comboBox_DefaultTarget.Text].ToString());
                         set_bvmhx_offset_value(index_probe, index_color);
                     }
-                    else if (global_status.connected_monitor == 9)
+                    else if (global_status.connected_monitor == McLineupType.PVM_HX_xxx00)
                     {
                         int index_color = int.Parse(pvmxxx00_default_color_list[comboBox_DefaultTarget.Text].ToString());
                         set_pvmxxx00_offset_value(index_probe, index_color);

@@ -233,39 +233,39 @@ namespace BvmAutoWhiteBalanceTool
                     // connected_monitor selects the check command per model. Zero means no
                     // monitor, and any unlisted non-zero value falls through to the model-name
                     // check.
-                    if (global_status.connected_monitor == 1)
+                    if (global_status.connected_monitor == McLineupType.BVM)
                     {
                         connect_check_bvm();
                     }
-                    else if (global_status.connected_monitor == 4)
+                    else if (global_status.connected_monitor == McLineupType.PVM_A)
                     {
                         connect_check_pvma();
                     }
-                    else if (global_status.connected_monitor == 5)
+                    else if (global_status.connected_monitor == McLineupType.LMDa)
                     {
                         connect_check_lmda();
                     }
-                    else if (global_status.connected_monitor == 6)
+                    else if (global_status.connected_monitor == McLineupType.BVMx)
                     {
                         connect_check_bvmx();
                     }
-                    else if (global_status.connected_monitor == 7)
+                    else if (global_status.connected_monitor == McLineupType.PVMx)
                     {
                         connect_check_pvmx();
                     }
-                    else if (global_status.connected_monitor == 8)
+                    else if (global_status.connected_monitor == McLineupType.BVM_HX)
                     {
                         connect_check_bvmhx();
                     }
-                    else if (global_status.connected_monitor == 9)
+                    else if (global_status.connected_monitor == McLineupType.PVM_HX_xxx00)
                     {
                         connect_check_pvmxxx00();
                     }
-                    else if (global_status.connected_monitor == 10)
+                    else if (global_status.connected_monitor == McLineupType.BVM_HX_xxx10)
                     {
                         connect_check_bvmhxxx10();
                     }
-                    else if (global_status.connected_monitor != 0)
+                    else if (global_status.connected_monitor != McLineupType.None)
                     {
                         connect_check_lmd_pvm();
                     }
@@ -544,7 +544,7 @@ namespace BvmAutoWhiteBalanceTool
         /// </summary>
         private void network_disconnect_detection()
         {
-            global_status.connected_monitor = 0;
+            global_status.connected_monitor = McLineupType.None;
             reset_event_keep_connect_monitor.Reset();
             if (start_auto_wb != null)
             {
@@ -568,7 +568,7 @@ namespace BvmAutoWhiteBalanceTool
         /// </summary>
         private void disconnectFormSetting()
         {
-            global_status.connected_monitor = 0;
+            global_status.connected_monitor = McLineupType.None;
             global_status.select_monitor_setting.is_picture_preset_d_cine = false;
             global_status.select_monitor_setting.is_signal_format_xyz = false;
             label_ConnectedMonitorName.Text = "Not Connected";

@@ -69,7 +69,7 @@ namespace BvmAutoWhiteBalanceTool
             {
                 // For monitor type 1 the generic luminance message is used. Otherwise the message
                 // names the highlight only when a lowlight box is also shown.
-                if (global_status.connected_monitor == 1)
+                if (global_status.connected_monitor == McLineupType.BVM)
                 {
                     message_box_error_message(Resources.ERROR_MESSAGE_INVALID_VALUE_TARGET_LUMINANCE);
                 }
@@ -90,7 +90,7 @@ namespace BvmAutoWhiteBalanceTool
             // it must also be enabled; a disabled lowlight box is not reported.
             if (!checkTargetLuminamcelow() && textBox_TargetLumiLowlight.Visible)
             {
-                if (global_status.connected_monitor == 1)
+                if (global_status.connected_monitor == McLineupType.BVM)
                 {
                     message_box_error_message(Resources.ERROR_MESSAGE_INVALID_VALUE_TARGET_LOW);
                     value_return = true;
