@@ -234,7 +234,7 @@ namespace BvmAutoWhiteBalanceTool
 
                     // BiasGain Sending Setting to PVM-X
                     int ret;
-                    ret = sendMonitorBiasVaule((int)global_status.currentSettingValue.UserWbBiasR, (int)global_status.currentSettingValue.UserWbBiasG, (int)global_status.currentSettingValue.UserWbBiasB);
+                    ret = sendMonitorBiasVaule(global_status.currentSettingValue.UserWbBiasR, global_status.currentSettingValue.UserWbBiasG, global_status.currentSettingValue.UserWbBiasB);
                     // 32 is the success value these command helpers return. Any other value goes
                     // to errorInvoke, and the loop carries on afterwards.
                     if (ErrorMsg.MNW_NO_ERROR != ret){
@@ -458,7 +458,7 @@ namespace BvmAutoWhiteBalanceTool
                         start_gain_b);                                     // [IN]
 
                     // 計算した値がsetting 範囲外でないか check
-                    int result = checkUserWBGainSettingVaulePvmx((int)global_status.currentSettingValue.UserWbGainR, (int)global_status.currentSettingValue.UserWbGainG, (int)global_status.currentSettingValue.UserWbGainB);
+                    int result = checkUserWBGainSettingVaulePvmx(global_status.currentSettingValue.UserWbGainR, global_status.currentSettingValue.UserWbGainG, global_status.currentSettingValue.UserWbGainB);
                     // An out-of-range gain invokes the error handler, but the gains are still sent
                     // afterwards. In this log, the NG flags go on their own line after the row.
                     if ((result & 0x0F) != 0)
@@ -497,9 +497,9 @@ namespace BvmAutoWhiteBalanceTool
                     // This sends all three gains in one call. The 100 ms pause lets the monitor
                     // apply them before the next measurement wait.
                     ret = sendMonitorGainVaule(
-                    (int)global_status.currentSettingValue.UserWbGainR,
-                    (int)global_status.currentSettingValue.UserWbGainG,
-                    (int)global_status.currentSettingValue.UserWbGainB);
+                    global_status.currentSettingValue.UserWbGainR,
+                    global_status.currentSettingValue.UserWbGainG,
+                    global_status.currentSettingValue.UserWbGainB);
 
                     if (ErrorMsg.MNW_NO_ERROR != ret)
                     {
@@ -747,9 +747,9 @@ namespace BvmAutoWhiteBalanceTool
                     // GainBias Sending Setting to BVM-HX or BVM-E
                     int ret;
                     ret = sendMonitorGainVaule(
-                    (int)global_status.currentSettingValue.UserWbGainR,
-                    (int)global_status.currentSettingValue.UserWbGainG,
-                    (int)global_status.currentSettingValue.UserWbGainB);
+                    global_status.currentSettingValue.UserWbGainR,
+                    global_status.currentSettingValue.UserWbGainG,
+                    global_status.currentSettingValue.UserWbGainB);
                     if (ErrorMsg.MNW_NO_ERROR != ret)
                     {
                         errorInvoke(ret);
