@@ -1,3 +1,6 @@
+using System.Diagnostics;
+using System.Threading;
+using System.Windows.Forms;
 using KClmtr;
 using Xunit;
 
@@ -39,5 +42,26 @@ public class KClmtrTests
         Measurement m = Measure(new K10V { range = 0x84 });
         Assert.Equal(new[] { "0 T", "1 B", "1 B" }, new[] { m.redrange, m.greenrange, m.bluerange });
         Assert.Equal(3, m.range);
+    }
+
+    [Fact]
+    public void ContinuousReadingsInADimBandAverageOnlyTheSamplesTaken()
+    {
+        // Y between 4 and 8 is averaged over 2 samples; the first reading has only one.
+        KClmtrClass kclmtr = new KClmtrClass();
+        kclmtr.virtualMode = new K10V { l = 6 };
+        kclmtr.KHookUp();
+        kclmtr.Measure = true;
+        Measurement m = kclmtr.getMeasurement();
+        Stopwatch watch = Stopwatch.StartNew();
+        while (m.averagingby == 0 && watch.ElapsedMilliseconds < 5000)
+        {
+            Application.DoEvents();
+            Thread.Sleep(1);
+            m = kclmtr.getMeasurement();
+        }
+        kclmtr.Measure = false;
+        Assert.NotEqual(0, m.averagingby);
+        Assert.Equal(6, m.l, 2);
     }
 }

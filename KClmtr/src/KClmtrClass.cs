@@ -329,8 +329,8 @@ namespace KClmtr
                 }
                 else
                 {
-                    tempArray = FindAvg(g_xyindex2, g_xyAvg2);
-                    g_xyl.averagingby = g_xyindex2 + 1;
+                    tempArray = FindAvg(g_xyindex2 - 1, g_xyAvg2);
+                    g_xyl.averagingby = g_xyindex2;
                 }
                 CalcXYZ(tempArray[0], tempArray[1], tempArray[2]);
             }
@@ -343,8 +343,8 @@ namespace KClmtr
                 }
                 else
                 {
-                    tempArray = FindAvg(g_xyindex8, g_xyAvg8);
-                    g_xyl.averagingby = g_xyindex8 + 1;
+                    tempArray = FindAvg(g_xyindex8 - 1, g_xyAvg8);
+                    g_xyl.averagingby = g_xyindex8;
                 }
                 CalcXYZ(tempArray[0], tempArray[1], tempArray[2]);
             }
@@ -357,8 +357,8 @@ namespace KClmtr
                 }
                 else
                 {
-                    tempArray = FindAvg(g_xyindex32, g_xyAvg32);
-                    g_xyl.averagingby = g_xyindex32 + 1;
+                    tempArray = FindAvg(g_xyindex32 - 1, g_xyAvg32);
+                    g_xyl.averagingby = g_xyindex32;
                 }
                 CalcXYZ(tempArray[0], tempArray[1], tempArray[2]);
 
@@ -1571,7 +1571,7 @@ namespace KClmtr
                 SendMessageToKColorimeter("D9", 2, 2, eDoAfterKMsgReceived.eNothing);
                 if (g_errorcode == 0)
                 {
-                    string b = PackUserMatrix(Name, colorMatrix, RGBMatrix, WhiteSpect);
+                    string b = PackUserMatrix(Name, colorMatrix, RGBMatrix, whitespect);
                     b = AppendMatrixPassword(ID, b);
                     if (g_errorcode == 0)
                     {
@@ -1869,10 +1869,8 @@ namespace KClmtr
             counts.th2 = Convert.ToInt32(bytearr[15]);
 
             Errorcode(read.Substring(18, 1));
-            // When there is more than two characters of error text, Substring(Length-4, Length)
-            // asks for more characters than remain and throws. That exception is caught in the
-            // send path as a lost connection.
-            if (g_errorstring.Length > 2) { counts.errorstring = g_errorstring.Substring(g_errorstring.Length - 4, g_errorstring.Length); } else { counts.errorstring = g_errorstring; }
+            // Errorcode starts each message with two line breaks; they are cut from the text.
+            if (g_errorstring.Length > 2) { counts.errorstring = g_errorstring.Substring(2 * Environment.NewLine.Length); } else { counts.errorstring = g_errorstring; }
             counts.errorcode = g_errorcode;
             g_errorcode = 0; g_errorstring = "";
             counts.range = Convert.ToInt32(bytearr[16]);
@@ -1880,9 +1878,7 @@ namespace KClmtr
             counts.redrange = Ranging[0];
             counts.greenrange = Ranging[1];
             counts.bluerange = Ranging[2];
-            // The range text is a number string, and converting its first character gives a
-            // character code rather than the number, for example "4" becomes 52.
-            counts.range = Convert.ToInt32(Convert.ToChar(Ranging[3]));
+            counts.range = Convert.ToInt32(Ranging[3]);
             return counts;
         }
         public BlackMatrix captureBlackLevel()
@@ -2223,7 +2219,7 @@ namespace KClmtr
             g_Flicker.xyz = g_xyl;
 
             int i, j;
-            byte mms = System.Convert.ToByte(Convert.ToInt32( g_ReadString.Substring(39,1)));
+            byte mms = System.Convert.ToByte(g_ReadString[39]);
             // A mode byte other than '0' or 'L' forces a range reload on every packet by setting
             // the previous range to 100.
             switch (mms)
