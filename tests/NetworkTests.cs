@@ -1,4 +1,6 @@
 using System;
+using System.Net;
+using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -124,5 +126,31 @@ public class NetworkTests : IDisposable
 
         Assert.Same(get, first);
         Assert.Equal(-1, await get);
+    }
+
+    [Fact]
+    public void AReplyThatArrivesInTwoPartsIsJoinedByTheReRead()
+    {
+        monitor.Stop();
+        TcpListener peer = new TcpListener(IPAddress.Loopback, sdcpPacket.sdcpUdpPortNumber);
+        peer.Start();
+        try
+        {
+            Assert.True(sdcpTcp.openTarget("127.0.0.1"));
+            using (TcpClient accepted = peer.AcceptTcpClient())
+            {
+                // A plain reply with 4 data bytes; the last 2 come after the first read.
+                byte[] frame = { 3, 11, 0, 0, 0, 0, 0, 0, 2, 0, 1, 1, 4, (byte)'A', (byte)'B', (byte)'C', (byte)'D' };
+                accepted.GetStream().Write(frame, 0, 15);
+                Assert.True(sdcpTcp.receivePacket(sdcpPacket));
+                accepted.GetStream().Write(frame, 15, 2);
+                Assert.True(sdcpTcp.receivePacket(sdcpPacket, true));
+            }
+        }
+        finally
+        {
+            peer.Stop();
+        }
+        Assert.Equal("ABCD", Encoding.ASCII.GetString(sdcpPacket.data, 0, 4));
     }
 }

@@ -14,6 +14,9 @@ namespace MonitorNetwork
         int portTarget;
         string host;
         TcpClient client;
+        // Bytes the last receive of each layout read; a reRead appends after them.
+        int receivedLength;
+        int receivedLengthV4;
 
         public SdcpTcp() 
         {
@@ -139,10 +142,11 @@ namespace MonitorNetwork
             {
                 NetworkStream stream = client.GetStream();
                 byte[] temp = new byte[packet.maxSize];
-                // One Read may return fewer bytes than a full reply; the count is not kept, so the
-                // buffer keeps maxSize length with zeros past the data. The reRead overloads
-                // append later bytes. A read of 0 bytes means the peer has closed the connection.
-                if (stream.Read(temp, 0, packet.maxSize) == 0) return false;
+                // One Read may return fewer bytes than a full reply; the count is kept, and the
+                // reRead overloads append later bytes after it. A read of 0 bytes means the peer
+                // has closed the connection.
+                receivedLength = stream.Read(temp, 0, packet.maxSize);
+                if (receivedLength == 0) return false;
                 packet.packet = temp;
             }
             catch (Exception e)
@@ -158,7 +162,8 @@ namespace MonitorNetwork
             {
                 NetworkStream stream = client.GetStream();
                 byte[] temp = new byte[packet.maxSize];
-                if (stream.Read(temp, 0, packet.maxSize) == 0) return false;
+                receivedLengthV4 = stream.Read(temp, 0, packet.maxSize);
+                if (receivedLengthV4 == 0) return false;
                 packet.packetV4 = temp;
             }
             catch (Exception e)
@@ -179,13 +184,13 @@ namespace MonitorNetwork
                     byte[] temp = new byte[packet.maxSize];
                     // Read returns 0 when the peer has closed, leaving the packet unchanged.
                     int nBytes = stream.Read(temp, 0, packet.maxSize);
-                    // Appends after the whole previous array, including any zero padding left by
-                    // the plain receive, not after the bytes actually read.
-                    int oldLength = packet.packet.Length;
+                    // Appends after the bytes read so far, not after the frame's zero padding.
+                    int oldLength = receivedLength;
                     byte[] merged = new byte[oldLength + nBytes];
                     Array.Copy(packet.packet, 0, merged, 0, oldLength);
                     Array.Copy(temp, 0, merged, oldLength, nBytes);
                     packet.packet = merged;
+                    receivedLength = merged.Length;
                 }
                 catch (Exception e)
                 {
@@ -207,11 +212,12 @@ namespace MonitorNetwork
                     NetworkStream stream = client.GetStream();
                     byte[] temp = new byte[packet.maxSize];
                     int nBytes = stream.Read(temp, 0, packet.maxSize);
-                    int oldLength = packet.packetV4.Length;
+                    int oldLength = receivedLengthV4;
                     byte[] merged = new byte[oldLength + nBytes];
                     Array.Copy(packet.packetV4, 0, merged, 0, oldLength);
                     Array.Copy(temp, 0, merged, oldLength, nBytes);
                     packet.packetV4 = merged;
+                    receivedLengthV4 = merged.Length;
                 }
                 catch (Exception e)
                 {
