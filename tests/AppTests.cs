@@ -156,11 +156,11 @@ public class AppTests : IDisposable
         string d93 = BvmAutoWhiteBalanceTool.Properties.Resources.MAIN_FORM_BUTTON_TEXT_D93;
         SetRow("DEFAULT_PVM_OFFSET_V2.csv", probe, d65, "0.005,0.000,0.000,0.000");
         SetRow("DEFAULT_PVM_OFFSET_V2.csv", probe, d93, "0.007,0.000,0.000,0.000");
-        // The custom file holds the D65 row only, and a row for a probe this program does not
-        // know, which is skipped; the D93 row comes from the default file.
+        // The custom file holds the D65 row only, and rows for a probe and a colour this program
+        // does not know, which are skipped; the D93 row comes from the default file.
         string[] header = File.ReadAllLines(Path.Combine(folder.dataFolder, "DEFAULT_PVM_OFFSET_V2.csv"));
         File.WriteAllLines(Path.Combine(folder.dataFolder, "PVM_OFFSET_V2.csv"),
-            new[] { header[0], header[1], "CA-100," + d65 + ",0.030,0.000,0.000,0.000", probe + "," + d65 + ",0.020,0.000,0.000,0.000" });
+            new[] { header[0], header[1], "CA-100," + d65 + ",0.030,0.000,0.000,0.000", probe + ",D50,0.040,0.000,0.000,0.000", probe + "," + d65 + ",0.020,0.000,0.000,0.000" });
 
         using (MainFormAutoWhiteBalance form = new MainFormAutoWhiteBalance())
         {

@@ -258,6 +258,12 @@ public class MainWindowTests : IDisposable
         Click("comboBox_DefaultTarget_DropDownClosed");
 
         Field<TextBox>("textBox_Offsetx").Text = (0.004).ToString(CultureInfo.CurrentCulture);
+        // From an empty box, an offset with too many decimals goes back to the empty text.
+        TextBox offset_y = Field<TextBox>("textBox_Offsety");
+        offset_y.Text = "";
+        offset_y.Text = CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator + "0051";
+        Assert.Equal("", offset_y.Text);
+        Assert.Contains(R.ERROR_MESSAGE_DECIMAL_POINT, messages);
 
         StopMonitorUntilNotConnected();
         Close();

@@ -240,7 +240,7 @@ namespace BvmAutoWhiteBalanceTool
                 {
                     // The colour name is mapped to its index through bvmhx_default_color_list,
                     // which must match the colour dimension sized from DefaultColorListBvmhx.
-                    if (!Int32.TryParse(bvmhx_default_color_list[offset_array_color].ToString(), out color_number))
+                    if (!Int32.TryParse(Convert.ToString(bvmhx_default_color_list[offset_array_color]), out color_number))
                     {
                         continue;
                     }
@@ -485,7 +485,7 @@ namespace BvmAutoWhiteBalanceTool
                 {
                     // Colour names map through pvmxxx00_default_color_list, which must agree with
                     // DefaultColorListPvmxxx00 used for sizing.
-                    if (!Int32.TryParse(pvmxxx00_default_color_list[offset_array_color].ToString(), out color_number))
+                    if (!Int32.TryParse(Convert.ToString(pvmxxx00_default_color_list[offset_array_color]), out color_number))
                     {
                         continue;
                     }

@@ -298,7 +298,7 @@ namespace BvmAutoWhiteBalanceTool
                 {
                     // The color name is looked up in bvm_default_color_list. The index it returns
                     // has to be inside the color dimension set in make_offset_value_bvm.
-                    if (!int.TryParse(bvm_default_color_list[color_name].ToString(), out color_index))
+                    if (!int.TryParse(Convert.ToString(bvm_default_color_list[color_name]), out color_index))
                         continue;
                 }
                 else
@@ -359,7 +359,7 @@ namespace BvmAutoWhiteBalanceTool
                     continue;
                 if (color_name != "" && color_name != null)
                 {
-                    if (!int.TryParse(bvm_xyz_default_color_list[color_name].ToString(), out color_index))
+                    if (!int.TryParse(Convert.ToString(bvm_xyz_default_color_list[color_name]), out color_index))
                         continue;
                 }
                 else
@@ -576,7 +576,7 @@ namespace BvmAutoWhiteBalanceTool
                     continue;
                 if (color_name != "" && color_name != null)
                 {
-                    if (!int.TryParse(pvm_lmd_default_color_list[color_name].ToString(), out color_index))
+                    if (!int.TryParse(Convert.ToString(pvm_lmd_default_color_list[color_name]), out color_index))
                         continue;
                 }
                 else
@@ -786,7 +786,7 @@ namespace BvmAutoWhiteBalanceTool
                     continue;
                 if (color_name != "" && color_name != null)
                 {
-                    if (!int.TryParse(pvm_lmd_default_color_list[color_name].ToString(), out color_index))
+                    if (!int.TryParse(Convert.ToString(pvm_lmd_default_color_list[color_name]), out color_index))
                         continue;
                 }
                 else
@@ -1003,7 +1003,7 @@ namespace BvmAutoWhiteBalanceTool
                     continue;
                 if (color_name != "" && color_name != null)
                 {
-                    if (!int.TryParse(bvmx_default_color_list[color_name].ToString(), out color_index))
+                    if (!int.TryParse(Convert.ToString(bvmx_default_color_list[color_name]), out color_index))
                         continue;
                 }
                 else
@@ -1220,7 +1220,7 @@ namespace BvmAutoWhiteBalanceTool
                     continue;
                 if (color_name != "" && color_name != null)
                 {
-                    if (!int.TryParse(pvmx_default_color_list[color_name].ToString(), out color_index))
+                    if (!int.TryParse(Convert.ToString(pvmx_default_color_list[color_name]), out color_index))
                         continue;
                 }
                 else

@@ -295,8 +295,8 @@ namespace BvmAutoWhiteBalanceTool
 
                     // The text is parsed again here because it may already have been reverted to
                     // old_offsetx_text above. The stored value is whatever the box holds at this
-                    // point.
-                    save_offset_valuex_array_list((float.Parse(textBox_Offsetx.Text.Trim())));
+                    // point; an empty box or a lone "-" stores nothing.
+                    if (float.TryParse(textBox_Offsetx.Text.Trim(), out ans)) save_offset_valuex_array_list(ans);
                 }
                 else
                 {
@@ -694,7 +694,7 @@ namespace BvmAutoWhiteBalanceTool
                         old_offsety_text = textBox_Offsety.Text;
                     }
 
-                    save_offset_valuey_array_list((float.Parse(textBox_Offsety.Text.Trim())));
+                    if (float.TryParse(textBox_Offsety.Text.Trim(), out ans)) save_offset_valuey_array_list(ans);
                 }
                 else
                 {
