@@ -1,6 +1,3 @@
-using System.Diagnostics;
-using System.Threading;
-using System.Windows.Forms;
 using KClmtr;
 using Xunit;
 
@@ -52,16 +49,10 @@ public class KClmtrTests
         kclmtr.virtualMode = new K10V { l = 6 };
         kclmtr.KHookUp();
         kclmtr.Measure = true;
-        Measurement m = kclmtr.getMeasurement();
-        Stopwatch watch = Stopwatch.StartNew();
-        while (m.averagingby == 0 && watch.ElapsedMilliseconds < 5000)
-        {
-            Application.DoEvents();
-            Thread.Sleep(1);
-            m = kclmtr.getMeasurement();
-        }
+        Measurement m = new Measurement();
+        bool parsed = MainWindowTests.Until(() => (m = kclmtr.getMeasurement()).averagingby != 0, 5000);
         kclmtr.Measure = false;
-        Assert.NotEqual(0, m.averagingby);
+        Assert.True(parsed);
         Assert.Equal(6, m.l, 2);
     }
 }

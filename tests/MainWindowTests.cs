@@ -105,7 +105,7 @@ public class MainWindowTests : IDisposable
         form = null;
     }
 
-    private static bool Until(Func<bool> done, int timeout_ms = 10000)
+    internal static bool Until(Func<bool> done, int timeout_ms = 10000)
     {
         Stopwatch watch = Stopwatch.StartNew();
         while (!done())
