@@ -132,7 +132,7 @@ public class NetworkTests : IDisposable
     public void AReplyThatArrivesInTwoPartsIsJoinedByTheReRead()
     {
         monitor.Stop();
-        TcpListener peer = new TcpListener(IPAddress.Loopback, sdcpPacket.sdcpUdpPortNumber);
+        TcpListener peer = new TcpListener(IPAddress.Loopback, StandInMonitor.SDCP_PORT);
         peer.Start();
         try
         {
